@@ -1,10 +1,9 @@
 using System;
 using System.Reflection;
 using Divelements.SandRibbon;
-using Divelements.SandDock;
 using sybeTo;
 using sybeTo.Converter;
-using welteMex.UserManagements;
+using static welteMex.UserManagements;
 
 namespace ZALLERIA
 {

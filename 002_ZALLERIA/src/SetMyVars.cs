@@ -1,5 +1,4 @@
 using Divelements.SandRibbon;
-using Divelements.SandDock;
 using sybeTo;
 using sybeTo.Converter;
 

@@ -4,6 +4,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
+using sybeTo.Converter;
 
 namespace ZALLERIA {
   /// <summary>
