@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using welteMex;
-using zalleriaDatabase;
+using rswDatabase;
 
 
 namespace ZALLERIA
@@ -93,7 +93,7 @@ namespace ZALLERIA
                         break;
                     default:
                         txt.SelectedItem = txt.Items[0];
-                        txt.Name = "[ZALLERIA:delword]";
+                        txt.Name = "[RSW:delword]";
                         break;
                 }
                 // SelectionChangeCommitted fires only on user choices, so the initial selection
@@ -112,7 +112,7 @@ namespace ZALLERIA
             switch (cb.Text)
             {
                 case "D - Eintrag nicht vorhanden / Eintrag entfernen":
-                    item.Value.ValueData = "[ZALLERIA:delword]";
+                    item.Value.ValueData = "[RSW:delword]";
                     break;
                 case "0 - Nicht in der Anmeldemaske anzeigen":
                     item.Value.ValueData = "0";

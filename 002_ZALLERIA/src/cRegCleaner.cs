@@ -261,7 +261,7 @@ namespace ZALLERIA
 		/// This is static, so findings are shared by all instances of the control; cRegCStart
 		/// clears them before each scan.
 		/// </summary>
-		private static zalleriaDatabase.DB_RegCleamer regCleamer = new zalleriaDatabase.DB_RegCleamer();
+		private static rswDatabase.DB_RegCleamer regCleamer = new rswDatabase.DB_RegCleamer();
 		private Thread threadMain;
 		private Thread threadCurrent;
 		private int   scanActiveCount = 0;
@@ -369,9 +369,9 @@ namespace ZALLERIA
 		#region private class ShowGridRow : GridRow
 		private class ShowGridRow : GridRow
 		{
-			private zalleriaDatabase.REGC_KeyList keyList;
+			private rswDatabase.REGC_KeyList keyList;
 
-			public ShowGridRow(zalleriaDatabase.REGC_KeyList keyList)
+			public ShowGridRow(rswDatabase.REGC_KeyList keyList)
 			{
 				this.keyList = keyList;
 			}
@@ -865,8 +865,8 @@ namespace ZALLERIA
 			string key = String.Empty;
 			string val = String.Empty;
 
-			zalleriaDatabase.REGC_RemoveKey removeKey = null;
-			zalleriaDatabase.REGC_RemoveKey removeValue = null;
+			rswDatabase.REGC_RemoveKey removeKey = null;
+			rswDatabase.REGC_RemoveKey removeValue = null;
 
 			try
 			{
@@ -968,7 +968,7 @@ namespace ZALLERIA
 													val = appKey;
 												}
 
-											zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+											rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 											myKeyList.Group = sGroupText;
 											myKeyList.Path = reg.SubKey;
 											myKeyList.InfoText = val;
@@ -976,7 +976,7 @@ namespace ZALLERIA
 											myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_03"), reg.SubKey));
 											// Schlüssel löschen bei keiner Verknüpfung zum Programm
 
-											zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+											rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 											myRemoveKey.Path = reg.SubKey;
 											myRemoveKey.RootRegistryKey = reg.RootRegistryKey;
 											myRemoveKey.DelTree = true;
@@ -1036,7 +1036,7 @@ namespace ZALLERIA
 															// A missing icon marks only the DisplayIcon value.
 															// If a later check sets hasEntery, this record is
 															// not used, because the whole key goes.
-															removeKey = new zalleriaDatabase.REGC_RemoveKey();
+															removeKey = new rswDatabase.REGC_RemoveKey();
 															removeKey.ValueName = keyVal.getName().ToString();
 															removeKey.ValueData = keyVal.getValue().ToString();
 															removeKey.ValueTyp = (long) keyVal.getType();
@@ -1158,7 +1158,7 @@ namespace ZALLERIA
 												{
 													findError = true;
 													regPfad = reg.SubKey;
-													removeValue = new zalleriaDatabase.REGC_RemoveKey();
+													removeValue = new rswDatabase.REGC_RemoveKey();
 													removeValue.ValueName = keyVal.getName().ToString();
 													removeValue.ValueData = keyVal.getValue().ToString();
 													removeValue.ValueTyp = (long) keyVal.getType();
@@ -1439,7 +1439,7 @@ namespace ZALLERIA
 
 								if (findError)
 								{
-									zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+									rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 									myKeyList.Group = sGroupText;
 									myKeyList.Path = regPfad;
 									myKeyList.InfoText = val;
@@ -1451,7 +1451,7 @@ namespace ZALLERIA
 									if (hasEntery)
 									{
 										// Schlüssel komplett löschen
-										zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+										rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 										myRemoveKey.DelTree = hasEntery;
 										myRemoveKey.Path = regPfad;
 										myRemoveKey.RootRegistryKey = reg.RootRegistryKey;
@@ -1639,7 +1639,7 @@ namespace ZALLERIA
 								
 								if (findError)
 								{
-									zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+									rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 									myKeyList.Group = sGroupText;
 									// In the missing-uninstall case, key holds the Uninstall path.
 									// The row then shows that path, while the deletion targets the
@@ -1649,7 +1649,7 @@ namespace ZALLERIA
 									myKeyList.ErrorText = reason;
 									myKeyList.ErrorTextLong = errorText;
 
-									zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+									rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 									if (unistalKey)
 									{
 										// Komplette Verknüpfung löschen
@@ -1790,7 +1790,7 @@ namespace ZALLERIA
 																#region Prüfung ob symbolische Verknüpfung noch besteht
 																if (!welteMex.Tools.CheckFileExistParam(unICom, String.Empty))
 																{
-																	zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+																	rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 																	myKeyList.Group = sGroupText;
 																	myKeyList.Path = reg.SubKey; ;
 																	myKeyList.InfoText = appKey + " - " + update;
@@ -1802,7 +1802,7 @@ namespace ZALLERIA
 																	                                          	keyVal.getName(), reg.SubKey,
 																	                                          	unICom));
 
-																	zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+																	rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 																	myRemoveKey.DelTree = false;
 																	myRemoveKey.ValueName = keyVal.getName().ToString();
 																	myRemoveKey.ValueData = keyVal.getValue().ToString();
@@ -1881,14 +1881,14 @@ namespace ZALLERIA
 								//Eintrag prüfen, ob eine Datei zugewiesen werden kann. Wenn nicht, könnte die Datei entfernt worden sein und der Eintrag wird gelöscht.
 								if (!welteMex.Tools.CheckFileExist(keyVal.getName()))
 								{
-									zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+									rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 									myKeyList.Group = sGroupText;
 									myKeyList.Path = reg.SubKey; ;
 									myKeyList.InfoText = keyVal.getName();
 									myKeyList.ErrorText = Localization.getString("cRegClean_ErrorInfo_19");
 									myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_20"), keyVal.getName()));
 
-									zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+									rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 									myRemoveKey.DelTree = false;
 									myRemoveKey.ValueName = keyVal.getName().ToString();
 									myRemoveKey.ValueData = keyVal.getValue().ToString();
@@ -1978,14 +1978,14 @@ namespace ZALLERIA
 								}
 								if (!welteMex.Tools.CheckFolderExist(val))
 								{
-									zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+									rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 									myKeyList.Group = sGroupText;
 									myKeyList.Path = reg.SubKey; ;
 									myKeyList.InfoText = val;
 									myKeyList.ErrorText = Localization.getString("cRegClean_ErrorInfo_21");
 									myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_22"), val));
 
-									zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+									rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 									myRemoveKey.DelTree = false;
 									myRemoveKey.ValueName = keyVal.getName().ToString();
 									myRemoveKey.ValueData = keyVal.getValue().ToString();
@@ -2119,14 +2119,14 @@ namespace ZALLERIA
 
 											if (findError)
 											{
-												zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+												rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 												myKeyList.Group = sGroupText;
 												myKeyList.Path = reg.SubKey;
 												myKeyList.InfoText = val;
 												myKeyList.ErrorText = sError;
 												myKeyList.ErrorTextLong = sErrorLong;
 
-												zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+												rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 												// hasEntery is set together with findError in both
 												// branches above, so the record is always a tree
 												// deletion of the subkey.
@@ -2256,7 +2256,7 @@ namespace ZALLERIA
 									// separately for building each later path.
 									if (!CheckAllSubFolders(reg, regPath + "\\" + subKey))
 									{
-										zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+										rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 										myKeyList.Group = sGroupText;
 										myKeyList.Path = regPath + "\\" + subKey;
 										myKeyList.InfoText = subKey;
@@ -2265,7 +2265,7 @@ namespace ZALLERIA
 										                                          String.Format(
 										                                          	Localization.getString("cRegClean_ErrorInfo_13"),
 										                                          	subKey));
-										zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+										rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 										myRemoveKey.DelTree = true;
 										myRemoveKey.Path = regPath + "\\" + subKey;
 										myRemoveKey.RootRegistryKey = reg.RootRegistryKey;
@@ -2413,14 +2413,14 @@ namespace ZALLERIA
 
 								if (!welteMex.Tools.CheckFileExist(val))
 								{
-									zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+									rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 									myKeyList.Group = sGroupText;
 									myKeyList.Path = reg.SubKey; ;
 									myKeyList.InfoText = keyVal.getName();
 									myKeyList.ErrorText = Localization.getString("cRegClean_ErrorInfo_19");
 									myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_20"), keyVal.getValue()));
 
-									zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+									rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 									myRemoveKey.DelTree = false;
 									myRemoveKey.ValueName = keyVal.getName().ToString();
 									myRemoveKey.ValueData = keyVal.getValue().ToString();
@@ -2518,14 +2518,14 @@ namespace ZALLERIA
 
 								if (!welteMex.Tools.CheckFileExist(val))
 								{
-									zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+									rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 									myKeyList.Group = sGroupText;
 									myKeyList.Path = reg.SubKey; ;
 									myKeyList.InfoText = keyVal.getName();
 									myKeyList.ErrorText = Localization.getString("cRegClean_ErrorInfo_24");
 									myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_25"), keyVal.getName(), val));
 
-									zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+									rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 									myRemoveKey.DelTree = false;
 									myRemoveKey.ValueName = keyVal.getName().ToString();
 									myRemoveKey.ValueData = keyVal.getValue().ToString();
@@ -2618,14 +2618,14 @@ namespace ZALLERIA
 
 								if (findError)
 								{
-									zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+									rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 									myKeyList.Group = sGroupText;
 									myKeyList.Path = reg.SubKey; ;
 									myKeyList.InfoText = keyVal.getName();
 									myKeyList.ErrorText = Localization.getString("cRegClean_ErrorInfo_26");
 									myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_27"), keyVal.getName(), key));
 
-									zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+									rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 									myRemoveKey.DelTree = false;
 									myRemoveKey.ValueName = keyVal.getName().ToString();
 									myRemoveKey.ValueData = keyVal.getValue().ToString();
@@ -2646,14 +2646,14 @@ namespace ZALLERIA
 
 									if (datafileinfo != null && datafileinfo.Length == 0)
 									{
-										zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+										rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 										myKeyList.Group = sGroupText;
 										myKeyList.Path = reg.SubKey; ;
 										myKeyList.InfoText = keyVal.getName();
 										myKeyList.ErrorText = Localization.getString("cRegClean_ErrorInfo_28");
 										myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_29"), keyVal.getName(), key));
 
-										zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+										rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 										myRemoveKey.DelTree = false;
 										myRemoveKey.ValueName = keyVal.getName().ToString();
 										myRemoveKey.ValueData = keyVal.getValue().ToString();
@@ -2715,7 +2715,7 @@ namespace ZALLERIA
 
 			string value = String.Empty;
 
-			zalleriaDatabase.REGC_RemoveKey removeKey = null;
+			rswDatabase.REGC_RemoveKey removeKey = null;
 
 			try
 			{
@@ -2794,7 +2794,7 @@ namespace ZALLERIA
 													{
 														findError = true;
 														delRegPath = reg.SubKey;
-														removeKey = new zalleriaDatabase.REGC_RemoveKey();
+														removeKey = new rswDatabase.REGC_RemoveKey();
 														removeKey.DelTree = true;
 														removeKey.Path = delRegPath;
 														removeKey.RootRegistryKey = reg.RootRegistryKey;
@@ -2827,7 +2827,7 @@ namespace ZALLERIA
 								}
 								if (findError)
 								{
-									zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+									rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 									myKeyList.Group = sGroupText;
 									myKeyList.Path = delRegPath;
 									myKeyList.InfoText = subKey;
@@ -2837,7 +2837,7 @@ namespace ZALLERIA
 									if (hasEntery)
 									{
 										// Schlüssel komplett löschen
-										zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+										rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 										myRemoveKey.DelTree = hasEntery;
 										myRemoveKey.Path = regPfad;
 										myRemoveKey.RootRegistryKey = reg.RootRegistryKey;
@@ -2951,17 +2951,17 @@ namespace ZALLERIA
 							ErrorTexte errorTexte;
 
 							//ProgID Einträge vom "Schlüssel.erweiterung"
-							zalleriaDatabase.REGC_RemoveKey removeKeyExtAsso;
+							rswDatabase.REGC_RemoveKey removeKeyExtAsso;
 							//Verweis auf eine CLSID, die nicht mehr vorhanden ist
-							zalleriaDatabase.REGC_RemoveKey removeCLSID;
+							rswDatabase.REGC_RemoveKey removeCLSID;
 							//shellex Einträge mit Verweis auf eine CLSID, die nicht mehr vorhanden ist
-							List<zalleriaDatabase.REGC_RemoveKey> removeKeySHEx;
+							List<rswDatabase.REGC_RemoveKey> removeKeySHEx;
 							//Fehlerhafte DefaultIcon Einträge
-							zalleriaDatabase.REGC_RemoveKey removeDefIcon;
+							rswDatabase.REGC_RemoveKey removeDefIcon;
 							//Fehlerhafte shell Einträge
-							List<zalleriaDatabase.REGC_RemoveKey> removeKeySH;
+							List<rswDatabase.REGC_RemoveKey> removeKeySH;
 							//CurVer Einträge ohne Verweis
-							zalleriaDatabase.REGC_RemoveKey removeCurVer;
+							rswDatabase.REGC_RemoveKey removeCurVer;
 							//Anzahl der fehlerhaften Unterschlüssel
 							int lSubKeyDel = 0;
 							bool hasEntery = false;
@@ -2979,9 +2979,9 @@ namespace ZALLERIA
 								errorTexte = new ErrorTexte();
 								removeKeyExtAsso = null;
 								removeCLSID = null;
-								removeKeySHEx = new List<zalleriaDatabase.REGC_RemoveKey>();
+								removeKeySHEx = new List<rswDatabase.REGC_RemoveKey>();
 								removeDefIcon = null;
-								removeKeySH = new List<zalleriaDatabase.REGC_RemoveKey>();
+								removeKeySH = new List<rswDatabase.REGC_RemoveKey>();
 								removeCurVer = null;
 								lSubKeyDel = 0;
 								hasEntery = false;
@@ -3022,7 +3022,7 @@ namespace ZALLERIA
 											hasEntery = true;
 											errorTexte.InfoText = subKey;
 											errorTexte.Pfad = reg.SubKey;
-											removeKeyExtAsso = new zalleriaDatabase.REGC_RemoveKey();
+											removeKeyExtAsso = new rswDatabase.REGC_RemoveKey();
 											removeKeyExtAsso.DelTree = true;
 											removeKeyExtAsso.Path = errorTexte.Pfad;
 											removeKeyExtAsso.RootRegistryKey = reg.RootRegistryKey;
@@ -3112,14 +3112,14 @@ namespace ZALLERIA
 
 												if (hasEntery)
 												{
-													zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+													rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 													myKeyList.Group = sGroupText;
 													myKeyList.Path = errorTexte.Pfad;
 													myKeyList.InfoText = errorTexte.InfoText;
 													myKeyList.ErrorText = errorTexte.ErrorMessege;
 													myKeyList.ErrorTextLong = errorTexte.ErrorMessegeLong;
 
-													zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+													rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 													if (delTree)
 													{
 														myRemoveKey.DelTree = delTree;
@@ -3131,7 +3131,7 @@ namespace ZALLERIA
 													{
 														if (removeKeySH.Count > 0)
 														{
-															foreach (zalleriaDatabase.REGC_RemoveKey reg1 in removeKeySH)
+															foreach (rswDatabase.REGC_RemoveKey reg1 in removeKeySH)
 															{
 																myKeyList.RemoveKey.Add(reg1);
 															}
@@ -3205,7 +3205,7 @@ namespace ZALLERIA
 																hasEntery = true;
 																errorTexte.InfoText = subKey;
 																errorTexte.Pfad = reg.SubKey;
-																removeCLSID = new zalleriaDatabase.REGC_RemoveKey();
+																removeCLSID = new rswDatabase.REGC_RemoveKey();
 																removeCLSID.DelTree = true;
 																removeCLSID.Path = errorTexte.Pfad;
 																removeCLSID.RootRegistryKey = reg.RootRegistryKey;
@@ -3253,7 +3253,7 @@ namespace ZALLERIA
 																// removal and counts toward lSubKeyDel.
 																errorTexte.InfoText = subKey;
 																errorTexte.Pfad = reg.SubKey;
-																removeCLSID = new zalleriaDatabase.REGC_RemoveKey();
+																removeCLSID = new rswDatabase.REGC_RemoveKey();
 																removeCLSID.DelTree = true;
 																removeCLSID.Path = errorTexte.Pfad;
 																removeCLSID.RootRegistryKey = reg.RootRegistryKey;
@@ -3297,7 +3297,7 @@ namespace ZALLERIA
 																hasEntery = true;
 																errorTexte.InfoText = subKey;
 																errorTexte.Pfad = reg.SubKey;
-																removeDefIcon = new zalleriaDatabase.REGC_RemoveKey();
+																removeDefIcon = new rswDatabase.REGC_RemoveKey();
 																removeDefIcon.DelTree = true;
 																removeDefIcon.Path = errorTexte.Pfad;
 																removeDefIcon.RootRegistryKey = reg.RootRegistryKey;
@@ -3323,7 +3323,7 @@ namespace ZALLERIA
 															hasEntery = true;
 															errorTexte.InfoText = subKey;
 															errorTexte.Pfad = reg.SubKey;
-															removeDefIcon = new zalleriaDatabase.REGC_RemoveKey();
+															removeDefIcon = new rswDatabase.REGC_RemoveKey();
 															removeDefIcon.DelTree = true;
 															removeDefIcon.Path = errorTexte.Pfad;
 															removeDefIcon.RootRegistryKey = reg.RootRegistryKey;
@@ -3400,7 +3400,7 @@ namespace ZALLERIA
 																		errorTexte.Pfad = shellexPath;
 																		lSubKeyDel++;
 																	}
-																	zalleriaDatabase.REGC_RemoveKey removeShellex = new zalleriaDatabase.REGC_RemoveKey();
+																	rswDatabase.REGC_RemoveKey removeShellex = new rswDatabase.REGC_RemoveKey();
 																	removeShellex.DelTree = true;
 																	removeShellex.Path = errorTexte.Pfad;
 																	removeShellex.RootRegistryKey = reg.RootRegistryKey;
@@ -3479,7 +3479,7 @@ namespace ZALLERIA
 															hasEntery = true;
 															errorTexte.InfoText = subKey;
 															errorTexte.Pfad = reg.SubKey;
-															removeCurVer = new zalleriaDatabase.REGC_RemoveKey();
+															removeCurVer = new rswDatabase.REGC_RemoveKey();
 															removeCurVer.DelTree = true;
 															removeCurVer.Path = errorTexte.Pfad;
 															removeCurVer.RootRegistryKey = reg.RootRegistryKey;
@@ -3567,14 +3567,14 @@ namespace ZALLERIA
 
 								if (hasEntery)
 								{
-									zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+									rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 									myKeyList.Group = sGroupText;
 									myKeyList.Path = errorTexte.Pfad;
 									myKeyList.InfoText = errorTexte.InfoText;
 									myKeyList.ErrorText = errorTexte.ErrorMessege;
 									myKeyList.ErrorTextLong = errorTexte.ErrorMessegeLong;
 
-									zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+									rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 									// A tree deletion covers everything below the key, so only
 									// that one record is added.
 									if (delTree)
@@ -3598,7 +3598,7 @@ namespace ZALLERIA
 
 										if (removeKeySHEx.Count > 0)
 										{
-											foreach (zalleriaDatabase.REGC_RemoveKey reg1 in removeKeySHEx)
+											foreach (rswDatabase.REGC_RemoveKey reg1 in removeKeySHEx)
 											{
 												myKeyList.RemoveKey.Add(reg1);
 											}
@@ -3611,7 +3611,7 @@ namespace ZALLERIA
 
 										if (removeKeySH.Count > 0)
 										{
-											foreach (zalleriaDatabase.REGC_RemoveKey reg1 in removeKeySH)
+											foreach (rswDatabase.REGC_RemoveKey reg1 in removeKeySH)
 											{
 												myKeyList.RemoveKey.Add(reg1);
 											}
@@ -3650,7 +3650,7 @@ namespace ZALLERIA
 		#endregion
 
 
-		#region - private bool CheckShell(sybeTo reg, string subKey, ref int lSubKeyDel, ref List<zalleriaDatabase.REGC_RemoveKey> removeKeySH, ref ErrorTexte et)
+		#region - private bool CheckShell(sybeTo reg, string subKey, ref int lSubKeyDel, ref List<rswDatabase.REGC_RemoveKey> removeKeySH, ref ErrorTexte et)
 		/// <summary>
 		/// Checks the verbs of a shell key. A verb needs a command whose program exists, or a
 		/// droptarget with a registered Clsid. A bad verb is removed on its own when the shell key
@@ -3658,7 +3658,7 @@ namespace ZALLERIA
 		/// lSubKeyDel is raised for the caller. Returns true when anything was marked; all findings
 		/// are written into et and removeKeySH.
 		/// </summary>
-		private bool CheckShell(sybeTo.SybeTo reg, string subKey, ref int lSubKeyDel, ref List<zalleriaDatabase.REGC_RemoveKey> removeKeySH, ref ErrorTexte et)
+		private bool CheckShell(sybeTo.SybeTo reg, string subKey, ref int lSubKeyDel, ref List<rswDatabase.REGC_RemoveKey> removeKeySH, ref ErrorTexte et)
 		{
 			bool hasEnterySH = false;
 			try
@@ -3732,7 +3732,7 @@ namespace ZALLERIA
 													lSubKeyDel++;
 												}
 
-												zalleriaDatabase.REGC_RemoveKey removeKeySHH = new zalleriaDatabase.REGC_RemoveKey();
+												rswDatabase.REGC_RemoveKey removeKeySHH = new rswDatabase.REGC_RemoveKey();
 												removeKeySHH.DelTree = true;
 												removeKeySHH.Path = et.Pfad;
 												removeKeySHH.RootRegistryKey = reg.RootRegistryKey;
@@ -3795,7 +3795,7 @@ namespace ZALLERIA
 													lSubKeyDel++;
 												}
 
-												zalleriaDatabase.REGC_RemoveKey removeKeySHH = new zalleriaDatabase.REGC_RemoveKey();
+												rswDatabase.REGC_RemoveKey removeKeySHH = new rswDatabase.REGC_RemoveKey();
 												removeKeySHH.DelTree = true;
 												removeKeySHH.Path = et.Pfad;
 												removeKeySHH.RootRegistryKey = reg.RootRegistryKey;
@@ -3869,7 +3869,7 @@ namespace ZALLERIA
 										lSubKeyDel++;
 									}
 
-									zalleriaDatabase.REGC_RemoveKey removeKeySHH = new zalleriaDatabase.REGC_RemoveKey();
+									rswDatabase.REGC_RemoveKey removeKeySHH = new rswDatabase.REGC_RemoveKey();
 									removeKeySHH.DelTree = true;
 									removeKeySHH.Path = et.Pfad;
 									removeKeySHH.RootRegistryKey = reg.RootRegistryKey;
@@ -3917,7 +3917,7 @@ namespace ZALLERIA
 							key = String.Format(@"Der Eintrag unter {0} enthält keine Einträge und ist ohne Funktion. Der Eintrag kann deshalb gelöscht werden.", regPath);
 						}
 
-						zalleriaDatabase.REGC_RemoveKey removeKeySHH = new zalleriaDatabase.REGC_RemoveKey();
+						rswDatabase.REGC_RemoveKey removeKeySHH = new rswDatabase.REGC_RemoveKey();
 						removeKeySHH.DelTree = true;
 						removeKeySHH.Path = et.Pfad;
 						removeKeySHH.RootRegistryKey = reg.RootRegistryKey;
@@ -4091,14 +4091,14 @@ namespace ZALLERIA
 
 								if (findError)
 								{
-									zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+									rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 									myKeyList.Group = sGroupText;
 									myKeyList.Path = regPfad;
 									myKeyList.InfoText = value;
 									myKeyList.ErrorText = val;
 									myKeyList.ErrorTextLong = key;
 
-									zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+									rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 									if (unistalKey)
 									{
 										// Komplette Verknüpfung löschen
@@ -4330,14 +4330,14 @@ namespace ZALLERIA
 							#region if (!welteMex.Tools.CheckFileExist(String.Format(@"{0}\{1}.lnk", _filepath, sValue)))
 							if (!welteMex.Tools.CheckFileExist(String.Format(@"{0}\{1}.lnk", _filepath, sValue)))
 							{
-								zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+								rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 								myKeyList.Group = sGroupText;
 								myKeyList.Path = reg.SubKey; ;
 								myKeyList.InfoText = sValue;
 								myKeyList.ErrorText = String.Format(Localization.getString("cRegClean_ErrorInfo_48"), keyVal.getName());
 								myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_49"), sValue, reg.SubKey));
 
-								zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+								rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 								myRemoveKey.ValueName = keyVal.getName();
 								myRemoveKey.ValueData = keyVal.getValue();
 								myRemoveKey.ValueTyp = (long) keyVal.getType();
@@ -4367,14 +4367,14 @@ namespace ZALLERIA
 							//Eintrag MRUList selbst übergehen
 							if (keyVal.getName() != "MRUList")
 							{
-								zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+								rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 								myKeyList.Group = sGroupText;
 								myKeyList.Path = reg.SubKey; ;
 								myKeyList.InfoText = sValue;
 								myKeyList.ErrorText = String.Format(Localization.getString("cRegClean_ErrorInfo_48"), keyVal.getName());
 								myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_49"), sValue, reg.SubKey));
 
-								zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+								rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 								myRemoveKey.ValueName = keyVal.getName();
 								myRemoveKey.ValueData = keyVal.getValue();
 								myRemoveKey.ValueTyp = (long) keyVal.getType();
@@ -4477,14 +4477,14 @@ namespace ZALLERIA
 							if (!welteMex.Tools.CheckFileExist(sFileName))
 							{
 								MyVars.log.Debug(String.Format("{0}Datei nicht gefunden...", space.ToString()));
-								zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+								rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 								myKeyList.Group = sGroupText;
 								myKeyList.Path = "Explorer History Einträge";
 								myKeyList.InfoText = sFileName;
 								myKeyList.ErrorText = String.Format("Explorer Verlaufseintrag nicht mehr vorhanden");
 								myKeyList.ErrorTextLong = GetErrorMessageHistory(hisEntry.Value.SourceUrlName, hisEntry.Value.SourceFileName, hisEntry.Value.LastAccessDate, hisEntry.Value.ExpireTime, String.Format("Der Verlaufseintrag vom Explorer verweist auf die Datei {0} welche nicht mehr vorhanden ist. Der Eintrag kann deshalb gelöscht werden.", sFileName));
 
-								zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+								rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 								myRemoveKey.ValueName = hisEntry.Value.SourceUrlName;
 								myRemoveKey.ValueData = hisEntry.Value.SourceFileName;
 								myRemoveKey.ValueTyp = 0;
@@ -4667,7 +4667,7 @@ namespace ZALLERIA
 							// the first check alone decides.
 							if (desktopPath.Length == 0 || !welteMex.Tools.CheckFileExist(desktopPath))
 							{
-								zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+								rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 								myKeyList.Group = sGroupText;
 								myKeyList.Path = reg.SubKey;
 								myKeyList.InfoText = sFileName;
@@ -4684,7 +4684,7 @@ namespace ZALLERIA
 									myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format("Der Verlaufseintrag vom Windows Startmenü verweist auf das Verzeichnis {0} welches nicht mehr vorhanden ist. Der Eintrag kann deshalb gelöscht werden.", sFileName));
 								}
 
-								zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+								rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 								// The record keeps the encoded value name, since that is the name
 								// stored in the registry.
 								myRemoveKey.ValueName = keyVal.getName();
@@ -4783,13 +4783,13 @@ namespace ZALLERIA
 
 								if (!CheckAllSubFolders(reg, regPath + "\\" + subKey))
 								{
-									zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+									rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 									myKeyList.Group = sGroupText;
 									myKeyList.Path = regPath + "\\" + subKey;
 									myKeyList.InfoText = subKey;
 									myKeyList.ErrorText = String.Format("Leerer Eintrag in Explorer Verlaufsliste {0}",subKey);
 									myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), myKeyList.Path, String.Format("In der Explorer Verlaufsliste ist ein leerer Eintrag für den Dateitypen {0} hinterlegt worden. Da dieser Eintrag keine Daten enthält, kann der Schlüssel gelöscht werden. Dieser Eintrag wird meist über die Funktion \"Öffnen mit\" angelegt.", subKey));
-									zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+									rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 									myRemoveKey.DelTree = true;
 									myRemoveKey.Path = regPath + "\\" + subKey;
 									myRemoveKey.RootRegistryKey = reg.RootRegistryKey;
@@ -5015,14 +5015,14 @@ namespace ZALLERIA
 
 							if (findError)
 							{
-								zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+								rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 								myKeyList.Group = sGroupText;
 								myKeyList.Path = regPfad;
 								myKeyList.InfoText = val;
 								myKeyList.ErrorText = reason;
 								myKeyList.ErrorTextLong = errorText;
 
-								zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+								rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 								myRemoveKey.ValueName = value;
 								myRemoveKey.ValueData = valueData;
 								myRemoveKey.ValueTyp = valueType;
@@ -5129,7 +5129,7 @@ namespace ZALLERIA
 			string sErrorText = String.Empty;
 			string sErrorLong = String.Empty;
 
-			zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+			rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 
 			string[] subKeyPath = reg.GetAllSubKeys();
 			//Sind Einträge vorhanden
@@ -5172,7 +5172,7 @@ namespace ZALLERIA
 									sInfoText = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, sEL);
 								}
 								
-								zalleriaDatabase.REGC_RemoveKey removeKey = new zalleriaDatabase.REGC_RemoveKey();
+								rswDatabase.REGC_RemoveKey removeKey = new rswDatabase.REGC_RemoveKey();
 								removeKey.DelTree = true;
 								removeKey.Path = reg.SubKey;
 								removeKey.RootRegistryKey = reg.RootRegistryKey;
@@ -5381,14 +5381,14 @@ namespace ZALLERIA
 
 								if (findError)
 								{
-									zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+									rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 									myKeyList.Group = sGroupText;
 									myKeyList.Path = regPfad;
 									myKeyList.InfoText = val;
 									myKeyList.ErrorText = reason;
 									myKeyList.ErrorTextLong = errorText;
 
-									zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+									rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 									if (hasEntery)
 									{
 										myRemoveKey.DelTree = hasEntery;
@@ -5500,7 +5500,7 @@ namespace ZALLERIA
 		
 			self.gc_ErrorText.AutoSize = ColumnAutoSizeMode.Spring;
 
-			foreach (KeyValuePair<int, zalleriaDatabase.REGC_KeyList> key in regCleamer.KeyList)
+			foreach (KeyValuePair<int, rswDatabase.REGC_KeyList> key in regCleamer.KeyList)
 			{
 				ShowGridRow gr = new ShowGridRow(key.Value);
 				// Every finding starts checked.
@@ -5776,7 +5776,7 @@ namespace ZALLERIA
 		/// These are entry points for scanners outside this class. They add findings to the shared
 		/// static list and update the count shown.
 		/// </summary>
-		public static void AddErrorKey(zalleriaDatabase.REGC_KeyList keylist)
+		public static void AddErrorKey(rswDatabase.REGC_KeyList keylist)
 		{
 			// The key passed is the current count, so keys run 0, 1, 2 and so on as long as
 			// entries are only ever added.
@@ -5787,7 +5787,7 @@ namespace ZALLERIA
 		}
 
 
-		public static void AddErrorEntry(List<zalleriaDatabase.REGC_KeyList> keyList)
+		public static void AddErrorEntry(List<rswDatabase.REGC_KeyList> keyList)
 		{
 
 			foreach ( var lKeyList in keyList)
@@ -5805,14 +5805,14 @@ namespace ZALLERIA
 		/// </summary>
 		public static void AddErrorEntry_NoRights(string regpath, RegistryKey RootRegistryKey)
 		{
-			zalleriaDatabase.REGC_KeyList myKeyList = new zalleriaDatabase.REGC_KeyList();
+			rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 			myKeyList.Group = "Zugriff verweigert";
 			myKeyList.Path = regpath;
 			myKeyList.InfoText = "Zugriff verweigert";
 			myKeyList.ErrorText = "Die Einträge unterhalb des Schlüssels konnten nicht ausgelesen werden.";
 			myKeyList.ErrorTextLong = ErrorTexte.GetErrorMessage(RootRegistryKey.ToString(), regpath, regpath, String.Format("Die Einträge unterhalb des Schlüssels konnten nicht ausgelesen werden. Sie haben keine ausreichenden Rechte um auf den Schlüssel zuzugreifen.\nDer Schlüssel wird nicht gelöscht, wenn Sie Ihn aber aktiviert lassen, wird versucht die Gruppe der \"Administratoren\" wieder als berechtigt hinzuzufügen. Bein nächsten Lauf des Scanners kann der Schlüssel dann auch überprüft werden."));
 
-			zalleriaDatabase.REGC_RemoveKey myRemoveKey = new zalleriaDatabase.REGC_RemoveKey();
+			rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 			myRemoveKey.DelTree = false;
 			myRemoveKey.Path = regpath;
 			myRemoveKey.Aktion = "RIGHTS";

@@ -7,7 +7,7 @@ using System.Text;
 using System.Collections;
 using welteMex;
 using sybeTo;
-using zalleriaDatabase;
+using rswDatabase;
 
 namespace ZALLERIA
 {
@@ -90,7 +90,7 @@ namespace ZALLERIA
             #region var
             string[] iShowEntry, iEntry;
 
-            zalleriaTippDB.TipNumber tipNumber = new zalleriaTippDB.TipNumber();
+            rswTippDB.TipNumber tipNumber = new rswTippDB.TipNumber();
             tipNumber.panelNr = (int)panel.Tag;
             tipNumber.tipNumber = index;
             tipNumber.tipData = tipData;
@@ -154,7 +154,7 @@ namespace ZALLERIA
                         }
                     }//nicht invers
                     else if (tipData.TipStatus[(int)panel.Tag].KeyExist && (tipData.TipStatus[(int)panel.Tag].OldValue == "1" || tipData.TipStatus[(int)panel.Tag].OldValue == "01" || tipData.TipStatus[(int)panel.Tag].OldValue.ToUpper() == "YES" || tipData.TipStatus[(int)panel.Tag].OldValue.ToUpper() == tipData.Max.ToUpper())
-                        || (!tipData.TipStatus[(int)panel.Tag].KeyExist && tipData.Max == "[ZALLERIA:delword]") || (!tipData.TipStatus[(int)panel.Tag].KeyExist && tipData.Max == "[ZALLERIA:delkey]"))
+                        || (!tipData.TipStatus[(int)panel.Tag].KeyExist && tipData.Max == "[RSW:delword]") || (!tipData.TipStatus[(int)panel.Tag].KeyExist && tipData.Max == "[RSW:delkey]"))
                     {//wird für den Defaultwert auserhall der Min und Max vorgegenen hat
                         chkBox.Checked = true;
                     }
@@ -322,7 +322,7 @@ namespace ZALLERIA
                         for (int i = 0; i < cboComboBox.Items.Count; i++)
                         {
                             if (iEntry[i].ToUpper() == tipData.TipStatus[(int)panel.Tag].OldValue.ToUpper()
-                                || (iEntry[i] == "[ZALLERIA:delword]" && !tipData.TipStatus[(int)panel.Tag].KeyExist))
+                                || (iEntry[i] == "[RSW:delword]" && !tipData.TipStatus[(int)panel.Tag].KeyExist))
                             {
                                 cboComboBox.SelectedIndex = i;
                             }
@@ -523,7 +523,7 @@ namespace ZALLERIA
                     // it moves right as each button is added.
                     int iFirsttop = 10;
 
-                    if (tipData.ValueName == "[ZALLERIA:KONTEXTMENU]" || tipData.ValueName == "[ZALLERIA:VALUELIST]")
+                    if (tipData.ValueName == "[RSW:KONTEXTMENU]" || tipData.ValueName == "[RSW:VALUELIST]")
                     {
                         #region
                         Button btmRegListNew = new Button();
@@ -549,7 +549,7 @@ namespace ZALLERIA
                     }
                     // Uninstall lists get only a delete button. Only this block moves controlTop
                     // down, so without it the list starts on the same row.
-                    if (tipData.ValueName == "[ZALLERIA:KONTEXTMENU]" || tipData.ValueName == "[ZALLERIA:VALUELIST]" || tipData.ValueName == "[ZALLERIA:UNINST]")
+                    if (tipData.ValueName == "[RSW:KONTEXTMENU]" || tipData.ValueName == "[RSW:VALUELIST]" || tipData.ValueName == "[RSW:UNINST]")
                     {
                         Button btmRegListDelete = new Button();
                         btmRegListDelete.Tag = lvRegListBox;
@@ -567,7 +567,7 @@ namespace ZALLERIA
                     lvRegListBox.Size = new Size(200, 100);
                     lvRegListBox.Tag = tipNumber;
 
-                    if (tipData.ValueName == "[ZALLERIA:KONTEXTMENU]")
+                    if (tipData.ValueName == "[RSW:KONTEXTMENU]")
                     {
                         lvRegListBox.Columns.Add("Aktion");
                         lvRegListBox.Columns.Add("Anzeigetext");
@@ -595,7 +595,7 @@ namespace ZALLERIA
                             lvRegListBox.Items.Add(item);
                         }
                     }
-                    else if (tipData.ValueName == "[ZALLERIA:VALUELIST]")
+                    else if (tipData.ValueName == "[RSW:VALUELIST]")
                     {
                         String[] sHeaderEntry = tipData.Show_Entry.Split('#');
 
@@ -634,7 +634,7 @@ namespace ZALLERIA
                             }
                         }
                     }
-                    else if (tipData.ValueName == "[ZALLERIA:UNINST]")
+                    else if (tipData.ValueName == "[RSW:UNINST]")
                     {
 
                         lvRegListBox.Height = 300;
@@ -767,7 +767,7 @@ namespace ZALLERIA
                             lvRegListBox.Items.Add(item);
                         }
                     }
-                    else if (tipData.ValueName == "[ZALLERIA:KEYLIST]")
+                    else if (tipData.ValueName == "[RSW:KEYLIST]")
                     {
                         lvRegListBox.Height = 300;
                         lvRegListBox.CheckBoxes = true;
@@ -1126,7 +1126,7 @@ namespace ZALLERIA
         private void lvRegListBox_ItemChecked(object sender, ItemCheckedEventArgs e)
         {
             ListView lvRegListBox = (ListView)sender;
-            zalleriaTippDB.TipNumber tipNumber = (zalleriaTippDB.TipNumber)lvRegListBox.Tag;
+            rswTippDB.TipNumber tipNumber = (rswTippDB.TipNumber)lvRegListBox.Tag;
             DB_KeyList keyList = (DB_KeyList)e.Item.Tag;
             if (e.Item.Checked)
             {
@@ -1320,7 +1320,7 @@ namespace ZALLERIA
         {
             //Erster Parameter ist immer der Werttyp! Also System.EventArgs e
             Button btmDriveBox = (Button)sender;
-            zalleriaTippDB.TipNumber tipNumber = (zalleriaTippDB.TipNumber)btmDriveBox.Tag;
+            rswTippDB.TipNumber tipNumber = (rswTippDB.TipNumber)btmDriveBox.Tag;
             // The browse button finds its text box by name inside its own group box, using
             // cgbNumber as the index into checkBoxes.
             foreach (Control ctrl in checkBoxes[tipNumber.cgbNumber].Controls)
@@ -1376,7 +1376,7 @@ namespace ZALLERIA
             else
             {
                 Button btmDriveBox = (Button)sender;
-                zalleriaTippDB.TipNumber tipNumber = (zalleriaTippDB.TipNumber)btmDriveBox.Tag;
+                rswTippDB.TipNumber tipNumber = (rswTippDB.TipNumber)btmDriveBox.Tag;
                 foreach (Control ctrl in checkBoxes[tipNumber.cgbNumber].Controls)
                 {
                     if (ctrl.Name == tipNumber.panelNr.ToString() + tipNumber.tipNumber.ToString())
@@ -1410,11 +1410,11 @@ namespace ZALLERIA
             //Erster Parameter ist immer der Werttyp! Also System.EventArgs e
             Button btmRegListNew = (Button)sender;
             ListView lvRegListBox = (ListView)btmRegListNew.Tag;
-            zalleriaTippDB.TipNumber tipNumber = (zalleriaTippDB.TipNumber)lvRegListBox.Tag;
+            rswTippDB.TipNumber tipNumber = (rswTippDB.TipNumber)lvRegListBox.Tag;
             // The new context-menu entry is a key with a default value and a "command" subkey.
             // Names already in use go to the dialog as MUEntry, so the dialog can avoid
             // duplicates.
-            if (tipNumber.tipData.ValueName == "[ZALLERIA:KONTEXTMENU]")
+            if (tipNumber.tipData.ValueName == "[RSW:KONTEXTMENU]")
             {
                 #region newKeyList
                 DB_KeyList newKeyList = new DB_KeyList();
@@ -1464,7 +1464,7 @@ namespace ZALLERIA
                 }
                 #endregion
             }
-            else if (tipNumber.tipData.ValueName == "[ZALLERIA:VALUELIST]")
+            else if (tipNumber.tipData.ValueName == "[RSW:VALUELIST]")
             {
                 #region newValueList
                 DB_ValueList newValueList = new DB_ValueList();
@@ -1492,7 +1492,7 @@ namespace ZALLERIA
 
                     // A new row is added only for the KEYNAME and COUNTER entry modes, even though
                     // the value is stored in every case.
-                    if (tipNumber.tipData.Entry.ToString() == "[ZALLERIA:KEYNAME]")
+                    if (tipNumber.tipData.Entry.ToString() == "[RSW:KEYNAME]")
                     {
                         ListViewItem item = new ListViewItem(newValueName.ValueName);
                         item.SubItems.Add(new ListViewItem.ListViewSubItem(item, "Neu"));
@@ -1500,7 +1500,7 @@ namespace ZALLERIA
 
                         lvRegListBox.Items.Add(item);
                     }
-                    else if (tipNumber.tipData.Entry.ToString() == "[ZALLERIA:COUNTER]")
+                    else if (tipNumber.tipData.Entry.ToString() == "[RSW:COUNTER]")
                     {
                         ListViewItem item = new ListViewItem(newValueName.ValueData);
                         item.SubItems.Add(new ListViewItem.ListViewSubItem(item, "Neu"));
@@ -1518,9 +1518,9 @@ namespace ZALLERIA
             //Erster Parameter ist immer der Werttyp! Also System.EventArgs e
             Button btmRegListDelete = (Button)sender;
             ListView lvRegListBox = (ListView)btmRegListDelete.Tag;
-            zalleriaTippDB.TipNumber tipNumber = (zalleriaTippDB.TipNumber)lvRegListBox.Tag;
+            rswTippDB.TipNumber tipNumber = (rswTippDB.TipNumber)lvRegListBox.Tag;
 
-            if (tipNumber.tipData.ValueName == "[ZALLERIA:UNINST]")
+            if (tipNumber.tipData.ValueName == "[RSW:UNINST]")
             {
                 if (lvRegListBox.CheckedItems.Count > 0)
                 {
@@ -1586,7 +1586,7 @@ namespace ZALLERIA
             List<String> MUEntry = new List<string>();
             Button btmRegListEdit = (Button)sender;
             ListView lvRegListBox = (ListView)btmRegListEdit.Tag;
-            zalleriaTippDB.TipNumber tipNumber = (zalleriaTippDB.TipNumber)lvRegListBox.Tag;
+            rswTippDB.TipNumber tipNumber = (rswTippDB.TipNumber)lvRegListBox.Tag;
             if (lvRegListBox.SelectedItems.Count > 0)
             {
                 if (lvRegListBox.SelectedItems[0].Tag.GetType() == typeof(DB_KeyList))
@@ -1684,7 +1684,7 @@ namespace ZALLERIA
         {
             // Löschboxen können nur aktiviert werden, wenn der Wert existiert
             cCheckGroupBox chkGroup = (cCheckGroupBox)sender;
-            zalleriaTippDB.TipNumber tipNumber = (zalleriaTippDB.TipNumber)chkGroup.Tag;
+            rswTippDB.TipNumber tipNumber = (rswTippDB.TipNumber)chkGroup.Tag;
             if (tipNumber.tipData.InputTyp == (int)Eingabetyp.delKey)
             {
                 // A delete group cannot be switched on once its key is gone, and the checkbox is
