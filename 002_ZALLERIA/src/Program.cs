@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using log4net;
 using log4net.Appender;
 using log4net.Layout;
+using rswDatabase;
 using welteMex;
 
 namespace ZALLERIA
@@ -35,6 +36,20 @@ namespace ZALLERIA
         {
             get { return Path.Combine(DataFolder, "Registrierung.xml"); }
         }
+
+        /// <summary>
+        /// Die Tipp-Datenbank, ausgeliefert neben RSW.exe.
+        /// </summary>
+        public static string TipDBFile
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tipps.xml"); }
+        }
+
+        /// <summary>
+        /// Die geöffnete Tipp-Datenbank (null, wenn sie nicht gelesen werden konnte). Gehört nach
+        /// rswTippDB.oDB_Status, sobald rswTippDB im Build ist.
+        /// </summary>
+        public static RSWDatabase TipDB;
 
         [STAThread]
         public static void Main()
@@ -77,6 +92,9 @@ namespace ZALLERIA
 
             // 6. Lizenzdaten
             MyVars.RegSet = new rswencryption().LoadRegFile(RegFile);
+
+            // 7. Tipp-Datenbank
+            LoadTipDB();
 
             MyVars.log.Info("RSW gestartet");
         }
@@ -136,6 +154,24 @@ namespace ZALLERIA
             using (StreamWriter writer = new StreamWriter(SettingsFile))
             {
                 serializer.Serialize(writer, new SetMyVars());
+            }
+        }
+        #endregion
+
+        #region --- Tipp-Datenbank ---
+        /// <summary>
+        /// Liest die Tipp-Datenbank aus TipDBFile; bei einem Fehler bleibt TipDB null.
+        /// </summary>
+        public static void LoadTipDB()
+        {
+            TipDB = null;
+            try
+            {
+                TipDB = RSWDatabase.Load(TipDBFile);
+            }
+            catch (Exception ex)
+            {
+                MyTools.HandleException("Fehler beim Einlesen der Tipp-Datenbank: " + TipDBFile, ex);
             }
         }
         #endregion

@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
+using rswDatabase;
 
 namespace ZALLERIA
 {
@@ -12,7 +14,34 @@ namespace ZALLERIA
 		public frmMain()
 		{
 			InitializeComponent();
+			LoadTipTree();
 		}
+
+		#region --- Tipps ---
+		/// <summary>
+		/// Füllt den Baum Tipps aus der Tipp-Datenbank: die Gruppen (GroupName), darunter ihre Tipps
+		/// (Header), beide alphabetisch. Der Knoten eines Tipps trägt den DB_Tip im Tag.
+		/// </summary>
+		private void LoadTipTree()
+		{
+			tvTipps.BeginUpdate();
+			tvTipps.Nodes.Clear();
+			if (Program.TipDB != null)
+			{
+				foreach (DB_Tip tip in Program.TipDB.Tips.OrderBy(t => t.GroupName).ThenBy(t => t.Header))
+				{
+					TreeNode group = tvTipps.Nodes[tip.GroupName];
+					if (group == null)
+					{
+						group = tvTipps.Nodes.Add(tip.GroupName, tip.GroupName);
+					}
+					TreeNode node = group.Nodes.Add(tip.TipID.ToString(), tip.Header);
+					node.Tag = tip;
+				}
+			}
+			tvTipps.EndUpdate();
+		}
+		#endregion
 
 		#region --- Ansicht ---
 		/// <summary>
