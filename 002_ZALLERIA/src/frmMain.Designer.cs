@@ -20,6 +20,8 @@ namespace ZALLERIA
 			this.menuStrip1 = new System.Windows.Forms.MenuStrip();
 			this.mnuDatei = new System.Windows.Forms.ToolStripMenuItem();
 			this.mnuBeenden = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnuExtras = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnuOptionen = new System.Windows.Forms.ToolStripMenuItem();
 			this.statusStrip1 = new System.Windows.Forms.StatusStrip();
 			this.stInfoText = new System.Windows.Forms.ToolStripStatusLabel();
 			this.splitContainer1 = new System.Windows.Forms.SplitContainer();
@@ -63,6 +65,19 @@ namespace ZALLERIA
 			this.mnuBeenden.Name = "mnuBeenden";
 			this.mnuBeenden.Text = "&Beenden";
 			this.mnuBeenden.Click += new System.EventHandler(this.mnuBeenden_Click);
+			// 
+			// mnuExtras
+			// 
+			this.menuStrip1.Items.Add(this.mnuExtras);
+			this.mnuExtras.DropDownItems.Add(this.mnuOptionen);
+			this.mnuExtras.Name = "mnuExtras";
+			this.mnuExtras.Text = "E&xtras";
+			// 
+			// mnuOptionen
+			// 
+			this.mnuOptionen.Name = "mnuOptionen";
+			this.mnuOptionen.Text = "&Optionen...";
+			this.mnuOptionen.Click += new System.EventHandler(this.mnuOptionen_Click);
 			// 
 			// statusStrip1
 			// 
@@ -181,6 +196,8 @@ namespace ZALLERIA
 		private System.Windows.Forms.MenuStrip menuStrip1;
 		private System.Windows.Forms.ToolStripMenuItem mnuDatei;
 		private System.Windows.Forms.ToolStripMenuItem mnuBeenden;
+		private System.Windows.Forms.ToolStripMenuItem mnuExtras;
+		private System.Windows.Forms.ToolStripMenuItem mnuOptionen;
 		private System.Windows.Forms.StatusStrip statusStrip1;
 		private System.Windows.Forms.ToolStripStatusLabel stInfoText;
 		private System.Windows.Forms.SplitContainer splitContainer1;

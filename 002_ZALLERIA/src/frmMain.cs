@@ -56,5 +56,15 @@ namespace ZALLERIA
 			this.Close();
 		}
 		#endregion
+
+		#region --- Optionen ---
+		private void mnuOptionen_Click(object sender, EventArgs e)
+		{
+			using (frmOptionen frm = new frmOptionen())
+			{
+				frm.ShowDialog(this);
+			}
+		}
+		#endregion
 	}
 }
