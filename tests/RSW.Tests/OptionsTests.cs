@@ -29,6 +29,7 @@ namespace RSW.Tests
             using (frmOptionen frm = new frmOptionen())
             {
                 frm.Show();
+                ((TabControl)Find(frm, "tabOptionen")).SelectedIndex = 1;
                 ((ComboBox)Find(frm, "cboLogLevel")).SelectedIndex = 4;
                 Close(frm, "btmOK");
             }
