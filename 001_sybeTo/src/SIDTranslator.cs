@@ -328,7 +328,7 @@ namespace sybeTo
 
             // A zero pointer means there is no SID to look up, so a fixed label is returned
             // instead of calling LookupAccountSid.
-            if (sid.ToInt32() == 0)
+            if (sid == IntPtr.Zero)
             {
                 return "Logon SID";
             }
