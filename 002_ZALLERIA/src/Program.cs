@@ -6,6 +6,7 @@ using System.Xml.Serialization;
 using log4net;
 using log4net.Appender;
 using log4net.Layout;
+using sybeTo;
 using welteMex;
 
 namespace ZALLERIA
@@ -74,6 +75,7 @@ namespace ZALLERIA
             // 5. Betriebssystem
             MyVars.OSNummer = GetOSNummer(Environment.OSVersion);
             MyVars.OSVersion = MyVars.OSNummer > 0 ? new BSSysteme().Description(MyVars.OSNummer) : Environment.OSVersion.VersionString;
+            MyVars.UserSid = SIDTranslator.GetSid(Environment.UserName);
 
             // 6. Lizenzdaten
             MyVars.RegSet = new rswencryption().LoadRegFile(RegFile);
