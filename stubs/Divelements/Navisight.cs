@@ -86,9 +86,11 @@ namespace Divelements.Navisight
     public class ExplorerBarPane : ScrollableControl
     {
         private const int KopfHoehe = 25;
+        private const int Rand = 8;
         private Image headerImage;
         private bool collapsed;
         private int expandedHeight;
+        private Size expandedMinimumSize;
 
         public ExplorerBarPane()
         {
@@ -96,6 +98,12 @@ namespace Divelements.Navisight
                      | ControlStyles.UserPaint | ControlStyles.SupportsTransparentBackColor, true);
             // Angedockter Inhalt bleibt unter der Kopfzeile.
             Padding = new Padding(0, KopfHoehe, 0, 0);
+        }
+
+        /// <summary>So breit, wie die Leiste ein Pane in ihrer Anfangsgröße (224) stellt.</summary>
+        protected override Size DefaultSize
+        {
+            get { return new Size(208, KopfHoehe); }
         }
 
         public ExplorerBarPaneHeaderType HeaderType { get; set; }
@@ -109,7 +117,7 @@ namespace Divelements.Navisight
             set { headerImage = value; Invalidate(); }
         }
 
-        /// <summary>Eingeklappt bleibt nur die Kopfzeile sichtbar; die Höhe des Inhalts wird gemerkt.</summary>
+        /// <summary>Eingeklappt bleibt nur die Kopfzeile sichtbar; Höhe und Mindestgröße des Inhalts werden gemerkt.</summary>
         public bool Collapsed
         {
             get { return collapsed; }
@@ -120,17 +128,32 @@ namespace Divelements.Navisight
                 if (value)
                 {
                     expandedHeight = Height;
+                    expandedMinimumSize = base.MinimumSize;
+                    base.MinimumSize = Size.Empty;
                     Height = KopfHoehe;
                     collapsed = true;
                 }
                 else
                 {
                     collapsed = false;
+                    base.MinimumSize = expandedMinimumSize;
                     Height = expandedHeight;
                 }
                 Invalidate();
                 if (Parent != null)
                     Parent.PerformLayout();
+            }
+        }
+
+        public override Size MinimumSize
+        {
+            get { return collapsed ? expandedMinimumSize : base.MinimumSize; }
+            set
+            {
+                if (collapsed)
+                    expandedMinimumSize = value;
+                else
+                    base.MinimumSize = value;
             }
         }
 
@@ -143,6 +166,22 @@ namespace Divelements.Navisight
                 height = KopfHoehe;
             }
             base.SetBoundsCore(x, y, width, height, specified);
+        }
+
+        protected override void OnLayout(LayoutEventArgs levent)
+        {
+            base.OnLayout(levent);
+            // Aufgeklappt wächst das Pane mit seinem Inhalt (Panes ohne gesetzte Höhe).
+            if (collapsed)
+                return;
+            int unten = KopfHoehe;
+            foreach (Control c in Controls)
+            {
+                if (c.Dock == DockStyle.None)
+                    unten = System.Math.Max(unten, c.Bottom + Rand);
+            }
+            if (Height < unten)
+                Height = unten;
         }
 
         protected override void OnTextChanged(System.EventArgs e)
