@@ -577,7 +577,7 @@ namespace ZALLERIA
 		/// them, and writes it as a string. Example: values a, c and MRUList give "ac". With no
 		/// values nothing is written.
 		/// </summary>
-		private void RecalcMRUList(sybeTo.SybeTo reg)
+		internal static void RecalcMRUList(sybeTo.SybeTo reg)
 		{
 			string newMRUList = String.Empty;
 
@@ -5142,9 +5142,9 @@ namespace ZALLERIA
 					// regPath is kept locally because the recursive call changes reg.SubKey.
 					reg.SubKey = regPath + "\\" + subKey;
 					MyVars.log.Debug(String.Format("{0}E2:{1}", space.ToString(), reg.SubKey));
-					if (subKey.CompareTo(".Current") == 0 || 
-						subKey.CompareTo(".Modified") == 0 || 
-						subKey.CompareTo(".Default") == 0)
+					if (String.Compare(subKey, ".Current", true) == 0 || 
+						String.Compare(subKey, ".Modified", true) == 0 || 
+						String.Compare(subKey, ".Default", true) == 0)
 					{
 						AppendSpace();
 						reg.ValueKey = "";
@@ -5819,6 +5819,7 @@ namespace ZALLERIA
 			myRemoveKey.Aktion = "RIGHTS";
 			myRemoveKey.RootRegistryKey = RootRegistryKey;
 			myKeyList.RemoveKey.Add(myRemoveKey);
+			AddErrorKey(myKeyList);
 		}
 
 		/// <summary>
