@@ -79,6 +79,34 @@ namespace ZALLERIA
 			this.mnuOptionen.Text = "&Optionen...";
 			this.mnuOptionen.Click += new System.EventHandler(this.mnuOptionen_Click);
 			// 
+			// mnuCleaner
+			// 
+			this.mnuCleaner = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnuRegCleaner = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnuCleanerStart = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnuCleanerStop = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnuCleanerLoeschen = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuStrip1.Items.Add(this.mnuCleaner);
+			this.mnuCleaner.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.mnuRegCleaner, new System.Windows.Forms.ToolStripSeparator(), this.mnuCleanerStart, this.mnuCleanerStop, this.mnuCleanerLoeschen});
+			this.mnuCleaner.Name = "mnuCleaner";
+			this.mnuCleaner.Text = "&Cleaner";
+			this.mnuRegCleaner.Name = "mnuRegCleaner";
+			this.mnuRegCleaner.Text = "&Registry Cleaner";
+			this.mnuRegCleaner.Click += new System.EventHandler(this.mnuRegCleaner_Click);
+			this.mnuCleanerStart.Enabled = false;
+			this.mnuCleanerStart.Name = "mnuCleanerStart";
+			this.mnuCleanerStart.Text = "&Start";
+			this.mnuCleanerStart.Click += new System.EventHandler(this.mnuCleanerStart_Click);
+			this.mnuCleanerStop.Enabled = false;
+			this.mnuCleanerStop.Name = "mnuCleanerStop";
+			this.mnuCleanerStop.Text = "S&top";
+			this.mnuCleanerStop.Click += new System.EventHandler(this.mnuCleanerStop_Click);
+			this.mnuCleanerLoeschen.Enabled = false;
+			this.mnuCleanerLoeschen.Name = "mnuCleanerLoeschen";
+			this.mnuCleanerLoeschen.Text = "&Löschen";
+			this.mnuCleanerLoeschen.Click += new System.EventHandler(this.mnuCleanerLoeschen_Click);
+			// 
 			// statusStrip1
 			// 
 			this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -198,6 +226,11 @@ namespace ZALLERIA
 		private System.Windows.Forms.ToolStripMenuItem mnuBeenden;
 		private System.Windows.Forms.ToolStripMenuItem mnuExtras;
 		private System.Windows.Forms.ToolStripMenuItem mnuOptionen;
+		private System.Windows.Forms.ToolStripMenuItem mnuCleaner;
+		private System.Windows.Forms.ToolStripMenuItem mnuRegCleaner;
+		private System.Windows.Forms.ToolStripMenuItem mnuCleanerStart;
+		private System.Windows.Forms.ToolStripMenuItem mnuCleanerStop;
+		private System.Windows.Forms.ToolStripMenuItem mnuCleanerLoeschen;
 		private System.Windows.Forms.StatusStrip statusStrip1;
 		private System.Windows.Forms.ToolStripStatusLabel stInfoText;
 		private System.Windows.Forms.SplitContainer splitContainer1;

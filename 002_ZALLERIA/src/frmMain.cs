@@ -86,6 +86,98 @@ namespace ZALLERIA
 		}
 		#endregion
 
+		#region --- Registry Cleaner ---
+		/// <summary>
+		/// Zeigt den Registry Cleaner. Seine Ereignisse werden vor dem Laden angemeldet, denn schon
+		/// beim Laden gibt er SetStartButton.
+		/// </summary>
+		private void mnuRegCleaner_Click(object sender, EventArgs e)
+		{
+			// Ein gezeigter Cleaner bleibt: die Hilfen seines Scans gehen stets an den zuletzt erzeugten.
+			if (regCleaner != null)
+			{
+				return;
+			}
+			cRegCleaner view = new cRegCleaner();
+			view.SetStartButton += (s, a) => SetCleanerCommand(s, mnuCleanerStart, a.Status);
+			view.SetStopButton += (s, a) => SetCleanerCommand(s, mnuCleanerStop, a.Status);
+			view.SetCleanButton += (s, a) => SetCleanerCommand(s, mnuCleanerLoeschen, a.Status);
+			view.SetInfoText += cRegCleaner_SetInfoText;
+			view.HistoryDataSetChange += cRegCleaner_HistoryDataSetChange;
+			// Eine andere Ansicht ersetzt den Cleaner: eine laufende Überprüfung beenden, Befehle aus
+			view.ParentChanged += (s, a) =>
+			{
+				if (view.Parent == null && view == regCleaner)
+				{
+					if (mnuCleanerStop.Enabled)
+					{
+						view.cRegCStop();
+					}
+					regCleaner = null;
+					mnuCleanerStart.Enabled = mnuCleanerStop.Enabled = mnuCleanerLoeschen.Enabled = false;
+				}
+			};
+			regCleaner = view;
+			ShowView(view);
+		}
+
+		/// <summary>
+		/// Der gezeigte Cleaner; null, wenn eine andere Ansicht gezeigt wird.
+		/// </summary>
+		private cRegCleaner regCleaner;
+
+		private void mnuCleanerStart_Click(object sender, EventArgs e)
+		{
+			regCleaner.cRegCStart();
+		}
+
+		private void mnuCleanerStop_Click(object sender, EventArgs e)
+		{
+			regCleaner.cRegCStop();
+		}
+
+		private void mnuCleanerLoeschen_Click(object sender, EventArgs e)
+		{
+			regCleaner.cRegCClean();
+		}
+
+		/// <summary>
+		/// Schaltet einen Befehl des gezeigten Cleaners; die Ereignisse kommen auch aus dem Scan-Thread.
+		/// </summary>
+		private void SetCleanerCommand(object sender, ToolStripMenuItem item, bool enabled)
+		{
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new Action<object, ToolStripMenuItem, bool>(SetCleanerCommand), sender, item, enabled);
+				return;
+			}
+			if (sender == regCleaner)
+			{
+				item.Enabled = enabled;
+			}
+		}
+
+		/// <summary>
+		/// Der Statustext, sonst (Auswahl einer Zeile) die Erklärung in einer Zeile.
+		/// </summary>
+		private void cRegCleaner_SetInfoText(object sender, cRegCleaner.MyEventArgs e)
+		{
+			string text = String.IsNullOrEmpty(e.SatusBar) ? e.Message : e.SatusBar;
+			if (!String.IsNullOrEmpty(text))
+			{
+				SetInfoText(text.Replace("\r", "").Replace('\n', ' '));
+			}
+		}
+
+		/// <summary>
+		/// Nach dem Löschen steht ein neuer Eintrag in History.xml: hier wird der Baum Verlauf neu
+		/// geladen, sobald er im Build ist (XMLHistory.LoadHistoryFiles).
+		/// </summary>
+		private void cRegCleaner_HistoryDataSetChange(object sender, EventArgs e)
+		{
+		}
+		#endregion
+
 		#region --- Optionen ---
 		private void mnuOptionen_Click(object sender, EventArgs e)
 		{
