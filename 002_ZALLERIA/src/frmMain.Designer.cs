@@ -106,6 +106,7 @@ namespace ZALLERIA
 			this.mnuCleanerLoeschen.Name = "mnuCleanerLoeschen";
 			this.mnuCleanerLoeschen.Text = "&Löschen";
 			this.mnuCleanerLoeschen.Click += new System.EventHandler(this.mnuCleanerLoeschen_Click);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.cRegCleaner_FormClosing);
 			// 
 			// statusStrip1
 			// 

@@ -109,10 +109,7 @@ namespace ZALLERIA
 			{
 				if (view.Parent == null && view == regCleaner)
 				{
-					if (mnuCleanerStop.Enabled)
-					{
-						view.cRegCStop();
-					}
+					StopCleanerScan();
 					regCleaner = null;
 					mnuCleanerStart.Enabled = mnuCleanerStop.Enabled = mnuCleanerLoeschen.Enabled = false;
 				}
@@ -142,12 +139,44 @@ namespace ZALLERIA
 		}
 
 		/// <summary>
+		/// Der Thread des Scans; nur sein Ende meldet sich aus ihm.
+		/// </summary>
+		private System.Threading.Thread scanThread;
+
+		/// <summary>
+		/// Beendet einen laufenden Scan und wartet auf sein Ende: seine letzten Anzeigen müssen den
+		/// Cleaner noch vorfinden, bevor er oder das Fenster abgebaut wird.
+		/// </summary>
+		private void StopCleanerScan()
+		{
+			if (regCleaner != null && mnuCleanerStop.Enabled)
+			{
+				scanThread = null;
+				regCleaner.cRegCStop();
+				for (int i = 0; i < 200 && scanThread == null; i++)
+				{
+					System.Threading.Thread.Sleep(10);
+				}
+				if (scanThread != null)
+				{
+					scanThread.Join();
+				}
+			}
+		}
+
+		private void cRegCleaner_FormClosing(object sender, FormClosingEventArgs e)
+		{
+			StopCleanerScan();
+		}
+
+		/// <summary>
 		/// Schaltet einen Befehl des gezeigten Cleaners; die Ereignisse kommen auch aus dem Scan-Thread.
 		/// </summary>
 		private void SetCleanerCommand(object sender, ToolStripMenuItem item, bool enabled)
 		{
 			if (this.InvokeRequired)
 			{
+				scanThread = System.Threading.Thread.CurrentThread;
 				this.BeginInvoke(new Action<object, ToolStripMenuItem, bool>(SetCleanerCommand), sender, item, enabled);
 				return;
 			}
