@@ -15,6 +15,7 @@ namespace ZALLERIA
 		{
 			InitializeComponent();
 			LoadTipTree();
+			LoadHistoryTree();
 		}
 
 		#region --- Tipps ---
@@ -199,11 +200,29 @@ namespace ZALLERIA
 		}
 
 		/// <summary>
-		/// Nach dem Löschen steht ein neuer Eintrag in History.xml: hier wird der Baum Verlauf neu
-		/// geladen, sobald er im Build ist (XMLHistory.LoadHistoryFiles).
+		/// Nach dem Löschen steht ein neuer Eintrag in History.xml: der Baum Verlauf wird neu geladen.
 		/// </summary>
 		private void cRegCleaner_HistoryDataSetChange(object sender, EventArgs e)
 		{
+			LoadHistoryTree();
+		}
+		#endregion
+
+		#region --- Verlauf ---
+		/// <summary>
+		/// Der zuletzt gelesene Verlauf; die Schlüssel der Blätter sind Stellen in seiner Liste.
+		/// </summary>
+		private XMLHistory xmlHistory = new XMLHistory();
+
+		/// <summary>
+		/// Lädt den Baum Verlauf aus History.xml im Verlaufsordner, aufgeklappt.
+		/// </summary>
+		private void LoadHistoryTree()
+		{
+			tvVerlauf.BeginUpdate();
+			xmlHistory.LoadHistoryFiles(MyVars.HistoryPfad, tvVerlauf);
+			tvVerlauf.ExpandAll();
+			tvVerlauf.EndUpdate();
 		}
 		#endregion
 
