@@ -492,10 +492,10 @@ namespace ZALLERIA
 			// Without History.xml nothing is removed, saved or signalled.
 			if (File.Exists(MyTools.CheckPfadBackslash(MyVars.HistoryPfad)+"History.xml"))
 			{
-				// Only the first entry's backup file is checked, and only under RSWClean.
+				// Only the first entry's backup file is checked, in the folder the undo reads it from.
 				if ((historyData.EntryDataList.Count > 0) && (historyData.EntryDataList[0].XMLFile.Length != 0))
 				{
-					string xmlFile = Path.Combine(MyVars.HistoryPfad, "RSWClean");
+					string xmlFile = Path.Combine(MyVars.HistoryPfad, historyData.EntryDataList[0].XMLFile.ToUpper().StartsWith("CL_") ? "RSWClean" : "RSWhlxml");
 					xmlFile = Path.Combine(xmlFile, historyData.EntryDataList[0].XMLFile);
 					if (File.Exists(xmlFile))
 					{
