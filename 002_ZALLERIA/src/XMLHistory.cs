@@ -95,11 +95,13 @@ namespace ZALLERIA
                 }
             }
             // When no file or no entries were read, tnFolder is still the detached node, so a zero
-            // child count covers that case too.
+            // child count covers that case too. A root added above without entries is taken out
+            // first, so it is not there twice.
             if (tnFolder == null || tnFolder.Nodes.Count == 0)
             {
                 
-                tnFolder = tv.Nodes.Add("History", "Verlauf - Tipp Einstellungen");
+                tnFolder.Remove();
+                tnFolder = tv.Nodes.Insert(0, "History", "Verlauf - Tipp Einstellungen");
                 tnFolder.Tag = "Tree_History";
 
                 tnNode = tnFolder.Nodes.Add("Tree", Localization.getString("text_TreeNodeEmpty"));
@@ -108,6 +110,7 @@ namespace ZALLERIA
 
             if (tnCleaner == null || tnCleaner.Nodes.Count == 0)
             {
+                tnCleaner.Remove();
                 tnCleaner = tv.Nodes.Add("Cleaner", "Verlauf - Registry Cleaner");
                 tnCleaner.Tag = "Tree_Cleaner";
 
