@@ -1,0 +1,10 @@
+namespace welteMex
+{
+    /// <summary>
+    /// Symbol im Kopf eines frmDialog.
+    /// </summary>
+    public enum VDialogIcon
+    {
+        Question
+    }
+}
