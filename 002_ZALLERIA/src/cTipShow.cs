@@ -557,7 +557,7 @@ namespace ZALLERIA
                                      HistoryData myHisData)
         {
             DateTime now = DateTime.Now;
-            string hlXmlFile = "hl_" + now.ToString("yyyyMMdd-hhmmss") + ".xml";
+            string hlXmlFile = "hl_" + now.ToString("yyyyMMdd-HHmmss") + ".xml";
             string hlXmlPfad = System.IO.Path.Combine(MyVars.HistoryPfad, "RSWhlxml");
 
             RSWXMLWriter xmlWriter = new RSWXMLWriter(hlXmlPfad, hlXmlFile);

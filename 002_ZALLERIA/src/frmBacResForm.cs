@@ -222,9 +222,8 @@ namespace ZALLERIA
                 this.backupData.Date = date;
                 this.backupData.OS = MyVars.OSVersion;
                 // The folder is relative, "<computer>\<timestamp>\", and keeps its trailing
-                // backslash. The format uses hh, the 12-hour clock, so a save at 14:05:09 gets the
-                // time part "020509".
-                this.backupData.Folder = SystemInformation.ComputerName + "\\" + date.ToString("yyyyMMdd-hhmmss") + "\\";
+                // backslash.
+                this.backupData.Folder = SystemInformation.ComputerName + "\\" + date.ToString("yyyyMMdd-HHmmss") + "\\";
                 path = Path.Combine(sBackupPfad, this.backupData.Folder);
                 if (!Directory.Exists(path))
                 {
