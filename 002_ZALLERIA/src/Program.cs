@@ -6,6 +6,8 @@ using System.Xml.Serialization;
 using log4net;
 using log4net.Appender;
 using log4net.Layout;
+using rswDatabase;
+using sybeTo;
 using welteMex;
 
 namespace ZALLERIA
@@ -35,6 +37,20 @@ namespace ZALLERIA
         {
             get { return Path.Combine(DataFolder, "Registrierung.xml"); }
         }
+
+        /// <summary>
+        /// Die Tipp-Datenbank, ausgeliefert neben RSW.exe.
+        /// </summary>
+        public static string TipDBFile
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tipps.xml"); }
+        }
+
+        /// <summary>
+        /// Die geöffnete Tipp-Datenbank (null, wenn sie nicht gelesen werden konnte). Gehört nach
+        /// rswTippDB.oDB_Status, sobald rswTippDB im Build ist.
+        /// </summary>
+        public static RSWDatabase TipDB;
 
         [STAThread]
         public static void Main()
@@ -74,9 +90,13 @@ namespace ZALLERIA
             // 5. Betriebssystem
             MyVars.OSNummer = GetOSNummer(Environment.OSVersion);
             MyVars.OSVersion = MyVars.OSNummer > 0 ? new BSSysteme().Description(MyVars.OSNummer) : Environment.OSVersion.VersionString;
+            MyVars.UserSid = SIDTranslator.GetSid(Environment.UserName);
 
             // 6. Lizenzdaten
             MyVars.RegSet = new rswencryption().LoadRegFile(RegFile);
+
+            // 7. Tipp-Datenbank
+            LoadTipDB();
 
             MyVars.log.Info("RSW gestartet");
         }
@@ -136,6 +156,24 @@ namespace ZALLERIA
             using (StreamWriter writer = new StreamWriter(SettingsFile))
             {
                 serializer.Serialize(writer, new SetMyVars());
+            }
+        }
+        #endregion
+
+        #region --- Tipp-Datenbank ---
+        /// <summary>
+        /// Liest die Tipp-Datenbank aus TipDBFile; bei einem Fehler bleibt TipDB null.
+        /// </summary>
+        public static void LoadTipDB()
+        {
+            TipDB = null;
+            try
+            {
+                TipDB = RSWDatabase.Load(TipDBFile);
+            }
+            catch (Exception ex)
+            {
+                MyTools.HandleException("Fehler beim Einlesen der Tipp-Datenbank: " + TipDBFile, ex);
             }
         }
         #endregion
