@@ -108,6 +108,19 @@ namespace ZALLERIA
 			this.mnuCleanerLoeschen.Click += new System.EventHandler(this.mnuCleanerLoeschen_Click);
 			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.cRegCleaner_FormClosing);
 			// 
+			// mnuSicherung
+			// 
+			this.mnuSicherung = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnuNeueSicherung = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuStrip1.Items.Add(this.mnuSicherung);
+			this.mnuSicherung.DropDownItems.Add(this.mnuNeueSicherung);
+			this.mnuSicherung.Name = "mnuSicherung";
+			this.mnuSicherung.Text = "&Sicherung";
+			this.mnuNeueSicherung.Name = "mnuNeueSicherung";
+			this.mnuNeueSicherung.Text = "&Neue Sicherung";
+			this.mnuNeueSicherung.Click += new System.EventHandler(this.mnuNeueSicherung_Click);
+			this.Load += new System.EventHandler(this.frmMain_LoadSicherungen);
+			// 
 			// statusStrip1
 			// 
 			this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -185,6 +198,7 @@ namespace ZALLERIA
 			this.tvSicherungen.HideSelection = false;
 			this.tvSicherungen.Name = "tvSicherungen";
 			this.tvSicherungen.TabIndex = 0;
+			this.tvSicherungen.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvSicherungen_AfterSelect);
 			// 
 			// pnlView
 			// 
@@ -232,6 +246,8 @@ namespace ZALLERIA
 		private System.Windows.Forms.ToolStripMenuItem mnuCleanerStart;
 		private System.Windows.Forms.ToolStripMenuItem mnuCleanerStop;
 		private System.Windows.Forms.ToolStripMenuItem mnuCleanerLoeschen;
+		private System.Windows.Forms.ToolStripMenuItem mnuSicherung;
+		private System.Windows.Forms.ToolStripMenuItem mnuNeueSicherung;
 		private System.Windows.Forms.StatusStrip statusStrip1;
 		private System.Windows.Forms.ToolStripStatusLabel stInfoText;
 		private System.Windows.Forms.SplitContainer splitContainer1;

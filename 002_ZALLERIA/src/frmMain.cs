@@ -79,6 +79,69 @@ namespace ZALLERIA
 		}
 		#endregion
 
+		#region --- Sicherungen ---
+		private XMLRestore xmlRestore = new XMLRestore();
+
+		private void frmMain_LoadSicherungen(object sender, EventArgs e)
+		{
+			LoadBackupTree();
+		}
+
+		private void LoadBackupTree()
+		{
+			xmlRestore.LoadBackupFiles(MyVars.BackupPfad, tvSicherungen);
+			tvSicherungen.ExpandAll();
+		}
+
+		private void mnuNeueSicherung_Click(object sender, EventArgs e)
+		{
+			ShowBackupRestore(new cBackupRestore(true));
+		}
+
+		/// <summary>
+		/// Ein Blatt (Schlüssel = Index in der Liste) zeigt seinen Sicherungssatz zum Wiederherstellen.
+		/// </summary>
+		private void tvSicherungen_AfterSelect(object sender, TreeViewEventArgs e)
+		{
+			int i;
+			if ("Restore".Equals(e.Node.Tag) && int.TryParse(e.Node.Name, out i))
+			{
+				ShowBackupRestore(new cBackupRestore(false, xmlRestore.myBackupSet.BackupDataListe[i]));
+			}
+		}
+
+		private void ShowBackupRestore(cBackupRestore view)
+		{
+			view.Owner = this;
+			view.BackupDataSetChange += new EventHandler<EventArgs>(cBackupRestore_BackupDataSetChange);
+			view.SetSatusBar += new EventHandler<cBackupRestore.MyEventArgs>(cBackupRestore_SetSatusBar);
+			ShowView(view);
+		}
+
+		/// <summary>
+		/// Nach einer Sicherung kommt das Ereignis aus deren Thread, nach dem Löschen aus dem UI-Thread.
+		/// Der Baum wird neu geladen; die Ansicht des geänderten Satzes gilt nicht mehr und geht.
+		/// </summary>
+		private void cBackupRestore_BackupDataSetChange(object sender, EventArgs e)
+		{
+			if (this.InvokeRequired)
+			{
+				this.BeginInvoke(new EventHandler<EventArgs>(cBackupRestore_BackupDataSetChange), sender, e);
+				return;
+			}
+			LoadBackupTree();
+			if (pnlView.Controls.Contains((Control)sender))
+			{
+				ShowView(null);
+			}
+		}
+
+		private void cBackupRestore_SetSatusBar(object sender, cBackupRestore.MyEventArgs e)
+		{
+			SetInfoText(e.Message);
+		}
+		#endregion
+
 		#region --- Befehle ---
 		private void mnuBeenden_Click(object sender, EventArgs e)
 		{
