@@ -116,6 +116,12 @@ namespace ZALLERIA
 			view.BackupDataSetChange += new EventHandler<EventArgs>(cBackupRestore_BackupDataSetChange);
 			view.SetSatusBar += new EventHandler<cBackupRestore.MyEventArgs>(cBackupRestore_SetSatusBar);
 			ShowView(view);
+			// Mono legt die Spalten des Rasters beim Anzeigen neu an: die Überschriften wieder aus den Texten.
+			foreach (DataGridViewColumn column in ((DataGridView)view.Controls["dgvData"]).Columns)
+			{
+				column.HeaderText = Localization.getString("cBackupRestore_" + column.DataPropertyName);
+				column.ToolTipText = Localization.getString("cBackupRestore_TT_" + column.DataPropertyName);
+			}
 		}
 
 		/// <summary>
