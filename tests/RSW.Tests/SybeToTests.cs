@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -69,7 +70,9 @@ namespace RSW.Tests
                 Write(reg, tree + @"\a", "d", "7", 4);
 
                 string folder = TestFolders.NewDataFolder();
-                reg.KeyData = new KeyData { KeyPfad = @"\REGISTRY\MACHINE\" + tree };
+                // As cBackupRestore lists a hivelist value.
+                reg.KeyData = reg.GetBackupKeyInfo(@"\REGISTRY\MACHINE\" + tree, @"\Device\HarddiskVolume1\RSW\Hive");
+                Assert.Equal(@"C:\RSW\Hive", reg.KeyData.FilePfad);
                 reg.BackupPfad = Path.Combine(folder, "1");
                 Assert.True(reg.BackupKey());
                 Assert.Equal(new FileInfo(Path.Combine(folder, "1", "Hive")).Length, reg.KeyData.NewSize);
@@ -90,6 +93,14 @@ namespace RSW.Tests
             {
                 Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\RSWTest\SybeTo", false);
             }
+        }
+
+        [Fact]
+        public void UserHiveGetsTheNameOfItsSid()
+        {
+            string sid = SIDTranslator.GetSid(Environment.UserName);
+            KeyData data = new SybeTo().GetBackupKeyInfo(@"\REGISTRY\USER\" + sid + "_Classes", @"\Device\HarddiskVolume1\RSW\UsrClass.dat");
+            Assert.Equal(SIDTranslator.GetName(sid), data.UserName);
         }
 
         [Fact]
