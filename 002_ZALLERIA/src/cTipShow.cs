@@ -363,8 +363,8 @@ namespace ZALLERIA
 
                             // History hinzufügen
                             EntryHisData myEntry = new EntryHisData();
-                            // Pfad is the per-status Pfad that was written above, with [SID] and
-                            // [Version] replaced.
+                            // Pfad is the per-status Pfad that was written above ([SID] and
+                            // [Version] replaced).
                             myEntry.ValueTyp = dbTip.TipData[i].ValueTyp;
                             myEntry.Pfad = dbTip.TipData[i].TipStatus[item.Key].Pfad;
                             if (deleteTip)
