@@ -47,10 +47,9 @@ namespace ZALLERIA
         }
 
         /// <summary>
-        /// Die geöffnete Tipp-Datenbank (null, wenn sie nicht gelesen werden konnte). Gehört nach
-        /// rswTippDB.oDB_Status, sobald rswTippDB im Build ist.
+        /// Die geöffnete Tipp-Datenbank (bDBLoad false, wenn sie nicht gelesen werden konnte).
         /// </summary>
-        public static RSWDatabase TipDB;
+        public static rswTippDB.oDB_Status DBStatus;
 
         [STAThread]
         public static void Main()
@@ -162,14 +161,17 @@ namespace ZALLERIA
 
         #region --- Tipp-Datenbank ---
         /// <summary>
-        /// Liest die Tipp-Datenbank aus TipDBFile; bei einem Fehler bleibt TipDB null.
+        /// Liest die Tipp-Datenbank aus TipDBFile; bei einem Fehler bleibt bDBLoad false.
         /// </summary>
         public static void LoadTipDB()
         {
-            TipDB = null;
+            DBStatus = new rswTippDB.oDB_Status();
+            DBStatus.sDBName = Path.GetFileName(TipDBFile);
+            DBStatus.sDBPfad = Path.GetDirectoryName(TipDBFile);
             try
             {
-                TipDB = RSWDatabase.Load(TipDBFile);
+                DBStatus.db = RSWDatabase.Load(TipDBFile);
+                DBStatus.bDBLoad = true;
             }
             catch (Exception ex)
             {

@@ -26,9 +26,9 @@ namespace ZALLERIA
 		{
 			tvTipps.BeginUpdate();
 			tvTipps.Nodes.Clear();
-			if (Program.TipDB != null)
+			if (Program.DBStatus.bDBLoad)
 			{
-				foreach (DB_Tip tip in Program.TipDB.Tips.OrderBy(t => t.GroupName).ThenBy(t => t.Header))
+				foreach (DB_Tip tip in Program.DBStatus.db.Tips.OrderBy(t => t.GroupName).ThenBy(t => t.Header))
 				{
 					TreeNode group = tvTipps.Nodes[tip.GroupName];
 					if (group == null)

@@ -14,8 +14,8 @@ namespace RSW.Tests
         {
             TestFolders.NewDataFolder();
             Program.Start();
-            Assert.NotNull(Program.TipDB);
-            return Program.TipDB;
+            Assert.True(Program.DBStatus.bDBLoad);
+            return Program.DBStatus.db;
         }
 
         [Fact]
@@ -52,7 +52,7 @@ namespace RSW.Tests
             foreach (string entry in new[] { "[RSW:KEYNAME]", "[RSW:COUNTER]" })
                 Assert.Contains(rows, r => r.InputTyp == 8 && r.ValueName == "[RSW:VALUELIST]" && r.Entry == entry);
 
-            DB_Tip version = Program.TipDB.Tips.Single(t => t.CheckVersion);
+            DB_Tip version = Program.DBStatus.db.Tips.Single(t => t.CheckVersion);
             Assert.Equal(version.ReplaceVersion.Split('#').Length, version.DescriptionVersion.Split('#').Length);
             Assert.Contains("[Version]", version.TipData[0].Pfad);
         }
