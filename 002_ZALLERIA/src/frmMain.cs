@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using rswDatabase;
@@ -15,6 +16,7 @@ namespace ZALLERIA
 		{
 			InitializeComponent();
 			LoadTipTree();
+			SetupTipCommands();
 		}
 
 		#region --- Tipps ---
@@ -40,6 +42,81 @@ namespace ZALLERIA
 				}
 			}
 			tvTipps.EndUpdate();
+		}
+		#endregion
+
+		#region --- Tipp anzeigen ---
+		private ToolStripMenuItem mnuTipp;
+		private ToolStripMenuItem mnuUebernehmen;
+		private ToolStripMenuItem mnuEntfernen;
+
+		/// <summary>
+		/// Die in diesem Lauf gezeigten Tipps nach TipID (für den REG- und ADM-Export).
+		/// </summary>
+		private Dictionary<long, cTipShow> shownTips = new Dictionary<long, cTipShow>();
+
+		/// <summary>
+		/// Die Befehle Übernehmen und Tipp-Einstellungen entfernen; sie gelten, solange ein Tipp gezeigt wird.
+		/// </summary>
+		private void SetupTipCommands()
+		{
+			mnuUebernehmen = new ToolStripMenuItem("&Übernehmen", null, mnuUebernehmen_Click);
+			mnuEntfernen = new ToolStripMenuItem("Tipp-Einstellungen &entfernen", null, mnuEntfernen_Click);
+			mnuTipp = new ToolStripMenuItem("&Tipp", null, mnuUebernehmen, mnuEntfernen);
+			menuStrip1.Items.Insert(1, mnuTipp);
+			tvTipps.AfterSelect += new TreeViewEventHandler(tvTipps_AfterSelect);
+			pnlView.ControlAdded += delegate { SetTipCommands(); };
+			pnlView.ControlRemoved += delegate { SetTipCommands(); };
+			SetTipCommands();
+		}
+
+		/// <summary>
+		/// Der gezeigte Tipp, oder null, wenn die Ansicht etwas anderes zeigt.
+		/// </summary>
+		private cTipShow ActiveTip
+		{
+			get { return pnlView.Controls.Count > 0 ? pnlView.Controls[0] as cTipShow : null; }
+		}
+
+		private void SetTipCommands()
+		{
+			mnuUebernehmen.Enabled = ActiveTip != null;
+			mnuEntfernen.Enabled = ActiveTip != null;
+		}
+
+		private void tvTipps_AfterSelect(object sender, TreeViewEventArgs e)
+		{
+			DB_Tip tip = e.Node.Tag as DB_Tip;
+			if (tip == null || ActiveTip != null && ActiveTip.DBTip == tip)
+			{
+				return;
+			}
+			cTipShow tipShow = new cTipShow(tip);
+			tipShow.HistoryDataSetChange += new EventHandler<EventArgs>(tipShow_HistoryDataSetChange);
+			shownTips[tip.TipID] = tipShow;
+			ShowView(tipShow);
+		}
+
+		private void mnuUebernehmen_Click(object sender, EventArgs e)
+		{
+			ActiveTip.UpdateChanges(false, true);
+		}
+
+		private void mnuEntfernen_Click(object sender, EventArgs e)
+		{
+			ActiveTip.UpdateChanges(true, true);
+		}
+
+		private void tipShow_HistoryDataSetChange(object sender, EventArgs e)
+		{
+			ReloadHistoryTree();
+		}
+
+		/// <summary>
+		/// Lädt den Baum Verlauf neu; bei jeder Änderung des Verlaufs gerufen.
+		/// </summary>
+		private void ReloadHistoryTree()
+		{
 		}
 		#endregion
 

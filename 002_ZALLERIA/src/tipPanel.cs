@@ -43,7 +43,7 @@ namespace ZALLERIA
         {
             set
             {
-                panel.Visible = value;
+                panel.Collapsed = !value;
             }
         } 
         #endregion
