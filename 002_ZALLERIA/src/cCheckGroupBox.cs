@@ -11,7 +11,7 @@ namespace ZALLERIA
     {
         /// <summary>
         /// Set only while CheckGroup_CheckedChanged runs UpdateCheckBoxes. A nested
-        /// CheckStateChanged then still updates isActive but skips the layout pass and the
+        /// checkBox1.CheckedChanged then still updates isActive but skips the layout pass and the
         /// CheckedChanged event.
         /// </summary>
         bool isProcessingCheck = false;
@@ -26,7 +26,7 @@ namespace ZALLERIA
             // Hooked after InitializeComponent, so checkBox1 and groupBox1 never pass through this
             // handler. Only controls added later get the click hook and BringToFront.
             this.ControlAdded += new ControlEventHandler(CheckGroupBox_ControlAdded);
-            this.checkBox1.CheckStateChanged += new EventHandler(CheckGroup_CheckedChanged);
+            this.checkBox1.CheckedChanged += new EventHandler(CheckGroup_CheckedChanged);
             this.checkBox1.AutoEllipsis = true;
             this.checkBox1.AutoSize = false;
 
@@ -52,7 +52,7 @@ namespace ZALLERIA
             {
                 return this.checkBox1.Checked;
             }
-            // Assigning here raises CheckStateChanged, which updates isActive and fires
+            // Assigning here raises checkBox1.CheckedChanged, which updates isActive and fires
             // CheckedChanged.
             set { this.checkBox1.Checked = value; }
         }
@@ -240,7 +240,7 @@ namespace ZALLERIA
             if (!isActive)
             {
                 isActive = true;
-                // Raises CheckStateChanged, so subscribers also get CheckedChanged for activations
+                // Raises checkBox1.CheckedChanged, so subscribers also get CheckedChanged for activations
                 // by click.
                 checkBox1.Checked = true;
                 UpdateCheckBoxes(); // don't forget to update the layout of child controls

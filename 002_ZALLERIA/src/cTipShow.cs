@@ -363,10 +363,10 @@ namespace ZALLERIA
 
                             // History hinzufügen
                             EntryHisData myEntry = new EntryHisData();
-                            // Pfad is taken from the tip data row, not from the per-status Pfad
-                            // that was written above.
+                            // Pfad is the per-status Pfad that was written above ([SID] and
+                            // [Version] replaced).
                             myEntry.ValueTyp = dbTip.TipData[i].ValueTyp;
-                            myEntry.Pfad = dbTip.TipData[i].Pfad;
+                            myEntry.Pfad = dbTip.TipData[i].TipStatus[item.Key].Pfad;
                             if (deleteTip)
                             {
                                 // An empty ValueName means the key itself was removed, which is

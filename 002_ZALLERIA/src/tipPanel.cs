@@ -800,6 +800,7 @@ namespace ZALLERIA
                                 newValueName.ValueName = "";
                                 newValueName.DatenTyp = (long)Registry_ValueKind.String;
                                 newValueName.ValueData = iShowEntry[i];
+                                newValueName.KeyExist = false;
 
                                 newKeyName.addValueList(newValueName);
                                 tipData.TipStatus[(int)panel.Tag].addKeyList(newKeyName);
@@ -1564,6 +1565,7 @@ namespace ZALLERIA
                         , "Eintrag löschen", MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
                         delValue.IsDelete = true;
+                        delValue.IsChange = true;
                         // The status cell is column 2 when the list shows name and data, and
                         // column 1 when it shows data only, matching how the rows were built.
                         if (lvRegListBox.Columns.Count > 2)
