@@ -159,10 +159,11 @@ namespace Divelements.Navisight
 
         protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
         {
-            // Eingeklappt gilt eine neue Höhe erst beim Ausklappen.
-            if (collapsed && (specified & BoundsSpecified.Height) != 0)
+            // Eingeklappt gilt eine neue Höhe erst beim Ausklappen; auch das Layout (ohne Angabe) klappt nicht auf.
+            if (collapsed)
             {
-                expandedHeight = height;
+                if ((specified & BoundsSpecified.Height) != 0)
+                    expandedHeight = height;
                 height = KopfHoehe;
             }
             base.SetBoundsCore(x, y, width, height, specified);
