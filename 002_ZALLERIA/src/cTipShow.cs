@@ -281,11 +281,14 @@ namespace ZALLERIA
                                     && long.TryParse(dbTip.TipData[i].Entry, out einheit))
                                 {
                                     // A value with a unit is stored scaled. NewValue "5" with
-                                    // Entry "60" becomes "300". NewValue is overwritten in place,
-                                    // so the history below records the scaled number. If either
+                                    // Entry "60" becomes "300". NewValue and OldValue (shown divided
+                                    // by Entry) are overwritten in place, so the history below records
+                                    // the scaled numbers. If either
                                     // text does not parse as a long, for example because it has a
                                     // decimal separator, the value is left as it is.
                                     dbTip.TipData[i].TipStatus[item.Key].NewValue = Convert.ToString(wert * einheit);
+                                    if (long.TryParse(dbTip.TipData[i].TipStatus[item.Key].OldValue, out wert))
+                                        dbTip.TipData[i].TipStatus[item.Key].OldValue = Convert.ToString(wert * einheit);
                                 }
                             }
                             // For list types the deleteTip flag is not used. What happens depends
