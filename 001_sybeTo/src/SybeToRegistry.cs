@@ -144,7 +144,7 @@ namespace sybeTo
 			try
 				{
 				using (RegistryKey key = RootRegistryKey.OpenSubKey(SubKey))
-					return key != null && (ValueKey.Length == 0 || key.GetValue(ValueKey) != null);
+					return key != null && (ValueKey.Length == 0 || key.GetValue(ValueKey, null, RegistryValueOptions.DoNotExpandEnvironmentNames) != null);
 				}
 			catch (Exception ex) when (NoRights(ex))
 				{
@@ -208,7 +208,7 @@ namespace sybeTo
 			{
 			using (RegistryKey key = RootRegistryKey.OpenSubKey(SubKey))
 				{
-				if (key == null || key.GetValue(ValueKey) == null)
+				if (key == null || key.GetValue(ValueKey, null, RegistryValueOptions.DoNotExpandEnvironmentNames) == null)
 					return 0;
 				return (long)key.GetValueKind(ValueKey);
 				}
