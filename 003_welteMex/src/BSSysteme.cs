@@ -13,6 +13,7 @@ namespace welteMex
         [FlagsAttribute]
         public enum BSOptions
         {
+            Allgemein = 0,
             BS_95 = 1,
             BS_98 = 2,
             BS_ME = 4,
