@@ -541,11 +541,11 @@ namespace ZALLERIA
                 BSSysteme x = new BSSysteme();
                 sw.WriteLine(string.Format("{0}SUPPORTED !!SUPPORTED_OS_{1}", space.ToString(), (int)bs));
                 StringBuilder sbSystems = new StringBuilder(string.Empty);
-                // The system list is built from every enum flag contained in the value. A
-                // zero-valued member would always match here.
+                // The system list is built from every enum flag contained in the value. The
+                // zero-valued member Allgemein would always match here, so it is left out.
                 foreach (BSSysteme.BSOptions bSOption in Enum.GetValues(typeof(BSSysteme.BSOptions)))
                 {
-                    if ((bs & bSOption) == bSOption)
+                    if (bSOption != BSSysteme.BSOptions.Allgemein && (bs & bSOption) == bSOption)
                     {
                         if (sbSystems.Length > 0)
                         {

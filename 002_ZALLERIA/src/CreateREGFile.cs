@@ -74,7 +74,7 @@ namespace ZALLERIA
             }
             
             // Overwrites any existing file with that name.
-            sw = new StreamWriter(regFileName);
+            sw = new StreamWriter(regFileName, false, Encoding.Unicode);
 
             // regedit requires this header as the first line.
             sw.WriteLine("Windows Registry Editor Version 5.00");
@@ -229,17 +229,16 @@ namespace ZALLERIA
                         case 4:
                         case 5:
                             // Uses the raw value, not the escaped copy. An empty value becomes
-                            // dword:0.
+                            // dword:00000000.
                             if (sKeyValue.Length == 0)
                             {
-                                sKeyValue = "0";
+                                sKeyValue = "00000000";
                             }
                             else
                             {
-                                // The x format has no effect on a string argument. The stored text
-                                // is written unchanged and must already be the hex digits regedit
-                                // expects.
-                                sKeyValue = string.Format("{0:x}", sKeyValue);
+                                // The stored text is decimal (as RegTool reads and writes it);
+                                // regedit expects eight hex digits.
+                                sKeyValue = string.Format("{0:x8}", Convert.ToInt32(sKeyValue));
                             }
                             sbFileValue.Append("dword:");
                             sbFileValue.Append(sKeyValue);
@@ -282,8 +281,8 @@ namespace ZALLERIA
         #endregion
         #region --- ConvertStringToHex ---
         /// <summary>
-        /// Writes each character as two comma-separated hex bytes, its code followed by 00, then a
-        /// closing 00,00. For example, "AB" gives 41,00,42,00,00,00.
+        /// Writes each character as its two UTF-16LE bytes, comma-separated, then a closing 00,00
+        /// (type 7 closes the list with one more). For example, "AB" gives 41,00,42,00,00,00.
         /// </summary>
         public void ConvertStringToHex(StreamWriter sw, String asciiString, Int64 lKeyType)
         {
@@ -293,7 +292,8 @@ namespace ZALLERIA
             int iPosStart;
             int iPosEnd, iPointer;
 
-            foreach (char c in asciiString)
+            // Binary data (type 3) is already hex bytes, "0A FF", and is written as they are.
+            foreach (char c in (lKeyType == 3 ? "" : asciiString))
             {
                 // For type 7 each line feed becomes 00,00, separating the strings of the list.
                 if (c == '\n' && lKeyType == 7)
@@ -302,10 +302,10 @@ namespace ZALLERIA
                 }
                 else
                 {
-                    sb.Append(Convert.ToInt32(c).ToString("x") + ",00,");
+                    sb.Append(((int)c & 0xFF).ToString("x2") + "," + ((int)c >> 8).ToString("x2") + ",");
                 }
             }
-            sb.Append("00,00");
+            sb.Append(lKeyType == 3 ? asciiString.Replace(' ', ',') : lKeyType == 7 ? "00,00,00,00" : "00,00");
 
             // Longer data is wrapped into 60-character pieces. With two-digit bytes that is 20
             // "xx," groups, so each break falls right after a comma. Every piece except the last

@@ -70,6 +70,10 @@ namespace ZALLERIA
                             tlData.ValueName = dbTip.TipData[i].ValueName;
                             tlData.ValueTyp = dbTip.TipData[i].ValueTyp;
                             tlData.NewValue = dbTip.TipData[i].TipStatus[item.Key].NewValue;
+                            // A value with a unit is shown divided by Entry: stored as UpdateChanges writes it.
+                            long wert, einheit;
+                            if (dbTip.TipData[i].InputTyp == 3 && long.TryParse(tlData.NewValue, out wert) && long.TryParse(dbTip.TipData[i].Entry, out einheit))
+                                tlData.NewValue = Convert.ToString(wert * einheit);
                             tlData.KeyExist = dbTip.TipData[i].TipStatus[item.Key].KeyExist;
                             tREG.TipListData.Add(tlData);
                         }
