@@ -121,6 +121,21 @@ namespace ZALLERIA
 			this.mnuNeueSicherung.Click += new System.EventHandler(this.mnuNeueSicherung_Click);
 			this.Load += new System.EventHandler(this.frmMain_LoadSicherungen);
 			// 
+			// mnuREGExport, mnuADMExport
+			// 
+			this.mnuREGExport = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnuADMExport = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnuDatei.DropDownItems.Insert(0, this.mnuREGExport);
+			this.mnuDatei.DropDownItems.Insert(1, this.mnuADMExport);
+			this.mnuDatei.DropDownItems.Insert(2, new System.Windows.Forms.ToolStripSeparator());
+			this.mnuDatei.DropDownOpening += new System.EventHandler(this.mnuDatei_DropDownOpening);
+			this.mnuREGExport.Name = "mnuREGExport";
+			this.mnuREGExport.Text = "&REG-Datei exportieren...";
+			this.mnuREGExport.Click += new System.EventHandler(this.mnuREGExport_Click);
+			this.mnuADMExport.Name = "mnuADMExport";
+			this.mnuADMExport.Text = "&ADM-Datei exportieren...";
+			this.mnuADMExport.Click += new System.EventHandler(this.mnuADMExport_Click);
+			// 
 			// statusStrip1
 			// 
 			this.statusStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
@@ -248,6 +263,8 @@ namespace ZALLERIA
 		private System.Windows.Forms.ToolStripMenuItem mnuCleanerLoeschen;
 		private System.Windows.Forms.ToolStripMenuItem mnuSicherung;
 		private System.Windows.Forms.ToolStripMenuItem mnuNeueSicherung;
+		private System.Windows.Forms.ToolStripMenuItem mnuREGExport;
+		private System.Windows.Forms.ToolStripMenuItem mnuADMExport;
 		private System.Windows.Forms.StatusStrip statusStrip1;
 		private System.Windows.Forms.ToolStripStatusLabel stInfoText;
 		private System.Windows.Forms.SplitContainer splitContainer1;

@@ -353,6 +353,48 @@ namespace ZALLERIA
 		}
 		#endregion
 
+		#region --- Export ---
+		/// <summary>
+		/// Die Export-Befehle gelten, sobald in diesem Lauf ein Tipp gezeigt wurde.
+		/// </summary>
+		private void mnuDatei_DropDownOpening(object sender, EventArgs e)
+		{
+			mnuREGExport.Enabled = mnuADMExport.Enabled = shownTips.Count > 0;
+		}
+
+		/// <summary>
+		/// REG-Datei exportieren: die aktiven Einträge der in diesem Lauf gezeigten Tipps nach TipID;
+		/// ein Tipp ohne aktive Einträge (TipListREG null) fehlt. CreateREGFile fragt nach der Datei.
+		/// </summary>
+		private void mnuREGExport_Click(object sender, EventArgs e)
+		{
+			Dictionary<long, Tip_ListREG> tipCol = new Dictionary<long, Tip_ListREG>();
+			foreach (KeyValuePair<long, cTipShow> item in shownTips)
+			{
+				Tip_ListREG tipREG = item.Value.TipListREG;
+				if (tipREG != null)
+				{
+					tipCol.Add(item.Key, tipREG);
+				}
+			}
+			new CreateREGFile("RSW-Tipps").SaveRegFile(tipCol);
+		}
+
+		/// <summary>
+		/// ADM-Datei exportieren: alle Zeilen der in diesem Lauf gezeigten Tipps nach TipID.
+		/// CreateADMFile zeigt ohne Registrierung zuerst frmLicense, dann fragt es nach der Datei.
+		/// </summary>
+		private void mnuADMExport_Click(object sender, EventArgs e)
+		{
+			Dictionary<long, TipList_ADM> tipCol = new Dictionary<long, TipList_ADM>();
+			foreach (KeyValuePair<long, cTipShow> item in shownTips)
+			{
+				tipCol.Add(item.Key, item.Value.TipListADM);
+			}
+			new CreateADMFile("RSW-Tipps").SaveADMFile(tipCol);
+		}
+		#endregion
+
 		#region --- Optionen ---
 		private void mnuOptionen_Click(object sender, EventArgs e)
 		{
