@@ -372,12 +372,15 @@ namespace ZALLERIA
                                 sw.WriteLine(string.Format("{0}VALUENAME \"{1}\"", space.ToString(), dbtip.TipListData[i].ValueName));
 
                                 // Only type 2 reaches this in this case, so text fields are
-                                // REQUIRED and EXPANDABLETEXT, while path fields (type 6) are
-                                // neither. EXPANDABLETEXT is guarded for template version 2 and
-                                // later.
+                                // REQUIRED, while path fields (type 6) are not. EXPANDABLETEXT
+                                // (a REG_EXPAND_SZ value) follows the row's value type 2 and is
+                                // guarded for template version 2 and later.
                                 if (dbtip.TipListData[i].InputTyp == 2 | dbtip.TipListData[i].InputTyp == 7)
                                 {
                                     sw.WriteLine(string.Format("{0}REQUIRED", space.ToString()));
+                                }
+                                if (dbtip.TipListData[i].ValueTyp == 2)
+                                {
                                     sw.WriteLine(string.Format("{0}#if VERSION >= 2", space.ToString()));
                                     space.Append("   ");
                                     sw.WriteLine(string.Format("{0}EXPANDABLETEXT", space.ToString()));

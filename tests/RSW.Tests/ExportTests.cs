@@ -45,16 +45,22 @@ namespace RSW.Tests
                 k.SetValue("Minuten", 1200, RegistryValueKind.DWord);
             }
             using (RegistryKey k = Registry.CurrentUser.CreateSubKey(Pfad + @"\B"))
+            {
                 k.SetValue("Maske", new byte[] { 0x0A, 0xFF, 0x10 }, RegistryValueKind.Binary);
+                k.SetValue("Pfad", "%A%€", RegistryValueKind.ExpandString);
+                k.SetValue("Liste", new[] { "a", "b" }, RegistryValueKind.MultiString);
+            }
             DB_TipData minuten = Row("Minuten", DB_RegValueTyps.REG_DWORD, 3);
             minuten.Min = "1";
             minuten.Max = "120";
             minuten.Entry = "60";
             DB_TipData maske = Row("Maske", DB_RegValueTyps.REG_BINARY, 2);
-            maske.Pfad += @"\B";
+            DB_TipData pfad = Row("Pfad", DB_RegValueTyps.REG_EXPAND_SZ, 2);
+            DB_TipData liste = Row("Liste", DB_RegValueTyps.REG_MULTI_SZ, 15);
+            maske.Pfad = pfad.Pfad = liste.Pfad = Pfad + @"\B";
             // The third tip has no value in the registry, so no active row: it is left out.
             ShowTips(Tip(9101, "Export A", Row("Name", DB_RegValueTyps.REG_SZ, 2), minuten),
-                     Tip(9102, "Export B", maske), Tip(9103, "Export C", Row("Fehlt", DB_RegValueTyps.REG_SZ, 2)));
+                     Tip(9102, "Export B", maske, pfad, liste), Tip(9103, "Export C", Row("Fehlt", DB_RegValueTyps.REG_SZ, 2)));
 
             string file = Path.Combine(folder, "tipps.reg");
             List<Type> dialogs = Export("mnuREGExport", DialogResult.None, file);
@@ -68,7 +74,8 @@ namespace RSW.Tests
                 "; ------ Anfang ------\r\n\r\n; [9101] - Export A\r\n" + h + "]\r\n" +
                 "\"Name\"=\"C:\\\\Ordner \\\"Größe\\\"\"\r\n\"Minuten\"=dword:000004b0\r\n\r\n; ------ Ende  ------\r\n" +
                 "; ------ Anfang ------\r\n\r\n; [9102] - Export B\r\n\r\n" + h + "\\B]\r\n" +
-                "\"Maske\"=hex:0A,FF,10\r\n\r\n; ------ Ende  ------\r\n",
+                "\"Maske\"=hex:0A,FF,10\r\n\"Pfad\"=hex(2):25,00,41,00,25,00,ac,20,00,00\r\n" +
+                "\"Liste\"=hex(7):61,00,00,00,62,00,00,00,00,00\r\n\r\n; ------ Ende  ------\r\n",
                 File.ReadAllText(file).Replace(Environment.NewLine, "\r\n"));
             Assert.Equal(Encoding.Unicode.GetPreamble(), File.ReadAllBytes(file).Take(2));
         }
@@ -81,7 +88,7 @@ namespace RSW.Tests
             DB_TipData aus = Row("Aus", DB_RegValueTyps.REG_DWORD, 1);
             aus.Min = "[RSW:delword]";
             aus.Max = "1";
-            DB_Tip nt = Tip(9202, "Nur NT", Row("Text", DB_RegValueTyps.REG_SZ, 2));
+            DB_Tip nt = Tip(9202, "Nur NT", Row("Text", DB_RegValueTyps.REG_SZ, 2), Row("Ordner", DB_RegValueTyps.REG_EXPAND_SZ, 6));
             nt.SystemNamen.Add("BS_NT");
             ShowTips(Tip(9201, "Schalter", aus), nt);
 
@@ -99,6 +106,10 @@ namespace RSW.Tests
             Assert.Contains("VALUENAME \"Aus\"", adm);
             Assert.Contains("ValueON NUMERIC \"1\"", adm);
             Assert.Contains("ValueOFF DELETE", adm);
+            // Expandable text is the REG_EXPAND_SZ row's, not the REG_SZ row's.
+            Func<string, string> part = name => adm.Substring(adm.IndexOf("VALUENAME \"" + name + "\"")).Split(new[] { "END PART" }, StringSplitOptions.None)[0];
+            Assert.Contains("EXPANDABLETEXT", part("Ordner"));
+            Assert.DoesNotContain("EXPANDABLETEXT", part("Text"));
             // A tip without systems is supported by all (Allgemein); the others list only their own.
             Assert.Contains("SUPPORTED_OS_0=\"Systeme: Alle Windows Betriebssysteme\"", adm);
             Assert.Contains("SUPPORTED_OS_8=\"Systeme: Windows NT\"", adm);
