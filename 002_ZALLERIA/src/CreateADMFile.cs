@@ -372,12 +372,15 @@ namespace ZALLERIA
                                 sw.WriteLine(string.Format("{0}VALUENAME \"{1}\"", space.ToString(), dbtip.TipListData[i].ValueName));
 
                                 // Only type 2 reaches this in this case, so text fields are
-                                // REQUIRED and EXPANDABLETEXT, while path fields (type 6) are
-                                // neither. EXPANDABLETEXT is guarded for template version 2 and
-                                // later.
+                                // REQUIRED, while path fields (type 6) are not. EXPANDABLETEXT
+                                // (a REG_EXPAND_SZ value) follows the row's value type 2 and is
+                                // guarded for template version 2 and later.
                                 if (dbtip.TipListData[i].InputTyp == 2 | dbtip.TipListData[i].InputTyp == 7)
                                 {
                                     sw.WriteLine(string.Format("{0}REQUIRED", space.ToString()));
+                                }
+                                if (dbtip.TipListData[i].ValueTyp == 2)
+                                {
                                     sw.WriteLine(string.Format("{0}#if VERSION >= 2", space.ToString()));
                                     space.Append("   ");
                                     sw.WriteLine(string.Format("{0}EXPANDABLETEXT", space.ToString()));
@@ -541,11 +544,11 @@ namespace ZALLERIA
                 BSSysteme x = new BSSysteme();
                 sw.WriteLine(string.Format("{0}SUPPORTED !!SUPPORTED_OS_{1}", space.ToString(), (int)bs));
                 StringBuilder sbSystems = new StringBuilder(string.Empty);
-                // The system list is built from every enum flag contained in the value. A
-                // zero-valued member would always match here.
+                // The system list is built from every enum flag contained in the value. The
+                // zero-valued member Allgemein would always match here, so it is left out.
                 foreach (BSSysteme.BSOptions bSOption in Enum.GetValues(typeof(BSSysteme.BSOptions)))
                 {
-                    if ((bs & bSOption) == bSOption)
+                    if (bSOption != BSSysteme.BSOptions.Allgemein && (bs & bSOption) == bSOption)
                     {
                         if (sbSystems.Length > 0)
                         {
