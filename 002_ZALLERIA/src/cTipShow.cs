@@ -70,6 +70,10 @@ namespace ZALLERIA
                             tlData.ValueName = dbTip.TipData[i].ValueName;
                             tlData.ValueTyp = dbTip.TipData[i].ValueTyp;
                             tlData.NewValue = dbTip.TipData[i].TipStatus[item.Key].NewValue;
+                            // A value with a unit is shown divided by Entry: stored as UpdateChanges writes it.
+                            long wert, einheit;
+                            if (dbTip.TipData[i].InputTyp == 3 && long.TryParse(tlData.NewValue, out wert) && long.TryParse(dbTip.TipData[i].Entry, out einheit))
+                                tlData.NewValue = Convert.ToString(wert * einheit);
                             tlData.KeyExist = dbTip.TipData[i].TipStatus[item.Key].KeyExist;
                             tREG.TipListData.Add(tlData);
                         }
@@ -281,11 +285,14 @@ namespace ZALLERIA
                                     && long.TryParse(dbTip.TipData[i].Entry, out einheit))
                                 {
                                     // A value with a unit is stored scaled. NewValue "5" with
-                                    // Entry "60" becomes "300". NewValue is overwritten in place,
-                                    // so the history below records the scaled number. If either
+                                    // Entry "60" becomes "300". NewValue and OldValue (shown divided
+                                    // by Entry) are overwritten in place, so the history below records
+                                    // the scaled numbers. If either
                                     // text does not parse as a long, for example because it has a
                                     // decimal separator, the value is left as it is.
                                     dbTip.TipData[i].TipStatus[item.Key].NewValue = Convert.ToString(wert * einheit);
+                                    if (long.TryParse(dbTip.TipData[i].TipStatus[item.Key].OldValue, out wert))
+                                        dbTip.TipData[i].TipStatus[item.Key].OldValue = Convert.ToString(wert * einheit);
                                 }
                             }
                             // For list types the deleteTip flag is not used. What happens depends
