@@ -199,6 +199,7 @@ namespace ZALLERIA
 			this.tvVerlauf.HideSelection = false;
 			this.tvVerlauf.Name = "tvVerlauf";
 			this.tvVerlauf.TabIndex = 0;
+			this.tvVerlauf.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.tvVerlauf_AfterSelect);
 			// 
 			// tabSicherungen
 			// 

@@ -17,7 +17,7 @@ namespace ZALLERIA
 			InitializeComponent();
 			LoadTipTree();
 			SetupTipCommands();
-			LoadHistoryTree();
+			ReloadHistoryTree();
 		}
 
 		#region --- Tipps ---
@@ -111,13 +111,6 @@ namespace ZALLERIA
 		private void tipShow_HistoryDataSetChange(object sender, EventArgs e)
 		{
 			ReloadHistoryTree();
-		}
-
-		/// <summary>
-		/// Lädt den Baum Verlauf neu; bei jeder Änderung des Verlaufs gerufen.
-		/// </summary>
-		private void ReloadHistoryTree()
-		{
 		}
 		#endregion
 
@@ -350,7 +343,7 @@ namespace ZALLERIA
 		/// </summary>
 		private void cRegCleaner_HistoryDataSetChange(object sender, EventArgs e)
 		{
-			LoadHistoryTree();
+			ReloadHistoryTree();
 		}
 		#endregion
 
@@ -363,12 +356,43 @@ namespace ZALLERIA
 		/// <summary>
 		/// Lädt den Baum Verlauf aus History.xml im Verlaufsordner, aufgeklappt.
 		/// </summary>
-		private void LoadHistoryTree()
+		private void ReloadHistoryTree()
 		{
 			tvVerlauf.BeginUpdate();
 			xmlHistory.LoadHistoryFiles(MyVars.HistoryPfad, tvVerlauf);
 			tvVerlauf.ExpandAll();
 			tvVerlauf.EndUpdate();
+		}
+
+		/// <summary>
+		/// Ein Blatt zeigt seinen Eintrag; Datumsknoten und Platzhalter ("Tree") haben keinen.
+		/// </summary>
+		private void tvVerlauf_AfterSelect(object sender, TreeViewEventArgs e)
+		{
+			int index;
+			if (!int.TryParse(e.Node.Name, out index))
+			{
+				return;
+			}
+			cHistory view = new cHistory(xmlHistory.myHistorySet.HistoryDataList[index], xmlHistory.myHistorySet);
+			view.HistoryDataSetChange += cHistory_HistoryDataSetChange;
+			ShowView(view);
+		}
+
+		/// <summary>
+		/// Der Eintrag ist gelöscht oder rückgängig gemacht: der Baum wird neu geladen, die Ansicht des
+		/// Eintrags geht, sobald ihr Befehl zu Ende ist (ein Rückgängig meldet sich je Registry-Eintrag).
+		/// </summary>
+		private void cHistory_HistoryDataSetChange(object sender, EventArgs e)
+		{
+			ReloadHistoryTree();
+			this.BeginInvoke(new Action(() =>
+			{
+				if (pnlView.Contains((Control)sender))
+				{
+					ShowView(null);
+				}
+			}));
 		}
 		#endregion
 
