@@ -163,6 +163,33 @@ namespace RSW.Tests
             RSWXMLKey mru = keys.Single(k => k.KeyName == Mru);
             Assert.Equal(new[] { "MRUList:cab:", "a:" + winFolder + @"\fehlt.txt:MRUList" },
                 mru.EntryValueList.Select(v => v.ValueName + ":" + v.ValueData + ":" + v.Aktion));
+
+            // undone from the record in the tree Verlauf: key and value written back (its question answered yes)
+            using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer())
+            {
+                answer.Interval = 50;
+                answer.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                    {
+                        form.DialogResult = DialogResult.Yes;
+                    }
+                };
+                answer.Start();
+                TreeView tree = (TreeView)frm.Controls.Find("tvVerlauf", true)[0];
+                ((TabControl)frm.Controls.Find("tabControl1", true)[0]).SelectedTab = (TabPage)tree.Parent;
+                tree.SelectedNode = tree.Nodes["Cleaner"].Nodes[0].Nodes[0];
+                ((ToolStrip)frm.Controls.Find("toolBar1", true)[0]).Items[1].PerformClick();
+            }
+            using (RegistryKey k = Registry.LocalMachine.OpenSubKey(AppPaths + "rswtest_cleaner_fehlt.exe"))
+            {
+                Assert.Equal(winFolder + @"\fehlt.exe", k.GetValue(""));
+            }
+            using (RegistryKey k = Registry.CurrentUser.OpenSubKey(Mru))
+            {
+                Assert.Equal(winFolder + @"\fehlt.txt", k.GetValue("a"));
+                Assert.Equal("cab", k.GetValue("MRUList"));
+            }
         }
     }
 }
