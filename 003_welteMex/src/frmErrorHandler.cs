@@ -91,20 +91,10 @@ namespace welteMex
             }
         }
 
+        // Die Aufrufer geben MessageBoxIcon.Error oder None.
         private static Image GetIcon(MessageBoxIcon icon)
         {
-            switch (icon)
-            {
-                case MessageBoxIcon.Error:
-                    return SystemIcons.Error.ToBitmap();
-                case MessageBoxIcon.Warning:
-                    return SystemIcons.Warning.ToBitmap();
-                case MessageBoxIcon.Information:
-                    return SystemIcons.Information.ToBitmap();
-                case MessageBoxIcon.Question:
-                    return SystemIcons.Question.ToBitmap();
-            }
-            return null;
+            return icon == MessageBoxIcon.Error ? SystemIcons.Error.ToBitmap() : null;
         }
     }
 }

@@ -45,12 +45,6 @@ namespace Divelements.SandRibbon
         {
             set { button.ToolTipText = value == null ? null : value.Title + Environment.NewLine + value.Text; }
         }
-
-        /// <summary>Löst Activate aus wie ein Klick.</summary>
-        public void PerformActivate()
-        {
-            button.PerformClick();
-        }
     }
 
     public class ToolBarStrip
