@@ -299,9 +299,8 @@ namespace ZALLERIA
                             string sMin = string.Empty;
                             string NUMERIC = string.Empty;
                             // Value type 1 writes the on/off values as quoted strings. Type 4
-                            // stores them as hex and writes them as decimal NUMERIC. For example,
-                            // "1F" becomes NUMERIC "31". Delete markers are not parsed and become
-                            // DELETE below.
+                            // writes them as decimal NUMERIC. Delete markers are not parsed and
+                            // become DELETE below.
                             switch (dbtip.TipListData[i].ValueTyp)
                             {
                                 case 1:
@@ -312,12 +311,12 @@ namespace ZALLERIA
                                 case 4:
                                     if (dbtip.TipListData[i].Max != @"[RSW:delword]" && dbtip.TipListData[i].Max != @"[RSW:delkey]")
                                     {
-                                        Int64 iMax = Convert.ToInt64(dbtip.TipListData[i].Max, 16);
+                                        Int64 iMax = Convert.ToInt64(dbtip.TipListData[i].Max);
                                         sMax = iMax.ToString();
                                     }
                                     if (dbtip.TipListData[i].Min != @"[RSW:delword]" && dbtip.TipListData[i].Min != @"[RSW:delkey]")
                                     {
-                                        Int64 iMin = Convert.ToInt64(dbtip.TipListData[i].Min, 16);
+                                        Int64 iMin = Convert.ToInt64(dbtip.TipListData[i].Min);
                                         sMin = iMin.ToString();
                                     }
                                     NUMERIC = "NUMERIC ";
@@ -454,9 +453,7 @@ namespace ZALLERIA
                                 }
                                 if (dbtip.TipListData[i].ValueTyp == 4)
                                 {
-                                    // Dropdown values for type 4 are stored as hex and written as
-                                    // decimal.
-                                    sw.WriteLine(string.Format("{0}VALUE NUMERIC \"{1}\"", space.ToString(), Convert.ToInt64(sValue[o], 16).ToString()));
+                                    sw.WriteLine(string.Format("{0}VALUE NUMERIC \"{1}\"", space.ToString(), Convert.ToInt64(sValue[o]).ToString()));
                                 }
 
                             }

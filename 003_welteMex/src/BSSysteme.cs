@@ -18,20 +18,14 @@ namespace welteMex
             BS_98 = 2,
             BS_ME = 4,
             BS_NT = 8,
-
-            /// <summary>
-            /// From here on the values are not single bits. 22 is 16 + 4 + 2, so BS_2000 also
-            /// carries the BS_98 and BS_ME bits, and 50 is 32 + 16 + 2. Any test of a combined
-            /// value with HasFlag or &amp; has to allow for this.
-            /// </summary>
-            BS_2000 = 22,
-            BS_XP   = 50,
-            BS_2003 = 100,
-            BS_VISTA = 296,
-            BS_2008 = 598,
-            BS_7    = 1298,
-            BS_8    = 4132,
-            BS_10   = 8264,
+            BS_2000 = 16,
+            BS_XP   = 32,
+            BS_2003 = 64,
+            BS_VISTA = 256,
+            BS_2008 = 512,
+            BS_7    = 1024,
+            BS_8    = 4096,
+            BS_10   = 8192,
             BS_All  = 6015
         }
 

@@ -87,9 +87,13 @@ namespace RSW.Tests
                 k.SetValue("Aus", 1, RegistryValueKind.DWord);
             DB_TipData aus = Row("Aus", DB_RegValueTyps.REG_DWORD, 1);
             aus.Min = "[RSW:delword]";
-            aus.Max = "1";
-            DB_Tip nt = Tip(9202, "Nur NT", Row("Text", DB_RegValueTyps.REG_SZ, 2), Row("Ordner", DB_RegValueTyps.REG_EXPAND_SZ, 6));
+            aus.Max = "10";
+            DB_TipData stufe = Row("Stufe", DB_RegValueTyps.REG_DWORD, 4);
+            stufe.Entry = "0#10#20";
+            stufe.Show_Entry = "Aus#Mittel#Hoch";
+            DB_Tip nt = Tip(9202, "NT und 7", Row("Text", DB_RegValueTyps.REG_SZ, 2), Row("Ordner", DB_RegValueTyps.REG_EXPAND_SZ, 6), stufe);
             nt.SystemNamen.Add("BS_NT");
+            nt.SystemNamen.Add("BS_7");
             ShowTips(Tip(9201, "Schalter", aus), nt);
 
             string file = Path.Combine(folder, "tipps.adm");
@@ -104,15 +108,19 @@ namespace RSW.Tests
             Assert.Contains("POLICY \"Schalter\"", adm);
             Assert.Contains("KEYNAME \"" + Pfad + "\"", adm);
             Assert.Contains("VALUENAME \"Aus\"", adm);
-            Assert.Contains("ValueON NUMERIC \"1\"", adm);
+            Func<string, string> part = name => adm.Substring(adm.IndexOf("VALUENAME \"" + name + "\"", StringComparison.OrdinalIgnoreCase)).Split(new[] { "END PART" }, StringSplitOptions.None)[0];
+            // DWORD numbers are decimal, as the tip database holds them.
+            Assert.Contains("ValueON NUMERIC \"10\"", adm);
             Assert.Contains("ValueOFF DELETE", adm);
+            Assert.Contains("VALUE NUMERIC \"0\"", part("Stufe"));
+            Assert.Contains("VALUE NUMERIC \"10\"", part("Stufe"));
+            Assert.Contains("VALUE NUMERIC \"20\"", part("Stufe"));
             // Expandable text is the REG_EXPAND_SZ row's, not the REG_SZ row's.
-            Func<string, string> part = name => adm.Substring(adm.IndexOf("VALUENAME \"" + name + "\"")).Split(new[] { "END PART" }, StringSplitOptions.None)[0];
             Assert.Contains("EXPANDABLETEXT", part("Ordner"));
             Assert.DoesNotContain("EXPANDABLETEXT", part("Text"));
             // A tip without systems is supported by all (Allgemein); the others list only their own.
             Assert.Contains("SUPPORTED_OS_0=\"Systeme: Alle Windows Betriebssysteme\"", adm);
-            Assert.Contains("SUPPORTED_OS_8=\"Systeme: Windows NT\"", adm);
+            Assert.Contains("SUPPORTED_OS_1032=\"Systeme: Windows NT, Windows 7\"", adm);
             Assert.DoesNotContain("Class MACHINE", adm);
             Assert.Equal(Count(adm, "CATEGORY \""), Count(adm, "END CATEGORY"));
             Assert.Equal(Count(adm, "POLICY \""), Count(adm, "END POLICY"));
