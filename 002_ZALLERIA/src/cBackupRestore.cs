@@ -36,7 +36,7 @@ namespace ZALLERIA {
                 // the grid is bound only after missing entries are removed.
                 SetCaption();
                 CheckFileExist();
-                dgvData.DataSource = backupData.KeyDataListe; Set_dgvDataColumns();
+                dgvData.DataSource = new BindingList<sybeTo.KeyData>(backupData.KeyDataListe); Set_dgvDataColumns();
             }
         }
 
@@ -61,7 +61,7 @@ namespace ZALLERIA {
             this.bBackup = bBackup;
             SetCaption();
             GetBackupKeys();
-            dgvData.DataSource = backupData.KeyDataListe; Set_dgvDataColumns();
+            dgvData.DataSource = new BindingList<sybeTo.KeyData>(backupData.KeyDataListe); Set_dgvDataColumns();
 
         }
 
@@ -73,7 +73,7 @@ namespace ZALLERIA {
             // check.
             SetCaption();
             CheckFileExist();
-            dgvData.DataSource = backupData.KeyDataListe; Set_dgvDataColumns();
+            dgvData.DataSource = new BindingList<sybeTo.KeyData>(backupData.KeyDataListe); Set_dgvDataColumns();
         }
 
         private void Set_dgvDataColumns() {
@@ -401,7 +401,7 @@ namespace ZALLERIA {
         private void btmfolder1_Click(object sender, EventArgs e) {
             if (folderBrowserDialog1.ShowDialog(this) == DialogResult.OK) {
                 // The chosen folder is also passed to SetMyVars.BackupPfad.
-                txtBackupPfad.Text = folderBrowserDialog1.SelectedPath;
+                txtBackupPfad.Text = MyTools.CheckPfadBackslash(folderBrowserDialog1.SelectedPath);
                 SetMyVars svar = new SetMyVars();
                 svar.BackupPfad = txtBackupPfad.Text;
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -72,6 +73,21 @@ namespace RSW.Tests
             Assert.Equal(SystemInformation.ComputerName + "\\" + set.Date.ToString("yyyyMMdd-HHmmss") + "\\", set.Folder);
             Assert.Contains("HiveA", File.ReadAllText(Path.Combine(SetFolder(set), "HiveA")));
             Assert.Contains("HiveB", File.ReadAllText(Path.Combine(SetFolder(set), "HiveB")));
+
+            // A hive unticked in the grid (space) is not saved; "..." chooses the folder of the set and its list.
+            string folder = Path.Combine(Program.DataFolder, "SichNeu");
+            Directory.CreateDirectory(folder);
+            set = Backup(() =>
+            {
+                DataGridView grid = (DataGridView)View().Controls["dgvData"];
+                grid.CurrentCell = grid.Rows[View().BackupData.KeyDataListe.FindIndex(data => data.KeyPfad == Hive("HiveB"))].Cells["Backup"];
+                typeof(DataGridView).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { new KeyEventArgs(Keys.Space) });
+                grid.EndEdit();
+                ChooseFolder(folder);
+            });
+            Assert.True(File.Exists(Path.Combine(SetFolder(set), "HiveA")));
+            Assert.False(File.Exists(Path.Combine(SetFolder(set), "HiveB")));
+            Assert.True(File.Exists(Path.Combine(folder, "BackupListe.xml")));
         }
 
         [Fact]
@@ -119,19 +135,20 @@ namespace RSW.Tests
 
         #region --- Hilfen ---
         /// <summary>
-        /// Neue Sicherung of the two test hives; returns the set as the tree lists it.
+        /// Neue Sicherung of the two test hives, then choose acts on the view; returns the set as the tree lists it.
         /// </summary>
-        private BackupData Backup()
+        private BackupData Backup(Action choose = null)
         {
-            int count = tree.GetNodeCount(true);
+            TreeNode old = Leaf(0);
             ((ToolStripMenuItem)frm.MainMenuStrip.Items["mnuSicherung"]).DropDownItems["mnuNeueSicherung"].PerformClick();
             foreach (KeyData data in View().BackupData.KeyDataListe)
             {
                 data.Backup = data.KeyPfad.StartsWith(Hive(""));
             }
+            choose?.Invoke();
             Click("btmStart");
             // The tree is reloaded on the UI thread after the worker has saved the set.
-            WaitFor(() => tree.GetNodeCount(true) != count && Leaf(0) != null);
+            WaitFor(() => Leaf(0) != null && Leaf(0) != old);
             DialogButton(false, "btmF1");
             MyBackupSet list = MyBackupSet.ReadFile(Path.Combine(MyVars.BackupPfad, "BackupListe.xml"));
             return list.BackupDataListe[list.BackupDataListe.Count - 1];
@@ -179,6 +196,29 @@ namespace RSW.Tests
             timer.Interval = 50;
             timer.Tick += (s, e) => { if (click()) timer.Dispose(); };
             timer.Start();
+        }
+
+        /// <summary>
+        /// "..." with the folder chosen in the folder dialog and OK.
+        /// </summary>
+        private void ChooseFolder(string folder)
+        {
+            ((FolderBrowserDialog)typeof(cBackupRestore).GetField("folderBrowserDialog1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(View())).SelectedPath = folder;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms)
+                {
+                    if (form.GetType().Name == "DialogForm")
+                    {
+                        timer.Dispose();
+                        form.AcceptButton.PerformClick();
+                        return;
+                    }
+                }
+            };
+            timer.Start();
+            Click("btmfolder1");
         }
 
         private TreeNode Leaf(int i)
