@@ -194,12 +194,12 @@ namespace ZALLERIA
 						string.Format(Localization.getString("cHistory_EntryGroupCounter"), i),
 						typeof(string), true, false);
 
-					// Undo is enabled only when the stored old value differs from the live
-					// registry value. Each registry entry overwrites the flag, so the last
-					// registry entry in the list decides. Backup-file entries never change it.
+					// Undo is enabled when the stored old value of any registry entry differs from
+					// the live registry value: the first registry entry sets the flag, the later
+					// ones can only enable it. Backup-file entries never change it.
 					if (eID.OldValue == registryCurrentValue)
 					{
-						this.btmUndo.Enabled = false;
+						this.btmUndo.Enabled = i > 1 && this.btmUndo.Enabled;
 					}
 					else
 					{

@@ -36,6 +36,9 @@ namespace RSW.Tests
             version.DescriptionVersion = "Eins#Zwei";
             Program.DBStatus.db.Tips.Add(version);
             Program.DBStatus.db.Tips.Add(Tip(9102, "History-Deinstallation", Row(@"\Uninstall", "[RSW:UNINST]", 8)));
+            DB_Tip two = Tip(9103, "History-Zwei Werte", Row(@"\3", "A", 2));
+            two.TipData.Add(Row(@"\3", "B", 2));
+            Program.DBStatus.db.Tips.Add(two);
 
             frm = new frmMain();
             frm.Show();
@@ -119,16 +122,18 @@ namespace RSW.Tests
         }
 
         /// <summary>
-        /// Shows the tip from the tree Tipps, activates its row, lets the change act on the row's
-        /// control and applies it with Tipp > Übernehmen.
+        /// Shows the tip from the tree Tipps, activates its rows, lets the change act on each row's
+        /// control and applies them with Tipp > Übernehmen.
         /// </summary>
         private void Apply(string header, Action<Control> change)
         {
             TreeView tree = Tree("tvTipps");
             tree.SelectedNode = Nodes(tree.Nodes).Single(n => n.Text == header);
-            cCheckGroupBox group = All(View).OfType<cCheckGroupBox>().Single();
-            group.SetChecked = true;
-            change(group);
+            foreach (cCheckGroupBox group in All(View).OfType<cCheckGroupBox>().ToList())
+            {
+                group.SetChecked = true;
+                change(group);
+            }
             frm.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>())
                 .Single(m => m.Text == "&Übernehmen").PerformClick();
         }
@@ -171,6 +176,15 @@ namespace RSW.Tests
             Assert.Null(Registry.CurrentUser.OpenSubKey(Key + @"\[Version]"));
             Assert.Empty(Records());
             Assert.Null(View);
+
+            // A 0->1, B 0->1, B set back: Undo stays enabled for A.
+            Set(@"\3", "A", "0");
+            Set(@"\3", "B", "0");
+            Apply("History-Zwei Werte", g => All(g).OfType<TextBox>().Single().Text = "1");
+            Set(@"\3", "B", "0");
+            TreeView tree = Tree("tvVerlauf");
+            tree.SelectedNode = Nodes(tree.Nodes).Single(n => n.Text == "History-Zwei Werte");
+            Assert.True(((ToolStrip)View.Controls["toolBar1"]).Items[1].Enabled);
         }
 
         [Fact]
