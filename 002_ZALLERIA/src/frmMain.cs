@@ -439,11 +439,26 @@ namespace ZALLERIA
 		#endregion
 
 		#region --- Optionen ---
+		/// <summary>
+		/// Nach OK zeigen die Bäume Sicherungen und Verlauf die nun gesetzten Ordner; die Ansicht eines
+		/// Satzes oder Eintrags aus einem nicht mehr gesetzten Ordner geht.
+		/// </summary>
 		private void mnuOptionen_Click(object sender, EventArgs e)
 		{
+			string backupPfad = MyVars.BackupPfad;
+			string historyPfad = MyVars.HistoryPfad;
 			using (frmOptionen frm = new frmOptionen())
 			{
-				frm.ShowDialog(this);
+				if (frm.ShowDialog(this) == DialogResult.OK)
+				{
+					LoadBackupTree();
+					ReloadHistoryTree();
+					Control view = pnlView.Controls.Count > 0 ? pnlView.Controls[0] : null;
+					if (view is cBackupRestore && MyVars.BackupPfad != backupPfad || view is cHistory && MyVars.HistoryPfad != historyPfad)
+					{
+						ShowView(null);
+					}
+				}
 			}
 		}
 		#endregion

@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using log4net;
 using log4net.Core;
+using sybeTo;
 using Xunit;
 using ZALLERIA;
 
@@ -64,6 +66,36 @@ namespace RSW.Tests
                 Close(frm, "btmAbbrechen");
             }
             Assert.Equal(folder, MyVars.HistoryPfad);
+
+            // From the main window: after OK both trees show the folders now set, and the view of a set
+            // from the old folder goes.
+            Directory.CreateDirectory(MyVars.BackupPfad);
+            MyBackupSet.SaveFile(new MyBackupSet { BackupDataListe = new List<BackupData> { new BackupData { KeyDataListe = new List<KeyData>() } } },
+                Path.Combine(MyVars.BackupPfad, "BackupListe.xml"));
+            using (frmMain main = new frmMain())
+            {
+                main.Show();
+                TreeView sets = (TreeView)Find(main, "tvSicherungen");
+                TreeView records = (TreeView)Find(main, "tvVerlauf");
+                ((TabControl)Find(main, "tabControl1")).SelectedTab = (TabPage)sets.Parent;
+                sets.SelectedNode = sets.Nodes.Find("0", true)[0];
+                Assert.Single(Find(main, "pnlView").Controls);
+                Assert.Single(records.Nodes.Find("0", true));
+                Timer timer = new Timer();
+                timer.Tick += (s, e) =>
+                {
+                    timer.Dispose();
+                    Form frm = Application.OpenForms["frmOptionen"];
+                    Find(frm, "txtBackupPfad").Text = Path.Combine(folder, "Sicherungen");
+                    Find(frm, "txtHistoryPfad").Text = Path.Combine(folder, "Verlauf");
+                    ((Button)Find(frm, "btmOK")).PerformClick();
+                };
+                timer.Start();
+                ((ToolStripMenuItem)main.MainMenuStrip.Items["mnuExtras"]).DropDownItems["mnuOptionen"].PerformClick();
+                Assert.Empty(sets.Nodes.Find("0", true));
+                Assert.Empty(records.Nodes.Find("0", true));
+                Assert.Empty(Find(main, "pnlView").Controls);
+            }
         }
     }
 }
