@@ -36,7 +36,7 @@ namespace ZALLERIA {
                 // the grid is bound only after missing entries are removed.
                 SetCaption();
                 CheckFileExist();
-                dgvData.DataSource = new BindingList<sybeTo.KeyData>(backupData.KeyDataListe); Set_dgvDataColumns();
+                dgvData.DataSource = new BindingList<sybeTo.KeyData>(backupData.KeyDataListe) { AllowNew = false }; Set_dgvDataColumns();
             }
         }
 
@@ -61,7 +61,7 @@ namespace ZALLERIA {
             this.bBackup = bBackup;
             SetCaption();
             GetBackupKeys();
-            dgvData.DataSource = new BindingList<sybeTo.KeyData>(backupData.KeyDataListe); Set_dgvDataColumns();
+            dgvData.DataSource = new BindingList<sybeTo.KeyData>(backupData.KeyDataListe) { AllowNew = false }; Set_dgvDataColumns();
 
         }
 
@@ -73,7 +73,7 @@ namespace ZALLERIA {
             // check.
             SetCaption();
             CheckFileExist();
-            dgvData.DataSource = new BindingList<sybeTo.KeyData>(backupData.KeyDataListe); Set_dgvDataColumns();
+            dgvData.DataSource = new BindingList<sybeTo.KeyData>(backupData.KeyDataListe) { AllowNew = false }; Set_dgvDataColumns();
         }
 
         private void Set_dgvDataColumns() {
