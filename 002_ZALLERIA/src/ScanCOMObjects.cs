@@ -364,9 +364,11 @@ namespace ZALLERIA
                                                         // If the locale key has no children, or every child
                                                         // was flagged, the whole version key (fullKey3) is
                                                         // queued instead. The per-platform removals are then
-                                                        // dropped so the same subtree is not listed twice.
+                                                        // dropped and bDel ends the version's check, so the
+                                                        // same subtree is not listed twice.
                                                         if ((allSubKey4 == null) || (allSubKey4.Length == 0) || (allSubKey4.Length == lKeysSD3.Count))
                                                         {
+                                                            bDel = true;
                                                             fehlertexte.Pfad = fullKey3;
 
                                                             rswDatabase.REGC_RemoveKey lostrem = new rswDatabase.REGC_RemoveKey();
@@ -586,12 +588,13 @@ namespace ZALLERIA
                                 if (!AppIDOK(reg.GetValue().ToString()))
                                 {
                                     bDel = true;
-                                    // A missing AppID queues the whole CLSID key, not just the
-                                    // value, because Pfad is the class key path at this point.
+                                    // A missing AppID queues only the AppID value of the class key.
                                     fehlertexte.Pfad = reg.SubKey;
 
                                     rswDatabase.REGC_RemoveKey lostrem = new rswDatabase.REGC_RemoveKey();
-                                    lostrem.DelTree = true;
+                                    lostrem.ValueName = reg.ValueKey;
+                                    lostrem.ValueData = reg.GetValue().ToString();
+                                    lostrem.ValueTyp = reg.GetDatenTyp();
                                     lostrem.Path = fehlertexte.Pfad;
                                     lostrem.RootRegistryKey = reg.RootRegistryKey;
                                     lKeysSD.Add(lostrem);
@@ -599,7 +602,7 @@ namespace ZALLERIA
                                     fehlertexte.ErrorMessege = "Verweis auf fehlende AppID";
                                     fehlertexte.SetErrroMessegeLong(reg.RootRegistryKey.ToString(), fullKey2, fehlertexte.Pfad,
                                         string.Format("Der Eintrag {0} verweist auf die fehledne AppID {1}. Der Verweis kann deshlab gelöscht werden.",
-                                        fehlertexte.Pfad + "\\" + "AppID", key1));
+                                        fehlertexte.Pfad + "\\" + "AppID", lostrem.ValueData));
                                 }
                             }
 
@@ -1203,8 +1206,8 @@ namespace ZALLERIA
                                 switch (key1.ToLower())
                                 {
                                     // These top-level keys are not handled by this branch. CLSID,
-                                    // TypeLib and Interface have their own scans, and the others
-                                    // are left untouched.
+                                    // TypeLib, Interface and Wow6432Node have their own scans, and
+                                    // the others are left untouched.
                                     case "clsid":
                                     case "typelib":
                                     case "appid":
@@ -1216,6 +1219,7 @@ namespace ZALLERIA
                                     case "licenses":
                                     case "svcid":
                                     case "systemfileassociations":
+                                    case "wow6432node":
                                         break;
 
                                     case "applications":
@@ -2337,8 +2341,8 @@ namespace ZALLERIA
                 }
 
                 // The shellex key is removed whole when it has no children or every handler list
-                // was removed whole. Single {CLSID} findings gathered in lKeysSD2 are not part of
-                // this count.
+                // was removed whole. Otherwise the handler lists removed whole and the single
+                // {CLSID} findings gathered in lKeysSD2 give one finding.
                 if ((allSubKey.Length == 0) || (allSubKey.Length == lKeysSD.Count))
                 {
                     fehlertexte.Pfad = key2fullPath;
@@ -2365,6 +2369,22 @@ namespace ZALLERIA
 
                     lShell.Add(lostr);
                     return lShell;
+                }
+                else if ((lKeysSD.Count > 0) || (lKeysSD2.Count > 0))
+                {
+                    lKeysSD.AddRange(lKeysSD2);
+                    rswDatabase.REGC_KeyList lostr = new rswDatabase.REGC_KeyList();
+                    lostr.Group = sGroupText;
+                    lostr.Path = fehlertexte.Pfad;
+                    lostr.InfoText = fehlertexte.InfoText;
+                    lostr.ErrorText = fehlertexte.ErrorMessege;
+                    lostr.ErrorTextLong = fehlertexte.ErrorMessegeLong;
+                    foreach (rswDatabase.REGC_RemoveKey sdElm in lKeysSD)
+                    {
+                        lostr.RemoveKey.Add(sdElm);
+                    }
+
+                    lShell.Add(lostr);
                 }
                 RemoveSpace();
             }

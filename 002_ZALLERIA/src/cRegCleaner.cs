@@ -1642,10 +1642,7 @@ namespace ZALLERIA
 								{
 									rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 									myKeyList.Group = sGroupText;
-									// In the missing-uninstall case, key holds the Uninstall path.
-									// The row then shows that path, while the deletion targets the
-									// ARPCache subkey in regPfad.
-									myKeyList.Path = key;
+									myKeyList.Path = regPfad;
 									myKeyList.InfoText = infoText;
 									myKeyList.ErrorText = reason;
 									myKeyList.ErrorTextLong = errorText;
@@ -2245,9 +2242,8 @@ namespace ZALLERIA
 
 							foreach (string subKey in subKeyPath)
 							{
-								// The five names listed are never checked. The comparison is
-								// case-sensitive, so only these exact spellings are excluded.
-								if (subKey != "Microsoft" && subKey != "Policies" && subKey != "Classes" && subKey != "Printers" && subKey != @"Wow6432Node")
+								// The five names listed are never checked, in any case.
+								if (String.Compare(subKey, "Microsoft", true) != 0 && String.Compare(subKey, "Policies", true) != 0 && String.Compare(subKey, "Classes", true) != 0 && String.Compare(subKey, "Printers", true) != 0 && String.Compare(subKey, @"Wow6432Node", true) != 0)
 								{
 									MyVars.log.Debug(String.Format("{0}subKey:{1}", space.ToString(), subKey));
 
@@ -4143,7 +4139,7 @@ namespace ZALLERIA
 		/// <summary>
 		/// Labels show steps out of 10 on 64-bit and out of 8 otherwise. Several lists share one
 		/// step number, because step only advances between groups. mruList is true only for
-		/// OpenSaveMRU and RecentDocs; unicode is true only for RecentDocs.
+		/// OpenSaveMRU; unicode is true only for RecentDocs.
 		/// </summary>
 		private void ScanMRU()
 		{
@@ -4166,7 +4162,7 @@ namespace ZALLERIA
 
 			//Scannen des Schlüssels RecentDocs
 			step++;
-			ScanMRUObject(Registry.CurrentUser, @"Software\Microsoft\Windows\CurrentVersion\Explorer\RecentDocs", true, step.ToString() + "/" + steps.ToString() + ": ", true);
+			ScanMRUObject(Registry.CurrentUser, @"Software\Microsoft\Windows\CurrentVersion\Explorer\RecentDocs", true, step.ToString() + "/" + steps.ToString() + ": ", false);
 
 			if (welteMex.Tools.Is64Bit)
 			{
@@ -4176,7 +4172,7 @@ namespace ZALLERIA
 
 				//Scannen des Schlüssels RecentDocs
 				step++;
-				ScanMRUObject(Registry.CurrentUser, @"Software\Wow6432Node\Microsoft\Windows\CurrentVersion\Explorer\RecentDocs", true, step.ToString() + "/" + steps.ToString() + ": ", true);
+				ScanMRUObject(Registry.CurrentUser, @"Software\Wow6432Node\Microsoft\Windows\CurrentVersion\Explorer\RecentDocs", true, step.ToString() + "/" + steps.ToString() + ": ", false);
 			}
 
 			step++;
@@ -4716,8 +4712,7 @@ namespace ZALLERIA
 		/// Rotates A to Z and a to z by 13 and keeps their case, because the shift is applied to
 		/// the original character and only the range test uses the upper-case form. Example:
 		/// "Uryyb" becomes "Hello", and applying it twice restores the letters. Other characters
-		/// are appended after char.ToUpper, so a letter outside A to Z, such as 'ä', comes back
-		/// upper-case.
+		/// are appended as they are.
 		/// </summary>
 		private string ROT13(string cypherText)
 		{
@@ -4737,7 +4732,7 @@ namespace ZALLERIA
 						plainText.Append(Convert.ToChar(Convert.ToUInt16(ce.Current)-13));
 				}
 				else
-					plainText.Append(c);
+					plainText.Append(ce.Current);
 			}
 			return plainText.ToString();
 		}
