@@ -486,7 +486,7 @@ namespace sybeTo
 			}
 
 		/// <summary>
-		/// Registry-Daten als Text: byte[] als "0A FF", string[] mit "\n" verbunden, sonst ToString().
+		/// Registry-Daten als Text: byte[] als "0A FF", string[] mit "\n" verbunden, null (Mono: leerer REG_EXPAND_SZ) als "", sonst ToString().
 		/// </summary>
 		private string DataText(object data)
 			{
@@ -494,7 +494,7 @@ namespace sybeTo
 				return ByteArrayToHexString((byte[])data, " ");
 			if (data is string[])
 				return string.Join("\n", (string[])data);
-			return data.ToString();
+			return data == null ? "" : data.ToString();
 			}
 
 		/// <summary>

@@ -481,8 +481,7 @@ namespace ZALLERIA
                 sybeTo.SybeTo rr = new sybeTo.SybeTo();
                 rr.SetPrivileges();
                 rr.RootRegistryKey = rr.GetRootTyp(dbTip.TipData[tip].RootKey);    // Hive angeben
-                // This uses Pfad as configured, with no [SID] or [Version] replacement.
-                rr.SubKey = dbTip.TipData[tip].Pfad;    // Pfad zum Wert
+                rr.SubKey = tipStatus.Pfad;    // Pfad zum Wert
                 rr.ValueKey = dbTip.TipData[tip].ValueName;     // Name vom Wert
                 rr.Delete();
                 tipStatus.KeyExist = false;

@@ -554,7 +554,7 @@ namespace ZALLERIA
         }
 
         /// <summary>
-        /// This removes each uninstall key marked IsChange, together with its subtree. The removed
+        /// This removes each uninstall key still ticked (IsChange), together with its subtree. The removed
         /// paths are listed in a separate XML file under the history folder, and the history only
         /// gets an entry naming that file.
         /// </summary>

@@ -244,9 +244,6 @@ namespace ZALLERIA
                     {
                         tipData.TipStatus[(int)panel.Tag].OldValue = Convert.ToString(i64OldValue / i64Entry);
                     }
-                    // NewValue starts as the scaled value, before the range check below, so
-                    // NewValue can hold a value outside Min..Max while the box shows Min.
-                    tipData.TipStatus[(int)panel.Tag].NewValue = tipData.TipStatus[(int)panel.Tag].OldValue;
 
                     Int64 i64OldValue2, i64Min, i64Max;
                     if (Int64.TryParse(tipData.TipStatus[(int)panel.Tag].OldValue, out i64OldValue2) && Int64.TryParse(tipData.Min, out i64Min) && Int64.TryParse(tipData.Max, out i64Max))
@@ -266,6 +263,8 @@ namespace ZALLERIA
                         nudNumberBox.Minimum = i64Min;
                         nudNumberBox.Value = i64OldValue2;
                     }
+                    // NewValue is what the box shows (after the range check), in display units.
+                    tipData.TipStatus[(int)panel.Tag].NewValue = tipData.TipStatus[(int)panel.Tag].OldValue;
 
                     break;
                 #endregion
@@ -876,7 +875,7 @@ namespace ZALLERIA
                     {
                         Int64 i64DwordValue;
                         Int64.TryParse(seryDWORD, out i64DwordValue);
-                        dAccess.Add(0, ToBinary(i64DwordValue, iShowEntry.Length)); //Ein Wert Berechnung für alle 32 Entries
+                        dAccess.Add(0, ToBinary(i64DwordValue & 0xFFFFFFFF, iShowEntry.Length)); //Ein Wert Berechnung für alle 32 Entries
                     }
                     else
                     {
@@ -1137,7 +1136,7 @@ namespace ZALLERIA
             else
             {
                 keyList.IsDelete = true;
-                keyList.IsChange = true;
+                keyList.IsChange = false;
             }
             // The event is raised without a null check, so a list with checkboxes needs a
             // RegListEditChange subscriber. The Tag must be a DB_KeyList, which holds for the
@@ -1206,8 +1205,8 @@ namespace ZALLERIA
         /// <summary>
         /// Returns the bits least significant first, padded with false up to bitCount, e.g. 6 with
         /// 4 bits gives false,true,true,false. Longer numbers give more than bitCount entries, and
-        /// zero or negative input gives only padding. The reversed string is built but not
-        /// returned.
+        /// zero or negative input gives only padding (a DWORD is passed as its low 32 bits,
+        /// unsigned). The reversed string is built but not returned.
         /// </summary>
         public static bool[] ToBinary(Int64 Decimal, int bitCount)
         {
@@ -1639,10 +1638,11 @@ namespace ZALLERIA
                         lvRegListBox.SelectedItems[0].Tag = valueName;
                         // When an existing value is renamed, a copy with the old data is added
                         // under the new name. Then, on the same object, the name is switched back
-                        // to the old one and the copy is marked for deletion. Whether the stored
-                        // copy keeps the new name depends on how addValueList keys and stores it.
+                        // to the old one and the copy is marked for deletion. The renamed entry
+                        // did not exist before, so the history undoes it by deleting it.
                         if (valueName.ValueName != valueName.ValueNameOld && valueName.KeyExist)
                         {
+                            valueName.KeyExist = false;
                             DB_ValueList oldValueName = new DB_ValueList();
                             oldValueName.DatenTyp = valueName.DatenTyp;
                             oldValueName.ValueName = valueName.ValueName;

@@ -71,9 +71,9 @@ namespace RSW.Tests
         }
 
         /// <summary>Die Gruppe einer Zeile (ihr Kästchen schaltet sie aktiv) und ein Eingabefeld darin.</summary>
-        private static cCheckGroupBox Group(cTipShow show, string valueName)
+        private static cCheckGroupBox Group(cTipShow show, string valueName, int nth = 0)
         {
-            return All(show).OfType<cCheckGroupBox>().Single(g => ((rswTippDB.TipNumber)g.Tag).tipData.ValueName == valueName);
+            return All(show).OfType<cCheckGroupBox>().Where(g => ((rswTippDB.TipNumber)g.Tag).tipData.ValueName == valueName).ElementAt(nth);
         }
 
         private static T In<T>(Control group, int nth = 0) where T : Control
@@ -132,12 +132,21 @@ namespace RSW.Tests
             minuten.Min = "1";
             minuten.Max = "120";
             minuten.Entry = "60";
+            DB_TipData leer = Row("HKU", "Leer", DB_RegValueTyps.REG_DWORD, 3);
+            leer.Min = "1";
+            leer.Max = "120";
+            leer.Entry = "60";
             using (RegistryKey k = Key())
                 k.SetValue("Minuten", 900, RegistryValueKind.DWord);
+            // A value of the wrong type is deleted at the [SID] path when the tip is shown.
+            using (RegistryKey k = Registry.Users.CreateSubKey(MyVars.UserSid + "\\" + Pfad))
+                k.SetValue("Flag", "x");
 
             cTipShow show;
-            using (Show(Tip(name, flag, minuten), out show))
+            using (Show(Tip(name, flag, minuten, leer), out show))
             {
+                using (RegistryKey k = Registry.Users.OpenSubKey(MyVars.UserSid + "\\" + Pfad))
+                    Assert.Null(k.GetValue("Flag"));
                 // HKU holds no active row yet: its pane is there, collapsed; values with a unit are shown divided.
                 ExplorerBarPane hku = All(show).OfType<ExplorerBarPane>().Single(p => p.Text == "HKU");
                 Assert.True(hku.Visible && hku.Collapsed);
@@ -149,6 +158,8 @@ namespace RSW.Tests
                 Group(show, "Flag").SetChecked = true;
                 In<CheckBox>(Group(show, "Flag")).Checked = true;
                 nud.Value = 20;
+                // A missing value with a unit is written as the box shows it (Min 1) times Entry.
+                Group(show, "Leer").SetChecked = true;
                 show.UpdateChanges(false, true);
             }
 
@@ -158,11 +169,14 @@ namespace RSW.Tests
                 Assert.Equal(1200, k.GetValue("Minuten"));
             }
             using (RegistryKey k = Registry.Users.OpenSubKey(MyVars.UserSid + "\\" + Pfad))
+            {
                 Assert.Equal(1, k.GetValue("Flag"));
+                Assert.Equal(60, k.GetValue("Leer"));
+            }
 
             HistoryData history = LastHistory();
             Assert.Equal(9001, history.TipID);
-            Assert.Equal(new[] { "Name", "Flag", "Minuten" }, history.EntryDataList.Select(e => e.ValueName));
+            Assert.Equal(new[] { "Name", "Flag", "Minuten", "Leer" }, history.EntryDataList.Select(e => e.ValueName));
             EntryHisData hkuEntry = history.EntryDataList[1];
             Assert.Equal(MyVars.UserSid + "\\" + Pfad, hkuEntry.Pfad);
             Assert.False(hkuEntry.ValueExist);
@@ -208,7 +222,7 @@ namespace RSW.Tests
             using (RegistryKey k = Key())
             {
                 k.SetValue("Bytes", new byte[] { 0x02, 0x80 }, RegistryValueKind.Binary);
-                k.SetValue("Dword", 36, RegistryValueKind.DWord);
+                k.SetValue("Dword", unchecked((int)0x80000024), RegistryValueKind.DWord);
             }
 
             cTipShow show;
@@ -227,7 +241,7 @@ namespace RSW.Tests
             using (RegistryKey k = Key())
             {
                 Assert.Equal(new byte[] { 0x02, 0x81 }, k.GetValue("Bytes"));
-                Assert.Equal(37, k.GetValue("Dword"));
+                Assert.Equal(unchecked((int)0x80000025), k.GetValue("Dword"));
             }
         }
 
@@ -242,27 +256,49 @@ namespace RSW.Tests
             keys.Pfad += @"\Ordner";
             keys.Entry = "{A}#{B}";
             keys.Show_Entry = "Ordner A#Ordner B";
+            DB_TipData names = Row("HKCU", "[RSW:VALUELIST]", DB_RegValueTyps.REG_SZ, 8);
+            names.Pfad += @"\Namen";
+            names.Entry = "[RSW:KEYNAME]";
+            DB_TipData uninst = Row("HKCU", "[RSW:UNINST]", DB_RegValueTyps.REG_SZ, 8);
+            uninst.Pfad += @"\Uninst";
             using (RegistryKey k = Registry.CurrentUser.CreateSubKey(Pfad + @"\Liste"))
             {
                 k.SetValue("1", "a.exe");
                 k.SetValue("2", "b.exe");
             }
             Registry.CurrentUser.CreateSubKey(Pfad + @"\Ordner").Close();
+            using (RegistryKey k = Registry.CurrentUser.CreateSubKey(Pfad + @"\Namen"))
+                k.SetValue("www.alpha.de", "www.alpha.de");
+            foreach (string name in new[] { "a", "b" })
+                using (RegistryKey k = Registry.CurrentUser.CreateSubKey(Pfad + @"\Uninst\" + name))
+                    k.SetValue("DisplayName", name);
 
             cTipShow show;
-            using (Show(Tip(values, keys), out show))
+            using (Show(Tip(values, keys, names, uninst), out show))
             {
-                // Value list: delete "b.exe" (confirmed), add a new entry through the dialog (next free number).
+                // Value list: delete "b.exe" (confirmed), add an empty entry through the dialog (next free number);
+                // rename an entry by name; uninstall list: tick a, untick it, tick b, delete the ticked (confirmed).
                 cCheckGroupBox group = Group(show, "[RSW:VALUELIST]");
                 ListView list = In<ListView>(group);
                 list.Items.Cast<ListViewItem>().Single(i => i.Text == "b.exe").Selected = true;
                 Answer(Close(DialogResult.Yes), f =>
                 {
-                    All(f).Single(c => c.Name == "txtMenuText").Text = "c.exe";
+                    All(f).Single(c => c.Name == "txtMenuText").Text = "";
                     ((Button)All(f).Single(c => c.Name == "btmOK")).PerformClick();
-                });
+                }, f =>
+                {
+                    All(f).Single(c => c.Name == "txtInternalName").Text = "www.alpha-neu.de";
+                    ((Button)All(f).Single(c => c.Name == "btmOK")).PerformClick();
+                }, Close(DialogResult.Yes));
                 All(group).OfType<Button>().Single(b => b.Text == "Löschen").PerformClick();
                 All(group).OfType<Button>().Single(b => b.Text == "Neu").PerformClick();
+                In<ListView>(Group(show, "[RSW:VALUELIST]", 1)).Items[0].Selected = true;
+                All(Group(show, "[RSW:VALUELIST]", 1)).OfType<Button>().Single(b => b.Text == "Bearbeiten").PerformClick();
+                ListViewItem[] programs = In<ListView>(Group(show, "[RSW:UNINST]")).Items.Cast<ListViewItem>().OrderBy(i => i.SubItems[1].Text).ToArray();
+                programs[0].Checked = true;
+                programs[0].Checked = false;
+                programs[1].Checked = true;
+                All(Group(show, "[RSW:UNINST]")).OfType<Button>().Single(b => b.Text == "Löschen").PerformClick();
 
                 // Key list: checking a listed key creates it with its description as default value.
                 In<ListView>(Group(show, "[RSW:KEYLIST]")).Items.Cast<ListViewItem>().Single(i => i.SubItems[2].Text == "{B}").Checked = true;
@@ -270,11 +306,14 @@ namespace RSW.Tests
             }
 
             using (RegistryKey k = Registry.CurrentUser.OpenSubKey(Pfad + @"\Liste"))
-                Assert.Equal(new[] { "1=a.exe", "3=c.exe" }, k.GetValueNames().OrderBy(n => n).Select(n => n + "=" + k.GetValue(n)));
+                Assert.Equal(new[] { "1=a.exe", "3=" }, k.GetValueNames().OrderBy(n => n).Select(n => n + "=" + k.GetValue(n, null, RegistryValueOptions.DoNotExpandEnvironmentNames)));
             using (RegistryKey k = Registry.CurrentUser.OpenSubKey(Pfad + @"\Ordner\{B}"))
                 Assert.Equal("Ordner B", k.GetValue(""));
             Assert.Null(Registry.CurrentUser.OpenSubKey(Pfad + @"\Ordner\{A}"));
             Assert.False(LastHistory().EntryDataList.Single(e => e.Pfad.EndsWith("{B}")).ValueExist);
+            // The renamed entry did not exist before (its undo deletes it); only the ticked program is gone.
+            Assert.False(LastHistory().EntryDataList.Single(e => e.ValueName == "www.alpha-neu.de").ValueExist);
+            Assert.Equal(new[] { "a" }, Registry.CurrentUser.OpenSubKey(Pfad + @"\Uninst").GetSubKeyNames());
         }
 
         [Fact]
