@@ -1184,7 +1184,7 @@ namespace ZALLERIA
                                     // Keys with values are kept even if every subkey is bad,
                                     // because they still carry data.
                                     if ((allSubKey2 == null) || (allSubKey2.Length == 0) || (allSubKey2.Length == lKeysSD2.Count))
-                                        if (allSubValueKey2.Count == 0)
+                                        if ((allSubValueKey2?.Count ?? 0) == 0)
                                         {
                                             bDel = true;
                                             fehlertexte.Pfad = fullKey2;
@@ -1289,7 +1289,7 @@ namespace ZALLERIA
                                                     // they lie inside the removed key.
                                                     if ((allSubKey2Application.Length == 0) || (allSubKey2Application.Length == iShellCount))
                                                     {
-                                                        if (allSubValueKey2apllication.Count == 0)
+                                                        if ((allSubValueKey2apllication?.Count ?? 0) == 0)
                                                         {
                                                             fehlertexte.InfoText = key2;
                                                             fehlertexte.Pfad = fullKey3;
@@ -1573,7 +1573,7 @@ namespace ZALLERIA
                                             // iShellCount is incremented by every failing check in
                                             // the loop above.
                                             if ((allSubKey2.Length == 0) || (allSubKey2.Length == iShellCount))
-                                                if (allSubValueKey1.Count == 0)
+                                                if ((allSubValueKey1?.Count ?? 0) == 0)
                                                 {
                                                     bDel = true;
                                                     fehlertexte.Pfad = fullKey2;

@@ -38,6 +38,7 @@ namespace RSW.Tests
             Tuple.Create(Registry.ClassesRoot, "Wow6432Node"), Tuple.Create(Registry.ClassesRoot, "rswtest.shellex.fehlt"),
             Tuple.Create(Registry.ClassesRoot, "rswtest.shellex.da"), Tuple.Create(Registry.ClassesRoot, @"TypeLib\" + Id(5)),
             Tuple.Create(Registry.ClassesRoot, @"TypeLib\" + Id(6)), Tuple.Create(Registry.LocalMachine, Bho + Id(8)),
+            Tuple.Create(Registry.ClassesRoot, "rswtest.progid.leer"), Tuple.Create(Registry.ClassesRoot, "rswtest.progid.da"),
         };
 
         private readonly string folder;
@@ -312,6 +313,21 @@ namespace RSW.Tests
             Assert.NotNull(Registry.ClassesRoot.OpenSubKey(@"rswtest.shellex.fehlt\shellex"));
             Assert.Null(Registry.ClassesRoot.OpenSubKey(@"rswtest.shellex.fehlt\shellex\" + Id(7)));
             Assert.Equal(new[] { "2.0" }, Registry.ClassesRoot.OpenSubKey(@"TypeLib\" + Id(5)).GetSubKeyNames());
+        }
+
+        [Fact]
+        public void ComObjectsStepProposesAProgIdWithoutValuesAndKeepsItsTwin()
+        {
+            Registry.ClassesRoot.CreateSubKey("rswtest.progid.leer").Close();
+            Set(Registry.ClassesRoot, "rswtest.progid.da", "", "RSW ProgID da");
+
+            Dictionary<string, GridRow> rows = Scan("cRegClean_Step8_S");
+
+            // a key with no values gives GetAllSubValues null: that is no values, not the end of the step
+            rswDatabase.REGC_RemoveKey leer = OnlyRemoval(rows["rswtest.progid.leer"]);
+            Assert.Equal("rswtest.progid.leer:True", leer.Path + ":" + leer.DelTree, true);
+            Assert.DoesNotContain("RSW ProgID da", rows.Keys);
+            Assert.DoesNotContain(rows.Keys, k => k.StartsWith("rswtest.progid.da", StringComparison.OrdinalIgnoreCase));
         }
 
         [Fact]
