@@ -62,7 +62,7 @@ namespace sybeTo
                 XmlSerializer readSer = new XmlSerializer(typeof(RSWXMLWriter));
                 // The file is looked up as sPath combined with sFileName, so both must be set
                 // through the two-argument constructor.
-                System.IO.TextReader readFile = new System.IO.StreamReader(System.IO.Path.Combine(sPath, sFileName));
+                using System.IO.TextReader readFile = new System.IO.StreamReader(System.IO.Path.Combine(sPath, sFileName));
                 RSWXMLWriter xmlData = (RSWXMLWriter) readSer.Deserialize(readFile);
                 readFile.Close();
 
@@ -99,7 +99,7 @@ namespace sybeTo
                 documentSettings.Indent = true;
 
                 // An existing file with the same name is overwritten.
-                System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(System.IO.Path.Combine(sPath, sFileName), documentSettings);
+                using System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(System.IO.Path.Combine(sPath, sFileName), documentSettings);
                 serializer.Serialize(writer, xmlKey);
                 writer.Close();
 	        }

@@ -117,7 +117,7 @@ namespace sybeTo
             int nSubAuthority5,
             int nSubAuthority6,
             int nSubAuthority7,
-            ref int lpPSid);
+            ref IntPtr lpPSid);
 
         /// <summary>
         /// The ConvertStringSidToSid function converts a string-format security identifier (SID) into a valid, functional SID.
@@ -195,7 +195,7 @@ namespace sybeTo
                 subauth[n] = Convert.ToInt32(parts[n + 3]);
             }
 
-            int pSid = 0;
+            IntPtr pSid = IntPtr.Zero;
 
             // Get out pointer....
             int ret = AllocateAndInitializeSid(ref SIDAuth, cSubs, subauth[0], subauth[1], subauth[2],
@@ -205,8 +205,8 @@ namespace sybeTo
             if (ret != 0)
             {
                 string sidString = "                                 ";
-                ConvertSidToStringSid(new IntPtr(pSid), ref sidString);
-                return new IntPtr(pSid);
+                ConvertSidToStringSid(pSid, ref sidString);
+                return pSid;
             }
             else
             {
@@ -350,6 +350,7 @@ namespace sybeTo
                 // Both branches throw with the system message for the error code.
                 if (err == ERROR_NONE_MAPPED)
                 {
+                    Marshal.FreeHGlobal(sid);
                     throw new Exception(new System.ComponentModel.Win32Exception(err).Message);
                 }
                 else

@@ -61,7 +61,7 @@ namespace sybeTo
 			 * 
 			 */
 			if (lCasePath.Length >= @"\device\harddiskdmvolumes\".Length && this.Path.Length >= @"\device\harddiskdmvolumes\".Length &&
-				lCasePath.Substring(0,@"\device\harddiskdmvolumes\".Length) == @"\device\harddiskdmvolumes\" && lCasePath.Substring(0, @"\device\harddiskdmvolumes\".Length) == @"\device\harddiskdmvolumes\")
+				lCasePath.Substring(0,@"\device\harddiskdmvolumes\".Length) == @"\device\harddiskdmvolumes\" && this.Path.ToLower().Substring(0, @"\device\harddiskdmvolumes\".Length) == @"\device\harddiskdmvolumes\")
 				{
 				try
 					{

@@ -46,10 +46,9 @@ namespace ZALLERIA
                 backupData.UserName = SystemInformation.UserName;
                 backupData.Date = dNow;
                 backupData.OS = MyVars.OSVersion;
-                // Example: PC1\20130514-031502\. "hh" is the 12-hour clock, so runs 12 hours apart
-                // can get the same folder name.
+                // Example: PC1\20130514-151502\, with the 24-hour clock.
                 backupData.Folder = SystemInformation.ComputerName + "\\"
-                                    + dNow.ToString("yyyyMMdd-hhmmss") + "\\";
+                                    + dNow.ToString("yyyyMMdd-HHmmss") + "\\";
                 // sBackupPfad is joined by plain string concatenation, so it must already end in a
                 // backslash.
                 sBackUpFolder = sBackupPfad + backupData.Folder;
@@ -101,8 +100,8 @@ namespace ZALLERIA
             {
                 if (File.Exists(sBackupPfad + "BackupListe.xml"))
                 {
-                    // If the list cannot be read, ReadFile returns null and the Add below throws
-                    // after the backup files are already on disk.
+                    // If the list cannot be read, ReadFile shows the error and returns null; the
+                    // unreadable list is then left as it is.
                     myBackupSet = MyBackupSet.ReadFile(sBackupPfad + "BackupListe.xml");
                 }
                 else
@@ -110,11 +109,13 @@ namespace ZALLERIA
                     myBackupSet = new MyBackupSet();
                     myBackupSet.BackupDataListe = new List<BackupData>(1);
                 }
-                myBackupSet.BackupDataListe.Add(backupData);
-                MyBackupSet.SaveFile(myBackupSet, sBackupPfad + "BackupListe.xml");
+                if (myBackupSet != null)
+                {
+                    myBackupSet.BackupDataListe.Add(backupData);
+                    MyBackupSet.SaveFile(myBackupSet, sBackupPfad + "BackupListe.xml");
+                }
 
-                // Raises the event without a null check, so it throws if no handler is attached.
-                BackupDataSetChange(this, null);
+                BackupDataSetChange?.Invoke(this, null);
 
                 MessageBox.Show(Localization.getString("cBackupRestore_Backup_msgBox_text"),
                                 Localization.getString("cBackupRestore_Backup_msgBox_caption"),

@@ -139,7 +139,7 @@ namespace ZALLERIA
 
 
                 // Sorting keeps tips of the same group together, so each group is opened once. The
-                // machine list below is written unsorted.
+                // machine list below is sorted the same way.
                 db.TipListUsr.Sort();
                 foreach (TipList_ADM item in db.TipListUsr)
                 {
@@ -168,6 +168,7 @@ namespace ZALLERIA
                 sw.WriteLine("");
                 sw.WriteLine("CATEGORY \"RSW-ADM-Datei\"");
 
+                db.TipListMac.Sort();
                 foreach (TipList_ADM item in db.TipListMac)
                 {
                     this.ADM_SaveValue(sw, item, groupNameOld);
@@ -542,10 +543,11 @@ namespace ZALLERIA
                 sw.WriteLine(string.Format("{0}SUPPORTED !!SUPPORTED_OS_{1}", space.ToString(), (int)bs));
                 StringBuilder sbSystems = new StringBuilder(string.Empty);
                 // The system list is built from every enum flag contained in the value. The
-                // zero-valued member Allgemein would always match here, so it is left out.
+                // zero-valued member Allgemein would always match here, and BS_All is no single
+                // system, so both are left out.
                 foreach (BSSysteme.BSOptions bSOption in Enum.GetValues(typeof(BSSysteme.BSOptions)))
                 {
-                    if (bSOption != BSSysteme.BSOptions.Allgemein && (bs & bSOption) == bSOption)
+                    if (bSOption != BSSysteme.BSOptions.Allgemein && bSOption != BSSysteme.BSOptions.BS_All && (bs & bSOption) == bSOption)
                     {
                         if (sbSystems.Length > 0)
                         {
@@ -567,10 +569,12 @@ namespace ZALLERIA
         /// <summary>
         /// In poledit mode the help text is written inline as TEXT parts. Otherwise it is
         /// referenced by tip ID and collected for [Strings], with CRLF turned into a literal \n so
-        /// it fits on one line. Only the first text per ID is kept.
+        /// it fits on one line. Only the first text per ID is kept. Like every quoted string, it
+        /// goes through ConvertString first.
         /// </summary>
         private void SetHelpText(StreamWriter sw, String helpText, Int64 helpTextID)
         {
+            helpText = this.ConvertString(helpText);
             if (MyVars.PoleditADM)
             {
                 int length = 78;

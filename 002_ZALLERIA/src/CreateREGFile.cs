@@ -72,6 +72,11 @@ namespace ZALLERIA
                     return false;
                 }
             }
+            else if (folderName != null)
+            {
+                // Without the dialog the file is written into the folder given.
+                regFileName = Path.Combine(folderName, regFileName);
+            }
             
             // Overwrites any existing file with that name.
             sw = new StreamWriter(regFileName, false, Encoding.Unicode);

@@ -41,7 +41,7 @@ namespace ZALLERIA
             try
             {
                 XmlSerializer s = new XmlSerializer(typeof(MyBackupSet));
-                TextReader r = new StreamReader(sBackupFile);
+                using TextReader r = new StreamReader(sBackupFile);
                 XmlReaderSettings settings = new XmlReaderSettings();
                 // DTDs are refused and no external resolver is used, so the file cannot pull in
                 // outside entities.
@@ -50,8 +50,6 @@ namespace ZALLERIA
                 XmlReader xr = XmlReader.Create(r, settings);
                 MyBackupSet myBackupSet;
                 myBackupSet = (MyBackupSet)s.Deserialize(xr);
-                // The readers are closed only on success; after an exception the file handle stays
-                // open until it is collected.
                 xr.Close();
                 r.Close();
                 return myBackupSet;
@@ -69,8 +67,8 @@ namespace ZALLERIA
             {
                 XmlSerializer s = new XmlSerializer(typeof(MyBackupSet));
                 // StreamWriter truncates the existing file first; if Serialize fails, the list
-                // file is left partly written.
-                TextWriter w = new StreamWriter(sBackupFile);
+                // file is left partly written; it is closed either way.
+                using TextWriter w = new StreamWriter(sBackupFile);
                 s.Serialize(w, (object)myBackupSet);
                 w.Close();
             }

@@ -34,7 +34,7 @@ namespace ZALLERIA
             try
             {
                 XmlSerializer xs = new XmlSerializer(typeof(MyHistorySet));
-                TextReader objStreamReader = new StreamReader(sHistoryFile);
+                using TextReader objStreamReader = new StreamReader(sHistoryFile);
                 XmlReaderSettings settings = new XmlReaderSettings();
                 settings.DtdProcessing = DtdProcessing.Prohibit;
                 settings.XmlResolver = null;
@@ -67,7 +67,7 @@ namespace ZALLERIA
                 XmlWriterSettings settings = new XmlWriterSettings();
                 settings.Indent = true;
                 // Unlike the backup list, the history file is written indented.
-                XmlWriter r = XmlWriter.Create(sHistoryFile, settings);
+                using XmlWriter r = XmlWriter.Create(sHistoryFile, settings);
 
                 xs.Serialize(r, (object)myHistorySet);
                 r.Close();

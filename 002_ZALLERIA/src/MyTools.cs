@@ -92,10 +92,14 @@ namespace ZALLERIA
 
             if (File.Exists(CheckPfadBackslash(MyVars.HistoryPfad) + "History.xml"))
             {
-                // If the file is there but cannot be read, ReadFile returns null and the Add below
-                // then throws.
+                // If the file is there but cannot be read, ReadFile shows the error and returns
+                // null; the unreadable file is then left as it is.
                 myHistorySet = MyHistorySet.ReadFile(CheckPfadBackslash(MyVars.HistoryPfad)
                                + "History.xml");
+                if (myHistorySet == null)
+                {
+                    return;
+                }
             }
             else
             {

@@ -467,7 +467,7 @@ namespace ZALLERIA
                             {
                                 // If every version key was flagged, or none exist, the whole
                                 // library GUID key replaces the collected per-version entries.
-                                if ((lKeysSD.Count == allSubKey2.Length) || (allSubKey2.Length == 0))
+                                if ((allSubKey2 == null) || (lKeysSD.Count == allSubKey2.Length) || (allSubKey2.Length == 0))
                                 {
                                     rswDatabase.REGC_RemoveKey lostrem = new rswDatabase.REGC_RemoveKey();
                                     lostrem.DelTree = true;
@@ -2368,6 +2368,7 @@ namespace ZALLERIA
                     lostr.RemoveKey.Add(lostrem);
 
                     lShell.Add(lostr);
+                    RemoveSpace();
                     return lShell;
                 }
                 else if ((lKeysSD.Count > 0) || (lKeysSD2.Count > 0))

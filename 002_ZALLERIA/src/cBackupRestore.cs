@@ -320,9 +320,12 @@ namespace ZALLERIA {
                 // appended, or a one-entry list is created when the file is absent.
                 myBackupDatenPfad = txtBackupPfad.Text + @"BackupListe.xml";
                 if (File.Exists(txtBackupPfad.Text + @"BackupListe.xml")) {
+                    // An unreadable list (ReadFile shows the error and returns null) is left as it is.
                     MyBackupSet myBD = MyBackupSet.ReadFile(txtBackupPfad.Text + @"BackupListe.xml");
-                    myBD.BackupDataListe.Add(backupData);
-                    MyBackupSet.SaveFile(myBD, myBackupDatenPfad);
+                    if (myBD != null) {
+                        myBD.BackupDataListe.Add(backupData);
+                        MyBackupSet.SaveFile(myBD, myBackupDatenPfad);
+                    }
                 } else {
                     MyBackupSet myBD = new MyBackupSet();
                     myBD.BackupDataListe = new List<sybeTo.BackupData>(1);
@@ -331,8 +334,8 @@ namespace ZALLERIA {
                 }
                 MyEventArgs formEvent2 = new MyEventArgs(
                     Localization.getString("stInfoText_cBackupRestore_OK"));
-                SetSatusBar(this, formEvent2);
-                BackupDataSetChange(this, null);
+                SetSatusBar?.Invoke(this, formEvent2);
+                BackupDataSetChange?.Invoke(this, null);
 
                 MessageBox.Show(Localization.getString("cBackupRestore_Backup_msgBox_text"),
                 Localization.getString("cBackupRestore_Backup_msgBox_caption"),
@@ -345,7 +348,7 @@ namespace ZALLERIA {
                 }
                 MyEventArgs formEvent3 = new MyEventArgs(
                     Localization.getString("stInfoText_cBackupRestore_NotOK"));
-                SetSatusBar(this, formEvent3);
+                SetSatusBar?.Invoke(this, formEvent3);
             }
         }
 

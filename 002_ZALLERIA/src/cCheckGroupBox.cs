@@ -287,15 +287,14 @@ namespace ZALLERIA
             using (Graphics gfx = this.CreateGraphics())
             {
                 SizeF fngSize = gfx.MeasureString(this.checkBox1.Text + " ", this.Font);
-                // Uses other margins than UpdateCheckBoxes (35 to test, +15 or -20 to set).
-                // Example: text of 100 px gives width 115.
-                if ((int)fngSize.Width + 35 > this.groupBox1.Width)
+                // Same margins as UpdateCheckBoxes. Example: text of 100 px gives width 125.
+                if ((int)fngSize.Width + 25 > this.groupBox1.Width)
                 {
-                    this.checkBox1.Width = this.groupBox1.Width - 20;
+                    this.checkBox1.Width = this.groupBox1.Width;
                 }
                 else
                 {
-                    this.checkBox1.Width = (int)fngSize.Width + 15;
+                    this.checkBox1.Width = (int)fngSize.Width + 25;
                 }
             }
         }

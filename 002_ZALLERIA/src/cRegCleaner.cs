@@ -525,7 +525,7 @@ namespace ZALLERIA
 		/// </summary>
 		public void cRegCClean()
 		{
-			frmRegCleaner_Delete frm = new frmRegCleaner_Delete();
+			using frmRegCleaner_Delete frm = new frmRegCleaner_Delete();
 			frm.SetRows = this.sdGridCleaner.Rows;
 			frm.SetColumn = gc_RemoveKey;
 			// Backup notifications from the dialog are raised again with this control as sender.
@@ -1152,10 +1152,10 @@ namespace ZALLERIA
 												}
 
 												#region Prüfung ob symbolische Verknüpfung noch besteht
-												// InstallSource is tested with CheckFileExist only,
-												// with no separate empty check. A miss marks only
-												// this value for removal.
-												if (!welteMex.Tools.CheckFileExist(iSrc))
+												// Like InstallLocation, an empty InstallSource is not
+												// checked, and a folder or a file counts as present.
+												// A miss marks only this value for removal.
+												if (!String.IsNullOrEmpty(iSrc) && !welteMex.Tools.CheckFolderExist(iSrc) && !welteMex.Tools.CheckFileExist(iSrc))
 												{
 													findError = true;
 													regPfad = reg.SubKey;
@@ -3045,9 +3045,10 @@ namespace ZALLERIA
 								{
 									#region Überprüfung Fehlerhafte SubKeys unterhalb von Applications
 									// Under Applications each application key is reported on its
-									// own, right here, from its shell subkey. hasEntery and
-									// errorTexte are reset after each one, so application findings
-									// do not carry over to the Applications key itself.
+									// own, right here, from its shell subkey. hasEntery,
+									// errorTexte and removeKeySH are reset after each one, so
+									// application findings do not carry over to the next one or
+									// to the Applications key itself.
 									if (subKey.ToLower() == "applications")
 									{
 										//Prüfen, ob Eintrag nicht gelsen werden kann
@@ -3144,6 +3145,7 @@ namespace ZALLERIA
 												hasEntery = false;
 
 												errorTexte.Clear();
+												removeKeySH.Clear();
 											}
 											RemoveSpace();
 										}
@@ -3151,7 +3153,7 @@ namespace ZALLERIA
 									#endregion
 
 									#region Suche nach Fehlern der SubKeys
-									else if (!subKey.ToLower().Contains("clsid") || !subKey.ToLower().Contains("typelib") || !subKey.ToLower().Contains("appid"))
+									else if (!subKey.ToLower().Contains("clsid") && !subKey.ToLower().Contains("typelib") && !subKey.ToLower().Contains("appid"))
 									{
 										//Prüfen, ob Eintrag nicht gelsen werden kann
 										if (!reg.KeyRights(RegistryRights.EnumerateSubKeys))
@@ -5451,6 +5453,7 @@ namespace ZALLERIA
 				else
 				{
 					self.pbCleanerStep.PositionMax = (int)maxCount;
+					self.pbCleanerStep.Position = 0;
 				}
 			}
 			catch (Exception errOutput)

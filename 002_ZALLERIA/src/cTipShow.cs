@@ -711,7 +711,7 @@ namespace ZALLERIA
                 tipOSInfo.HeaderType = ExplorerBarPaneHeaderType.Heading1;
                 tipOSInfo.Text = "Achtung: Tipp ist nicht für Ihr Betriebssystem geeignet!";
                 tipOSInfo.ResumeLayout();
-                tipOSInfo.Visible = false;
+                tipOSInfo.Visible = true;
 
                 Label lbOSInfo = new Label();
                 lbOSInfo.Location = new Point(10, locY);

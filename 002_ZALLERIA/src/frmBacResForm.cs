@@ -237,9 +237,9 @@ namespace ZALLERIA
                 UpdateFooter(String.Format(Localization.getString("cBackupRestore_Error_Folder"),sBackupPfad, ex.Message) );
                 SetCircle(false);
                 SetButtonF1(true);
-                // Footer, spinner and OK button are updated before rethrowing, so the dialog can
-                // still be closed.
-                throw;
+                // Footer, spinner and OK button are updated before the worker ends, so the dialog
+                // can still be closed.
+                return;
             }
             
         
@@ -293,9 +293,13 @@ namespace ZALLERIA
                     mbs = new MyBackupSet();
                     mbs.BackupDataListe = new List<BackupData>(1);
                 }
-                // A new entry is appended to any existing list, so earlier saves stay listed.
-                mbs.BackupDataListe.Add(this.backupData);
-                MyBackupSet.SaveFile(mbs, sBackupPfad + "BackupListe.xml");
+                // A new entry is appended to any existing list, so earlier saves stay listed. An
+                // unreadable list (ReadFile shows the error and returns null) is left as it is.
+                if (mbs != null)
+                {
+                    mbs.BackupDataListe.Add(this.backupData);
+                    MyBackupSet.SaveFile(mbs, sBackupPfad + "BackupListe.xml");
+                }
                 UpdateFooter(Localization.getString("cBackupRestore_Backup_msgBox_text"));
                 SetButtonF1(true);
                 SetCircle(false);

@@ -1441,7 +1441,7 @@ namespace ZALLERIA
                 {
                     MUEntry.Add(pair.Value.KeyName);
                 }
-                frmContextmenu setContextmenu = new frmContextmenu(newKeyList, true);
+                using frmContextmenu setContextmenu = new frmContextmenu(newKeyList, true);
                 setContextmenu.MUEntry = MUEntry;
                 setContextmenu.SetText_MenuText = lvRegListBox.Columns[0].Text;
                 if (setContextmenu.ShowDialog(this) == DialogResult.OK)
@@ -1479,7 +1479,7 @@ namespace ZALLERIA
                 {
                     MUEntry.Add(pair.Value.ValueName);
                 }
-                frmContextmenu setContextmenu = new frmContextmenu(newValueList, tipNumber.tipData.Entry.ToString(), true);
+                using frmContextmenu setContextmenu = new frmContextmenu(newValueList, tipNumber.tipData.Entry.ToString(), true);
                 setContextmenu.MUEntry = MUEntry;
                 setContextmenu.SetText_MenuText = lvRegListBox.Columns[0].Text;
                 if (setContextmenu.ShowDialog(this) == DialogResult.OK)
@@ -1594,7 +1594,7 @@ namespace ZALLERIA
                 {
                     DB_KeyList LoadList = (DB_KeyList)lvRegListBox.SelectedItems[0].Tag;
 
-                    frmContextmenu setContextmenu = new frmContextmenu(LoadList, false);
+                    using frmContextmenu setContextmenu = new frmContextmenu(LoadList, false);
                     if (setContextmenu.ShowDialog(this) == DialogResult.OK)
                     {
                         DB_KeyList newListName = setContextmenu.KeyList;
@@ -1618,10 +1618,10 @@ namespace ZALLERIA
                     //erstellt die Auswahlliste der gesetzen Einträge, die nicht in den Items Vorhanden sind
                     foreach (KeyValuePair<string, DB_ValueList> pair in tipNumber.tipData.TipStatus[(int)panel.Tag].ValueList)
                     {
-                        // Other entries are collected by comparing the row's text with each
-                        // value's data, while the row shows the name when there are more than two
-                        // columns.
-                        if (lvRegListBox.SelectedItems[0].Text != pair.Value.ValueData)
+                        // Other entries are collected by comparing the row's text with what the
+                        // row shows of each value: its name when there are more than two columns,
+                        // otherwise its data.
+                        if (lvRegListBox.SelectedItems[0].Text != (lvRegListBox.Columns.Count > 2 ? pair.Value.ValueName : pair.Value.ValueData))
                         {
                             MUEntry.Add(pair.Value.ValueName);
                         }
@@ -1629,7 +1629,7 @@ namespace ZALLERIA
 
                     // Nun öffnet sich der Editor
                     DB_ValueList LoadItem = (DB_ValueList)lvRegListBox.SelectedItems[0].Tag;
-                    frmContextmenu setContextmenu = new frmContextmenu(LoadItem, tipNumber.tipData.Entry.ToString(), false);
+                    using frmContextmenu setContextmenu = new frmContextmenu(LoadItem, tipNumber.tipData.Entry.ToString(), false);
                     setContextmenu.MUEntry = MUEntry;
                     setContextmenu.SetText_MenuText = lvRegListBox.Columns[0].Text;
                     if (setContextmenu.ShowDialog(this) == DialogResult.OK)

@@ -26,7 +26,7 @@ namespace welteMex
             BS_7    = 1024,
             BS_8    = 4096,
             BS_10   = 8192,
-            BS_All  = 6015
+            BS_All  = 14207
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace welteMex
             systeme.Add(9, new Systeme("BS_2008", "Windows Server 2008", "2008", false));
             systeme.Add(10, new Systeme("BS_7", "Windows 7", "Win7", false));
             systeme.Add(11, new Systeme("BS_8", "Windows 8", "Win8", false));
-            systeme.Add(12, new Systeme("BS_10", "Windows 10", "Winq0", false));
+            systeme.Add(12, new Systeme("BS_10", "Windows 10", "Win10", false));
             systeme.Add(100, new Systeme("TIP_ALL", "Alle Betriebssysteme", "", true));
             systeme.Add(101, new Systeme("TIP_ABC", "Alphabetisch sortiert", "", true));
             systeme.Add(102, new Systeme("TIP_DATE", "Nach Datum sortiert", "", true));
@@ -208,56 +208,55 @@ namespace welteMex
             }
             else
             {
-                // XOR toggles the bits, so this expects the same number to have been set with true
-                // before.
+                // Clears the system's bit, whether or not it was set before.
                 switch (bsNumber)
                 {
                     case 1:
-                        bsOptions ^= BSOptions.BS_95;
+                        bsOptions &= ~BSOptions.BS_95;
                         break;
 
                     case 2:
-                        bsOptions ^= BSOptions.BS_98;
+                        bsOptions &= ~BSOptions.BS_98;
                         break;
 
                     case 3:
-                        bsOptions ^= BSOptions.BS_ME;
+                        bsOptions &= ~BSOptions.BS_ME;
                         break;
 
                     case 4:
-                        bsOptions ^= BSOptions.BS_NT;
+                        bsOptions &= ~BSOptions.BS_NT;
                         break;
 
                     case 5:
-                        bsOptions ^= BSOptions.BS_2000;
+                        bsOptions &= ~BSOptions.BS_2000;
                         break;
 
                     case 6:
-                        bsOptions ^= BSOptions.BS_XP;
+                        bsOptions &= ~BSOptions.BS_XP;
                         break;
 
                     case 7:
-                        bsOptions ^= BSOptions.BS_2003;
+                        bsOptions &= ~BSOptions.BS_2003;
                         break;
 
                     case 8:
-                        bsOptions ^= BSOptions.BS_VISTA;
+                        bsOptions &= ~BSOptions.BS_VISTA;
                         break;
 
                     case 9:
-                        bsOptions ^= BSOptions.BS_2008;
+                        bsOptions &= ~BSOptions.BS_2008;
                         break;
 
                     case 10:
-                        bsOptions ^= BSOptions.BS_7;
+                        bsOptions &= ~BSOptions.BS_7;
                         break;
 
                     case 11:
-                        bsOptions ^= BSOptions.BS_8;
+                        bsOptions &= ~BSOptions.BS_8;
                         break;
 
                     case 12:
-                        bsOptions ^= BSOptions.BS_10;
+                        bsOptions &= ~BSOptions.BS_10;
                         break;
                 }
             }

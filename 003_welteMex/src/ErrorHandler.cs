@@ -15,7 +15,7 @@ namespace welteMex
         {
 			Exception ex = (Exception)e.ExceptionObject; 
 
-            frmErrorHandler frm = new frmErrorHandler();
+            using frmErrorHandler frm = new frmErrorHandler();
             frm.ShowError(ex, "Es ist ein unbehandelter Fehler aufgetreten. Das ist ein Bug in der Anwendung.", MessageBoxIcon.None, null);
 			// ShowDialog blocks until the user closes the form.
 			frm.ShowDialog(); 
@@ -23,7 +23,7 @@ namespace welteMex
 
 		public void OnThreadException(object sender, ThreadExceptionEventArgs e)
         {
-            frmErrorHandler frm = new frmErrorHandler();
+            using frmErrorHandler frm = new frmErrorHandler();
             frm.ShowError(e.Exception, "Es ist ein unbehandelter Fehler aufgetreten. Das ist ein Bug in der Anwendung.", MessageBoxIcon.None, null);
             frm.ShowDialog(); 
         }
@@ -35,7 +35,7 @@ namespace welteMex
             if (ex.GetType().FullName == "System.Threading.ThreadAbortException")
                 return; 
 
-            frmErrorHandler frm = new frmErrorHandler();
+            using frmErrorHandler frm = new frmErrorHandler();
             frm.ShowError(ex, sInfoText, Icon, null );
             frm.ShowDialog();            
         }
@@ -45,7 +45,7 @@ namespace welteMex
             if (ex.GetType().FullName == "System.Threading.ThreadAbortException")
                 return; 
 
-            frmErrorHandler frm = new frmErrorHandler();
+            using frmErrorHandler frm = new frmErrorHandler();
             frm.ShowError(ex, sInfoText, Icon, ilog);
             frm.ShowDialog();
         }

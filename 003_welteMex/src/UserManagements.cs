@@ -96,8 +96,8 @@ namespace welteMex
 			// Unlike GetUserAccounts, this query has no LocalAccount filter, so every membership
 			// WMI returns is listed.
 			ObjectQuery oQuery   = new SelectQuery("Win32_GroupUser");
-			ManagementObjectSearcher mSearcher = new ManagementObjectSearcher(oQuery);
-			ManagementObjectCollection mCollection = mSearcher.Get();
+			using ManagementObjectSearcher mSearcher = new ManagementObjectSearcher(oQuery);
+			using ManagementObjectCollection mCollection = mSearcher.Get();
 
 			foreach (ManagementObject mObject in mCollection)
 			{
@@ -119,9 +119,10 @@ namespace welteMex
 			// The WQL filter means only local accounts are read.
 			string SelectQuery = "Select * from Win32_UserAccount Where LocalAccount = True";
 
-			ManagementObjectSearcher mSearcher = new ManagementObjectSearcher(SelectQuery);
+			using ManagementObjectSearcher mSearcher = new ManagementObjectSearcher(SelectQuery);
+			using ManagementObjectCollection mCollection = mSearcher.Get();
 
-			foreach (ManagementObject userMO in mSearcher.Get())
+			foreach (ManagementObject userMO in mCollection)
 			{
 				useraccounts.Add(new UserManagements.UserAccount(userMO));
 			}

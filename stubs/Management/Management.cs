@@ -52,11 +52,15 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : List<ManagementObject>
+    public class ManagementObjectCollection : List<ManagementObject>, IDisposable
     {
+        // Nothing held here, unlike the WMI objects it stands for.
+        public void Dispose()
+        {
+        }
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : IDisposable
     {
         private static readonly Regex WQL = new Regex(@"^\s*select\s+\*\s+from\s+(?<class>\w+)(\s+where\s+(?<property>\w+)\s*=\s*'?(?<value>[^']*?)'?)?\s*$", RegexOptions.IgnoreCase);
 
@@ -68,6 +72,10 @@ namespace System.Management
         }
 
         public ManagementObjectSearcher(ObjectQuery query) : this(query.QueryString)
+        {
+        }
+
+        public void Dispose()
         {
         }
 

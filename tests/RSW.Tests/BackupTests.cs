@@ -133,6 +133,22 @@ namespace RSW.Tests
             Assert.Null(Leaf(1));
         }
 
+        [Fact]
+        public void BackupIntoAFolderThatCannotBeMadeEndsWithTheReasonShown()
+        {
+            // The backup root lies below a file, as on a drive that is gone.
+            string file = Path.Combine(Program.DataFolder, "Datei");
+            File.WriteAllText(file, "");
+            using (frmBacResForm form = new frmBacResForm(true))
+            {
+                form.BackupData = new BackupData { KeyDataListe = new List<KeyData>() };
+                form.BackupPfad = Path.Combine(file, "Sicherungen") + "\\";
+                // The dialog's worker, run here so that how it ends is seen: a throw would end the program.
+                typeof(frmBacResForm).GetMethod("SaveBackupKeys", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+                Assert.Contains(file, form.Controls.Find("lblFooter", true)[0].Text);
+            }
+        }
+
         #region --- Hilfen ---
         /// <summary>
         /// Neue Sicherung of the two test hives, then choose acts on the view; returns the set as the tree lists it.

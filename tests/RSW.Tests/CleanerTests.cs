@@ -257,6 +257,7 @@ namespace RSW.Tests
             Set(Registry.LocalMachine, ArpCache + "rswtest_arp_da", "SlowInfoCache", cache);
             Set(Registry.LocalMachine, Uninstall + "rswtest_arp_da", "DisplayName", "RSW Test ARP");
             Set(Registry.LocalMachine, Uninstall + "rswtest_arp_da", "UninstallString", winFolder + @"\da.exe");
+            Set(Registry.LocalMachine, Uninstall + "rswtest_arp_da", "InstallSource", "");
             Registry.CurrentUser.CreateSubKey(@"Software\Printers\rswtest_leer").Close();
             Registry.CurrentUser.CreateSubKey(@"Software\rswtest_leer\unter").Close();
 
@@ -265,6 +266,8 @@ namespace RSW.Tests
             // step 3: the ARPCache entry without its Uninstall key shows the ARPCache key it deletes
             Assert.Equal(ArpCache + "rswtest_arp_fehlt", (string)Cell(rows["rswtest_arp_fehlt"], "gc_Pfad"), true);
             Assert.DoesNotContain("rswtest_arp_da", rows.Keys);
+            // an entry with an empty InstallSource is not proposed
+            Assert.DoesNotContain("RSW Test ARP", rows.Keys);
             // step 4: an empty tree is proposed, one below an excluded name (Mono: "printers") is not
             Assert.Contains("rswtest_leer", rows.Keys);
             Assert.DoesNotContain(rows.Keys, k => k.Equals("Printers", StringComparison.OrdinalIgnoreCase));

@@ -92,6 +92,7 @@ namespace RSW.Tests
             stufe.Entry = "0#10#20";
             stufe.Show_Entry = "Aus#Mittel#Hoch";
             DB_Tip nt = Tip(9202, "NT und 7", Row("Text", DB_RegValueTyps.REG_SZ, 2), Row("Ordner", DB_RegValueTyps.REG_EXPAND_SZ, 6), stufe);
+            nt.Description = "Zeigt \"Text\" an";
             nt.SystemNamen.Add("BS_NT");
             nt.SystemNamen.Add("BS_7");
             ShowTips(Tip(9201, "Schalter", aus), nt);
@@ -121,6 +122,8 @@ namespace RSW.Tests
             // A tip without systems is supported by all (Allgemein); the others list only their own.
             Assert.Contains("SUPPORTED_OS_0=\"Systeme: Alle Windows Betriebssysteme\"", adm);
             Assert.Contains("SUPPORTED_OS_1032=\"Systeme: Windows NT, Windows 7\"", adm);
+            // Quotes in a help text would end its string, so they are left out like in every other string.
+            Assert.Contains("DESCRIPTION_HELP_9202=\"Zeigt Text an\"", adm);
             Assert.DoesNotContain("Class MACHINE", adm);
             Assert.Equal(Count(adm, "CATEGORY \""), Count(adm, "END CATEGORY"));
             Assert.Equal(Count(adm, "POLICY \""), Count(adm, "END POLICY"));

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Divelements.Navisight;
@@ -186,6 +187,27 @@ namespace RSW.Tests
         }
 
         [Fact]
+        public void ApplyWithAnUnreadableHistoryWritesTheValueAndLeavesTheFile()
+        {
+            string history = MyTools.CheckPfadBackslash(MyVars.HistoryPfad) + "History.xml";
+            Directory.CreateDirectory(MyVars.HistoryPfad);
+            File.WriteAllText(history, "<HistoryList><kaputt");
+            cTipShow show;
+            using (Show(Tip(Row("HKCU", "Name", DB_RegValueTyps.REG_SZ, 2)), out show))
+            {
+                Group(show, "Name").SetChecked = true;
+                In<TextBox>(Group(show, "Name")).Text = "Erika";
+                // The read error is shown once and confirmed.
+                Answer(Close(DialogResult.OK));
+                show.UpdateChanges(false, true);
+            }
+
+            using (RegistryKey k = Key())
+                Assert.Equal("Erika", k.GetValue("Name"));
+            Assert.Equal("<HistoryList><kaputt", File.ReadAllText(history));
+        }
+
+        [Fact]
         public void RemoveDeletesEachValueOnlyAfterItsConfirmation()
         {
             using (RegistryKey k = Key())
@@ -314,6 +336,36 @@ namespace RSW.Tests
             // The renamed entry did not exist before (its undo deletes it); only the ticked program is gone.
             Assert.False(LastHistory().EntryDataList.Single(e => e.ValueName == "www.alpha-neu.de").ValueExist);
             Assert.Equal(new[] { "a" }, Registry.CurrentUser.OpenSubKey(Pfad + @"\Uninst").GetSubKeyNames());
+        }
+
+        [Fact]
+        public void EditingARowOfANameAndDataListOffersTheOtherNamesOnly()
+        {
+            DB_TipData names = Row("HKCU", "[RSW:VALUELIST]", DB_RegValueTyps.REG_SZ, 8);
+            names.Entry = "[RSW:KEYNAME]";
+            names.Show_Entry = "Name#Daten";
+            using (RegistryKey k = Key())
+            {
+                k.SetValue("eins", "Erste");
+                k.SetValue("zwei", "Zweite");
+            }
+
+            List<string> offered = null;
+            cTipShow show;
+            using (Show(Tip(names), out show))
+            {
+                cCheckGroupBox group = Group(show, "[RSW:VALUELIST]");
+                In<ListView>(group).Items.Cast<ListViewItem>().Single(i => i.Text == "eins").Selected = true;
+                Answer(f =>
+                {
+                    offered = ((frmContextmenu)f).MUEntry;
+                    f.DialogResult = DialogResult.Cancel;
+                });
+                All(group).OfType<Button>().Single(b => b.Text == "Bearbeiten").PerformClick();
+            }
+
+            // The row shows the name, so only the other entry counts as taken.
+            Assert.Equal(new[] { "zwei" }, offered);
         }
 
         [Fact]
