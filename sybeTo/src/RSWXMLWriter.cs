@@ -79,9 +79,9 @@ namespace sybeTo
         /// <summary>
         /// Ein File anlegen
         /// </summary>
-        /// <param name="xmlKey">RSWXMLWriter</param>
+        /// <param name="xmlData">RSWXMLWriter</param>
         /// <returns>Immer true</returns>
-        public bool WriteXML(RSWXMLWriter xmlKey)
+        public bool WriteXML(RSWXMLWriter xmlData)
         {
 	        // The result is true even when an exception was caught and shown, so the return value
 	        // cannot tell a caller whether the file was written.
@@ -100,7 +100,7 @@ namespace sybeTo
 
                 // An existing file with the same name is overwritten.
                 using System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(System.IO.Path.Combine(sPath, sFileName), documentSettings);
-                serializer.Serialize(writer, xmlKey);
+                serializer.Serialize(writer, xmlData);
                 writer.Close();
 	        }
 	        catch (System.Exception ex)

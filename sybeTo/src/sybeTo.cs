@@ -173,9 +173,7 @@ namespace sybeTo
 
 			String message = "Unable To Map Path: [" + path + "]\nDevices.Count = " + Devices.Count.ToString() + didntMatch;
 
-			Exception e = new Exception(message);
-
-			throw e;
+			throw new Exception(message);
 			}
 		}
 
