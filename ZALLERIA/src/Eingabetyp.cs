@@ -20,16 +20,4 @@ namespace ZALLERIA
         delKey = 14,
         MultiTextBox = 15,
     }
-
-    /// <summary>
-    /// Datentypen der Registry mit den Win32-Nummern (REG_SZ 1, REG_EXPAND_SZ 2, REG_BINARY 3,
-    /// REG_DWORD 4).
-    /// </summary>
-    public enum Registry_ValueKind
-    {
-        String = 1,
-        Expand_String = 2,
-        Binary = 3,
-        DWord = 4,
-    }
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Text;
 
 using System.Collections;
+using Microsoft.Win32;
 using welteMex;
 using sybeTo;
 using rswDatabase;
@@ -495,7 +496,7 @@ namespace ZALLERIA
 
                         if (arrFarbe.Length >= 3)
                         {
-                            if (tipData.ValueTyp == (int)Registry_ValueKind.Binary)
+                            if (tipData.ValueTyp == (int)RegistryValueKind.Binary)
                             {
                                 // A component that is not valid hex or decimal, or lies outside
                                 // 0..255, throws here, while the group is being built.
@@ -518,9 +519,9 @@ namespace ZALLERIA
                     #region
                     ListView lvRegListBox = new ListView();
 
-                    // This is the x position of the next button in the row, despite its name, and
-                    // it moves right as each button is added.
-                    int iFirsttop = 10;
+                    // This is the x position of the next button in the row, and it moves right as
+                    // each button is added.
+                    int iButtonLeft = 10;
 
                     if (tipData.ValueName == "[RSW:KONTEXTMENU]" || tipData.ValueName == "[RSW:VALUELIST]")
                     {
@@ -529,21 +530,21 @@ namespace ZALLERIA
                         // The list buttons carry the list view in their Tag. The list view carries
                         // the TipNumber, so the handlers reach the tip data through it.
                         btmRegListNew.Tag = lvRegListBox;
-                        btmRegListNew.Location = new System.Drawing.Point(iFirsttop, controlTop);
+                        btmRegListNew.Location = new System.Drawing.Point(iButtonLeft, controlTop);
                         btmRegListNew.Anchor = AnchorStyles.Left | AnchorStyles.Top;
                         chkGroupBox.Controls.Add(btmRegListNew);
                         btmRegListNew.Text = "Neu";
                         btmRegListNew.Click += new System.EventHandler(btmRegListNew_Click);
-                        iFirsttop = btmRegListNew.Location.X + btmRegListNew.Width + 5;
+                        iButtonLeft = btmRegListNew.Location.X + btmRegListNew.Width + 5;
 
                         Button btmRegListEdit = new Button();
                         btmRegListEdit.Tag = lvRegListBox;
-                        btmRegListEdit.Location = new System.Drawing.Point(iFirsttop, controlTop);
+                        btmRegListEdit.Location = new System.Drawing.Point(iButtonLeft, controlTop);
                         btmRegListEdit.Anchor = AnchorStyles.Left | AnchorStyles.Top;
                         chkGroupBox.Controls.Add(btmRegListEdit);
                         btmRegListEdit.Text = "Bearbeiten";
                         btmRegListEdit.Click += new System.EventHandler(btmRegListEdit_Click);
-                        iFirsttop = btmRegListEdit.Location.X + btmRegListEdit.Width + 5;
+                        iButtonLeft = btmRegListEdit.Location.X + btmRegListEdit.Width + 5;
                         #endregion
                     }
                     // Uninstall lists get only a delete button. Only this block moves controlTop
@@ -552,7 +553,7 @@ namespace ZALLERIA
                     {
                         Button btmRegListDelete = new Button();
                         btmRegListDelete.Tag = lvRegListBox;
-                        btmRegListDelete.Location = new System.Drawing.Point(iFirsttop, controlTop);
+                        btmRegListDelete.Location = new System.Drawing.Point(iButtonLeft, controlTop);
                         btmRegListDelete.Anchor = AnchorStyles.Left | AnchorStyles.Top;
                         chkGroupBox.Controls.Add(btmRegListDelete);
                         btmRegListDelete.Text = "Löschen";
@@ -797,7 +798,7 @@ namespace ZALLERIA
 
                                 DB_ValueList newValueName = new DB_ValueList();
                                 newValueName.ValueName = "";
-                                newValueName.DatenTyp = (long)Registry_ValueKind.String;
+                                newValueName.DatenTyp = (long)RegistryValueKind.String;
                                 newValueName.ValueData = iShowEntry[i];
                                 newValueName.KeyExist = false;
 
@@ -806,24 +807,24 @@ namespace ZALLERIA
                             }
                         }
 
-                        foreach (KeyValuePair<string, DB_KeyList> newKeyName in tipData.TipStatus[(int)panel.Tag].KeyList)
+                        foreach (KeyValuePair<string, DB_KeyList> pair in tipData.TipStatus[(int)panel.Tag].KeyList)
                         {
                             ListViewItem item = new ListViewItem("");
-                            if (newKeyName.Value.ValueList.ContainsKey("(STANDARD)".ToUpper()))
+                            if (pair.Value.ValueList.ContainsKey("(STANDARD)".ToUpper()))
                             {
-                                item.SubItems.Add(new ListViewItem.ListViewSubItem(item, newKeyName.Value.ValueList["(STANDARD)".ToUpper()].ValueData));
+                                item.SubItems.Add(new ListViewItem.ListViewSubItem(item, pair.Value.ValueList["(STANDARD)".ToUpper()].ValueData));
                             }
                             else
                             {
                                 item.SubItems.Add(new ListViewItem.ListViewSubItem(item, ""));
                             }
-                            item.SubItems.Add(new ListViewItem.ListViewSubItem(item, newKeyName.Value.KeyName));
+                            item.SubItems.Add(new ListViewItem.ListViewSubItem(item, pair.Value.KeyName));
 
-                            item.Tag = newKeyName.Value;
+                            item.Tag = pair.Value;
                             // Checking the item here already fires ItemChecked only if the handler
                             // is attached, and it is attached after the list is filled, so loading
                             // does not mark keys as changed.
-                            if (newKeyName.Value.KeyExist)
+                            if (pair.Value.KeyExist)
                             {
                                 item.Checked = true;
                             }
@@ -871,7 +872,7 @@ namespace ZALLERIA
                     }
                     // Value type 4 is handled as DWORD: a single number whose bits fill as many
                     // flags as Show_Entry has, least significant bit first.
-                    if (tipData.ValueTyp == 4) //DWORD
+                    if (tipData.ValueTyp == (int)RegistryValueKind.DWord) //DWORD
                     {
                         Int64 i64DwordValue;
                         Int64.TryParse(seryDWORD, out i64DwordValue);
@@ -995,7 +996,7 @@ namespace ZALLERIA
                         {
                             DB_ValueList newValue = new DB_ValueList();
                             newValue.ValueName = user.Name;
-                            newValue.DatenTyp = (long)Registry_ValueKind.DWord;
+                            newValue.DatenTyp = (long)RegistryValueKind.DWord;
                             newValue.ValueData = "";
                             newValue.KeyExist = false;
                             tipData.TipStatus[(int)panel.Tag].addValueList(newValue);
@@ -1035,7 +1036,7 @@ namespace ZALLERIA
                     btmDeleteBox.Text = "Löschen";
                     chkGroupBox.Controls.Add(btmDeleteBox);
                     controlTop = controlTop + btmDeleteBox.Height + 2;
-                    btmDeleteBox.Click += new EventHandler(mdbDeleteBox_Click);
+                    btmDeleteBox.Click += new EventHandler(btmDeleteBox_Click);
                     btmDeleteBox.Anchor = AnchorStyles.Left | AnchorStyles.Top;
                     if (tipData.TipStatus[(int)panel.Tag].KeyExist)
                     {
@@ -1147,27 +1148,27 @@ namespace ZALLERIA
         #region lvRegListBox_ColumnClick
         private void lvRegListBox_ColumnClick(System.Object sender, System.Windows.Forms.ColumnClickEventArgs e)
         {
-            ListView lastTO = (ListView)sender;
+            ListView lvRegListBox = (ListView)sender;
             // The sort column is one field for the whole panel. Clicking a column in one list and
             // then the same column in another list flips the order instead of starting ascending.
             if (e.Column != nSortColumn)
             {
                 nSortColumn = e.Column;
-                lastTO.Sorting = System.Windows.Forms.SortOrder.Ascending;
+                lvRegListBox.Sorting = System.Windows.Forms.SortOrder.Ascending;
             }
             else
             { // Check the sort order.
-                if (lastTO.Sorting == System.Windows.Forms.SortOrder.Ascending)
+                if (lvRegListBox.Sorting == System.Windows.Forms.SortOrder.Ascending)
                 {
-                    lastTO.Sorting = System.Windows.Forms.SortOrder.Descending;
+                    lvRegListBox.Sorting = System.Windows.Forms.SortOrder.Descending;
                 }
                 else
                 {
-                    lastTO.Sorting = System.Windows.Forms.SortOrder.Ascending;
+                    lvRegListBox.Sorting = System.Windows.Forms.SortOrder.Ascending;
                 }
             }
-            lastTO.ListViewItemSorter = new ListViewItemComparer(e.Column, lastTO.Sorting);
-            lastTO.Sort();
+            lvRegListBox.ListViewItemSorter = new ListViewItemComparer(e.Column, lvRegListBox.Sorting);
+            lvRegListBox.Sort();
         }
         #endregion
         #region MyRegion
@@ -1375,8 +1376,8 @@ namespace ZALLERIA
             }
             else
             {
-                Button btmDriveBox = (Button)sender;
-                rswTippDB.TipNumber tipNumber = (rswTippDB.TipNumber)btmDriveBox.Tag;
+                Button btmColorBox = (Button)sender;
+                rswTippDB.TipNumber tipNumber = (rswTippDB.TipNumber)btmColorBox.Tag;
                 foreach (Control ctrl in checkBoxes[tipNumber.cgbNumber].Controls)
                 {
                     if (ctrl.Name == tipNumber.panelNr.ToString() + tipNumber.tipNumber.ToString())
@@ -1395,7 +1396,7 @@ namespace ZALLERIA
             }
         }
 
-        private void mdbDeleteBox_Click(object sender, System.EventArgs e)
+        private void btmDeleteBox_Click(object sender, System.EventArgs e)
         {
             //Erster Parameter ist immer der Werttyp! Also System.EventArgs e
             Button btmDeleteBox = (Button)sender;
@@ -1419,7 +1420,7 @@ namespace ZALLERIA
                 #region newKeyList
                 DB_KeyList newKeyList = new DB_KeyList();
                 DB_ValueList newValue = new DB_ValueList();
-                newValue.DatenTyp = (long)Registry_ValueKind.Expand_String;
+                newValue.DatenTyp = (long)RegistryValueKind.ExpandString;
                 newValue.ValueName = String.Empty;
                 newValue.IsChange = true;
                 newValue.KeyExist = false;
@@ -1428,7 +1429,7 @@ namespace ZALLERIA
                 DB_KeyList newCommand = new DB_KeyList();
                 newCommand.KeyName = "command";
                 DB_ValueList newCommandValue = new DB_ValueList();
-                newCommandValue.DatenTyp = (long)Registry_ValueKind.Expand_String;
+                newCommandValue.DatenTyp = (long)RegistryValueKind.ExpandString;
                 newCommandValue.IsChange = true;
                 newCommandValue.ValueName = String.Empty;
                 newCommandValue.KeyExist = false;
@@ -1469,7 +1470,7 @@ namespace ZALLERIA
                 #region newValueList
                 DB_ValueList newValueList = new DB_ValueList();
 
-                newValueList.DatenTyp = (long)Registry_ValueKind.Expand_String;
+                newValueList.DatenTyp = (long)RegistryValueKind.ExpandString;
                 newValueList.ValueName = String.Empty;
                 newValueList.IsChange = true;
                 newValueList.KeyExist = false;
