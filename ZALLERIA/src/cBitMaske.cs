@@ -103,7 +103,7 @@ namespace ZALLERIA
                 // All groups are joined into one binary number. Within a group, higher index means
                 // a higher bit, and each later group in enumeration order sits above the earlier
                 // ones. Example: key 0 {true,false}, key 1 {false,true} gives "1001", which is 9.
-                if (datentyp == 4) //für ein normalen Wert von 0 bis 65535 unabhängig von der Bitmaske
+                if (datentyp == rswDatabase.DB_RegValueTyps.REG_DWORD) //für ein normalen Wert von 0 bis 65535 unabhängig von der Bitmaske
                 {
                     string bit = string.Empty;
 
@@ -112,8 +112,7 @@ namespace ZALLERIA
                         bool[] tmp = chb.Value;
                         for (int i = 0; i < tmp.Length; i++)
                         {
-                            bool t = tmp[i];
-                            if (t)
+                            if (tmp[i])
                             {
                                 bit = "1" + bit;
                             }
@@ -125,14 +124,12 @@ namespace ZALLERIA
                     }
                     // Up to 64 digits parse. The int cast keeps only the low 32 bits, so longer
                     // masks can yield a wrong or negative number.
-                    int value = ToDecimal(bit);
-
-                    return value.ToString();
+                    return ToDecimal(bit).ToString();
                 }
 
                 // Each group becomes its own hex value, space-separated. Example:
                 // {true,false,false,false,false,false,false,true} gives "10000001", which is "81".
-                string tmp2 = string.Empty;
+                string hexWerte = string.Empty;
                 
                 foreach (KeyValuePair<Int32, bool[]> chb in this.accValuesMulti)
                 {
@@ -142,8 +139,7 @@ namespace ZALLERIA
                     bool[] tmp = chb.Value;
                     for (int i = 0; i < tmp.Length; i++)
                     {
-                        bool t = tmp[i];
-                        if (t)
+                        if (tmp[i])
                         {
                             bit = "1" + bit;
                         }
@@ -153,18 +149,18 @@ namespace ZALLERIA
                         }
                     }
 
-                    if (tmp2.Length > 0)
+                    if (hexWerte.Length > 0)
                     {
                         // X2 is a minimum width. Groups wider than 8 bits give more digits, and
                         // more than 32 bits makes Convert.ToInt32 throw.
-                        tmp2 = tmp2 + " " + string.Format("{0:X2}", System.Convert.ToInt32(bit, 2));
+                        hexWerte = hexWerte + " " + string.Format("{0:X2}", System.Convert.ToInt32(bit, 2));
                     }
                     else
                     {
-                        tmp2 = string.Format("{0:X2}", System.Convert.ToInt32(bit, 2));
+                        hexWerte = string.Format("{0:X2}", System.Convert.ToInt32(bit, 2));
                     }
                 }
-                return tmp2;
+                return hexWerte;
             }
         }
         #endregion
@@ -174,8 +170,7 @@ namespace ZALLERIA
         private int ToDecimal(string bin)
         {
             Int64 val = System.Convert.ToInt64(bin, 2);
-            int ing = (int)val;
-            return ing;
+            return (int)val;
         }
 
         /// <summary>
@@ -211,15 +206,15 @@ namespace ZALLERIA
                     breite = tmp;
                 }
             }
-            // spaltenBreite is the column count: at most 4 and at most a quarter of the bits, but
+            // spaltenAnzahl is the column count: at most 4 and at most a quarter of the bits, but
             // at least 1. Example: 16 bits and breite 100 give 1000/120=8, capped to 4, so spalte
             // is 4 boxes per column.
-            int spaltenBreite = 1000 / (breite + 20);
+            int spaltenAnzahl = 1000 / (breite + 20);
             // Key 0 must exist; its array length sets the layout for every group.
-            if (spaltenBreite > accValues[0].Length / 4) spaltenBreite = accValues[0].Length / 4;
-            if (spaltenBreite > 4) spaltenBreite = 4;//maximal 4 Spalten
-            if (spaltenBreite == 0) spaltenBreite = 1;
-            int spalte = accValues[0].Length / spaltenBreite;
+            if (spaltenAnzahl > accValues[0].Length / 4) spaltenAnzahl = accValues[0].Length / 4;
+            if (spaltenAnzahl > 4) spaltenAnzahl = 4;//maximal 4 Spalten
+            if (spaltenAnzahl == 0) spaltenAnzahl = 1;
+            int spalte = accValues[0].Length / spaltenAnzahl;
             //-------------------------
 
             int ymax = y;

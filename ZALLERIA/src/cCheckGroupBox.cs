@@ -92,28 +92,28 @@ namespace ZALLERIA
                 checkBox1.Text = value;
                 using (Graphics gfx = this.CreateGraphics())
                 {
-                    SizeF fngSize = gfx.MeasureString(value + " ", this.Font);
+                    SizeF textSize = gfx.MeasureString(value + " ", this.Font);
                     // Width is the text plus a trailing space, plus 25 px for the check glyph.
                     // Example: text measuring 80 px gives 105.
-                    checkBox1.Width = (int)fngSize.Width + 25;
+                    checkBox1.Width = (int)textSize.Width + 25;
                 }
             }
         }
 
-        private EventHandler ar;
+        private EventHandler checkedChanged;
         ///<summary>
         ///wenn die CheckBox das Event ausgelößt hat
         ///</summary>
         public event EventHandler CheckedChanged
         {
-            add { ar += value; }
-            remove { ar -= value; }
+            add { checkedChanged += value; }
+            remove { checkedChanged -= value; }
         }
 
         protected virtual void OnCheckedChanged()
         {
-            if (ar != null)
-                ar(this, EventArgs.Empty);
+            if (checkedChanged != null)
+                checkedChanged(this, EventArgs.Empty);
         }
 
         Size border = SystemInformation.Border3DSize;
@@ -166,16 +166,16 @@ namespace ZALLERIA
 
             using (Graphics gfx = this.CreateGraphics())
             {
-                SizeF fngSize = gfx.MeasureString(this.checkBox1.Text + " ", this.Font);
+                SizeF textSize = gfx.MeasureString(this.checkBox1.Text + " ", this.Font);
                 // Capped at the group box width. Longer captions are cut off with an ellipsis
                 // because AutoSize is off and AutoEllipsis is on.
-                if ((int)fngSize.Width + 25 > this.groupBox1.Width)
+                if ((int)textSize.Width + 25 > this.groupBox1.Width)
                 {
                     this.checkBox1.Width = this.groupBox1.Width;
                 }
                 else
                 {
-                    this.checkBox1.Width = (int)fngSize.Width + 25;
+                    this.checkBox1.Width = (int)textSize.Width + 25;
                 }
             }
         }
@@ -286,15 +286,15 @@ namespace ZALLERIA
         {
             using (Graphics gfx = this.CreateGraphics())
             {
-                SizeF fngSize = gfx.MeasureString(this.checkBox1.Text + " ", this.Font);
+                SizeF textSize = gfx.MeasureString(this.checkBox1.Text + " ", this.Font);
                 // Same margins as UpdateCheckBoxes. Example: text of 100 px gives width 125.
-                if ((int)fngSize.Width + 25 > this.groupBox1.Width)
+                if ((int)textSize.Width + 25 > this.groupBox1.Width)
                 {
                     this.checkBox1.Width = this.groupBox1.Width;
                 }
                 else
                 {
-                    this.checkBox1.Width = (int)fngSize.Width + 25;
+                    this.checkBox1.Width = (int)textSize.Width + 25;
                 }
             }
         }

@@ -64,41 +64,41 @@ namespace ZALLERIA
                 // cb_SelectionChangeCommitted casts back through.
                 lvi.Tag = item;
                 lv.Items.Add(lvi);
-                ComboBox txt = new ComboBox();
-                txt.DropDownStyle = ComboBoxStyle.DropDownList;
-                txt.Items.Add("D - Eintrag nicht vorhanden / Eintrag entfernen");
-                txt.Items.Add("0 - Nicht in der Anmeldemaske anzeigen");
-                txt.Items.Add("1 - In der Anmeldemaske anzeigen");
-                txt.Items.Add("S - Systemaccount");
-                txt.Tag = lvi;
+                ComboBox cb = new ComboBox();
+                cb.DropDownStyle = ComboBoxStyle.DropDownList;
+                cb.Items.Add("D - Eintrag nicht vorhanden / Eintrag entfernen");
+                cb.Items.Add("0 - Nicht in der Anmeldemaske anzeigen");
+                cb.Items.Add("1 - In der Anmeldemaske anzeigen");
+                cb.Items.Add("S - Systemaccount");
+                cb.Tag = lvi;
                 // Must follow lv.Items.Add, since lvi.Index is only valid once the item is in the
                 // list.
-                lv.AddEmbeddedControl(txt, 1, lvi.Index);
+                lv.AddEmbeddedControl(cb, 1, lvi.Index);
 
                 // Stored codes map to combo indexes: "0"→1, "1"→2, "65536"→3 (system account);
                 // anything else, including null, shows "D" and is named with the delete marker.
                 switch (item.Value.ValueData)
                 {
                     case "0":
-                        txt.SelectedItem = txt.Items[1];
-                        txt.Name = "0";
+                        cb.SelectedItem = cb.Items[1];
+                        cb.Name = "0";
                         break;
                     case "1":
-                        txt.SelectedItem = txt.Items[2];
-                        txt.Name = "1";
+                        cb.SelectedItem = cb.Items[2];
+                        cb.Name = "1";
                         break;
                     case "65536":
-                        txt.SelectedItem = txt.Items[3];
-                        txt.Name = "65536";
+                        cb.SelectedItem = cb.Items[3];
+                        cb.Name = "65536";
                         break;
                     default:
-                        txt.SelectedItem = txt.Items[0];
-                        txt.Name = "[RSW:delword]";
+                        cb.SelectedItem = cb.Items[0];
+                        cb.Name = "[RSW:delword]";
                         break;
                 }
                 // SelectionChangeCommitted fires only on user choices, so the initial selection
                 // above does not mark entries changed.
-                txt.SelectionChangeCommitted += new EventHandler(cb_SelectionChangeCommitted);
+                cb.SelectionChangeCommitted += new EventHandler(cb_SelectionChangeCommitted);
             }
         }
         void cb_SelectionChangeCommitted(object sender, EventArgs e)
