@@ -89,16 +89,13 @@ namespace ZALLERIA
 
                 foreach (TipList_DataADM subItem in item.Value.TipListData)
                 {
-                    TipList_DataADM eintrag = new TipList_DataADM();
-                    eintrag = subItem;
-
                     if (subItem.RootKey == "HKLM")
                     {
-                        eintragMac.addTipListData(eintrag);
+                        eintragMac.addTipListData(subItem);
                     }
                     if (subItem.RootKey == "HKCU")
                     {
-                        eintragUsr.addTipListData(eintrag);
+                        eintragUsr.addTipListData(subItem);
                     }
                 }
                 // Copies without any data rows are skipped, so a section has no empty policies.
@@ -291,7 +288,7 @@ namespace ZALLERIA
                 switch (dbtip.TipListData[i].InputTyp)
                 {
                     // Yes-No
-                    case 1:
+                    case (int)Eingabetyp.YesNo:
                         {
                             if (!MyVars.PoleditADM) { SetBS(sw, dbtip.Systeme); }
 
@@ -304,21 +301,19 @@ namespace ZALLERIA
                             // become DELETE below.
                             switch (dbtip.TipListData[i].ValueTyp)
                             {
-                                case 1:
+                                case DB_RegValueTyps.REG_SZ:
                                     sMax = ConvertString(dbtip.TipListData[i].Max);
                                     sMin = ConvertString(dbtip.TipListData[i].Min);
                                     NUMERIC = string.Empty;
                                     break;
-                                case 4:
+                                case DB_RegValueTyps.REG_DWORD:
                                     if (dbtip.TipListData[i].Max != @"[RSW:delword]" && dbtip.TipListData[i].Max != @"[RSW:delkey]")
                                     {
-                                        Int64 iMax = Convert.ToInt64(dbtip.TipListData[i].Max);
-                                        sMax = iMax.ToString();
+                                        sMax = Convert.ToInt64(dbtip.TipListData[i].Max).ToString();
                                     }
                                     if (dbtip.TipListData[i].Min != @"[RSW:delword]" && dbtip.TipListData[i].Min != @"[RSW:delkey]")
                                     {
-                                        Int64 iMin = Convert.ToInt64(dbtip.TipListData[i].Min);
-                                        sMin = iMin.ToString();
+                                        sMin = Convert.ToInt64(dbtip.TipListData[i].Min).ToString();
                                     }
                                     NUMERIC = "NUMERIC ";
                                     break;
@@ -344,14 +339,14 @@ namespace ZALLERIA
                         }
 
                     // Text / EXPANDABLETEXT
-                    case 2:
-                    case 6:
+                    case (int)Eingabetyp.TextBox:
+                    case (int)Eingabetyp.DriveBox:
                         {
                             if (!MyVars.PoleditADM) { SetBS(sw, dbtip.Systeme); }
 
                             // Only input types 2 and 6 reach this case, so this test is always
                             // true here.
-                            if (dbtip.TipListData[i].InputTyp == 1 | dbtip.TipListData[i].InputTyp == 2 | dbtip.TipListData[i].InputTyp == 6 | dbtip.TipListData[i].InputTyp == 7)
+                            if (dbtip.TipListData[i].InputTyp == (int)Eingabetyp.YesNo | dbtip.TipListData[i].InputTyp == (int)Eingabetyp.TextBox | dbtip.TipListData[i].InputTyp == (int)Eingabetyp.DriveBox | dbtip.TipListData[i].InputTyp == (int)Eingabetyp.ColorBox)
                             {
                                 if (MyVars.PoleditADM)
                                 {
@@ -359,7 +354,7 @@ namespace ZALLERIA
                                     sw.WriteLine(string.Format("{0}ValueOff ", space.ToString()));
                                 }
 
-                                if (dbtip.TipListData[i].InputTyp == 6)
+                                if (dbtip.TipListData[i].InputTyp == (int)Eingabetyp.DriveBox)
                                 {
                                     sw.WriteLine(string.Format("{0}PART \"Pfad:\" EDITTEXT", space.ToString()));
                                 }
@@ -375,11 +370,11 @@ namespace ZALLERIA
                                 // REQUIRED, while path fields (type 6) are not. EXPANDABLETEXT
                                 // (a REG_EXPAND_SZ value) follows the row's value type 2 and is
                                 // guarded for template version 2 and later.
-                                if (dbtip.TipListData[i].InputTyp == 2 | dbtip.TipListData[i].InputTyp == 7)
+                                if (dbtip.TipListData[i].InputTyp == (int)Eingabetyp.TextBox | dbtip.TipListData[i].InputTyp == (int)Eingabetyp.ColorBox)
                                 {
                                     sw.WriteLine(string.Format("{0}REQUIRED", space.ToString()));
                                 }
-                                if (dbtip.TipListData[i].ValueTyp == 2)
+                                if (dbtip.TipListData[i].ValueTyp == DB_RegValueTyps.REG_EXPAND_SZ)
                                 {
                                     sw.WriteLine(string.Format("{0}#if VERSION >= 2", space.ToString()));
                                     space.Append("   ");
@@ -397,7 +392,7 @@ namespace ZALLERIA
                         }
 
                     // Numeric
-                    case 3:
+                    case (int)Eingabetyp.NumberBox:
                         {
                             if (!MyVars.PoleditADM) { SetBS(sw, dbtip.Systeme); }
                             if (dbtip.TipListData[i].Show_ValueName.Length > 0)
@@ -420,7 +415,7 @@ namespace ZALLERIA
                             }
 
                             // For a string value, TXTCONVERT stores the number as text.
-                            if (dbtip.TipListData[i].ValueTyp == 1)
+                            if (dbtip.TipListData[i].ValueTyp == DB_RegValueTyps.REG_SZ)
                             {
                                 sw.WriteLine(string.Format("{0}TXTCONVERT", space.ToString()));
                             }
@@ -430,8 +425,8 @@ namespace ZALLERIA
                         }
 
                     // Multi-Choice
-                    case 4:
-                    case 5:
+                    case (int)Eingabetyp.ComboBox:
+                    case (int)Eingabetyp.RadioButtonBox:
                         {
                             if (!MyVars.PoleditADM) { SetBS(sw, dbtip.Systeme); }
 
@@ -448,11 +443,11 @@ namespace ZALLERIA
                             for (o = 0; o < sName.Length; o++)
                             {
                                 sw.WriteLine(string.Format("{0}NAME \"{1}\"", space.ToString(), ConvertString(sName[o])));
-                                if (dbtip.TipListData[i].ValueTyp == 1)
+                                if (dbtip.TipListData[i].ValueTyp == DB_RegValueTyps.REG_SZ)
                                 {
                                     sw.WriteLine(string.Format("{0}VALUE \"{1}\"", space.ToString(), sValue[o]));
                                 }
-                                if (dbtip.TipListData[i].ValueTyp == 4)
+                                if (dbtip.TipListData[i].ValueTyp == DB_RegValueTyps.REG_DWORD)
                                 {
                                     sw.WriteLine(string.Format("{0}VALUE NUMERIC \"{1}\"", space.ToString(), Convert.ToInt64(sValue[o]).ToString()));
                                 }
@@ -467,7 +462,7 @@ namespace ZALLERIA
                         }
 
                     // TEXTLIST
-                    case 8:
+                    case (int)Eingabetyp.colDetailList:
                         {
                             // A text list is only written for the special value name
                             // "[RSW:VALUELIST]". Otherwise the policy gets no part.

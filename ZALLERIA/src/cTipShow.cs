@@ -72,7 +72,7 @@ namespace ZALLERIA
                             tlData.NewValue = dbTip.TipData[i].TipStatus[item.Key].NewValue;
                             // A value with a unit is shown divided by Entry: stored as UpdateChanges writes it.
                             long wert, einheit;
-                            if (dbTip.TipData[i].InputTyp == 3 && long.TryParse(tlData.NewValue, out wert) && long.TryParse(dbTip.TipData[i].Entry, out einheit))
+                            if (dbTip.TipData[i].InputTyp == (int)Eingabetyp.NumberBox && long.TryParse(tlData.NewValue, out wert) && long.TryParse(dbTip.TipData[i].Entry, out einheit))
                                 tlData.NewValue = Convert.ToString(wert * einheit);
                             tlData.KeyExist = dbTip.TipData[i].TipStatus[item.Key].KeyExist;
                             tREG.TipListData.Add(tlData);
@@ -277,7 +277,7 @@ namespace ZALLERIA
                             bool isChange = false;
 
                             // 3 -> Werte mit Einheit muss umgerechnet werden
-                            if (dbTip.TipData[i].InputTyp == 3 && dbTip.TipData[i].Entry.Length > 0)
+                            if (dbTip.TipData[i].InputTyp == (int)Eingabetyp.NumberBox && dbTip.TipData[i].Entry.Length > 0)
                             {
                                 long wert;
                                 long einheit;
@@ -297,7 +297,7 @@ namespace ZALLERIA
                             }
                             // For list types the deleteTip flag is not used. What happens depends
                             // only on the IsDelete and IsChange flags inside the lists.
-                            if (dbTip.TipData[i].InputTyp == 8)
+                            if (dbTip.TipData[i].InputTyp == (int)Eingabetyp.colDetailList)
                             {
                                 if (dbTip.TipData[i].ValueName == "[RSW:KONTEXTMENU]")
                                 {
@@ -325,7 +325,7 @@ namespace ZALLERIA
                                 }
                                 isWriteToReg = true;
                             }
-                            else if (dbTip.TipData[i].InputTyp == 12)
+                            else if (dbTip.TipData[i].InputTyp == (int)Eingabetyp.MultiStatusBox)
                             {
                                 SaveValueList(dbTip.TipData[i].TipStatus[item.Key].ValueList,
                                 dbTip.TipData[i].RootKey, dbTip.TipData[i].TipStatus[item.Key].Pfad,
@@ -875,7 +875,7 @@ namespace ZALLERIA
                         anyIndex = true;
                         switch (dbTip.TipData[i].InputTyp)
                         {
-                            case 1:// CheckBox
+                            case (int)Eingabetyp.YesNo:// CheckBox
                                 // The registry is read before AddGroupBox, so the new box shows
                                 // the current stored state.
                                 regTool.ReadRegTip(dbTip, i, x);
@@ -884,49 +884,49 @@ namespace ZALLERIA
                                 tPanel.GroupBoxActivatedChange += GroupBoxActivatedChange;
                                 tPanel.TipCheckBoxChange += TipCheckBoxChange;
                                 break;
-                            case 2:// Textfeld
+                            case (int)Eingabetyp.TextBox:// Textfeld
                                 regTool.ReadRegTip(dbTip, i, x);
                                 if (tPanel.AddGroupBox(dbTip.TipData[i], i))
                                     anyGroupBox = true;
                                 tPanel.GroupBoxActivatedChange += GroupBoxActivatedChange;
                                 tPanel.TipTextBoxChange += TipTextBoxChange;
                                 break;
-                            case 3:// Zahlenfeld
+                            case (int)Eingabetyp.NumberBox:// Zahlenfeld
                                 regTool.ReadRegTip(dbTip, i, x);
                                 if (tPanel.AddGroupBox(dbTip.TipData[i], i))
                                     anyGroupBox = true;
                                 tPanel.GroupBoxActivatedChange += GroupBoxActivatedChange;
                                 tPanel.TipNumberBoxChange += TipNumberBoxChange;
                                 break;
-                            case 4:// DropDown
+                            case (int)Eingabetyp.ComboBox:// DropDown
                                 regTool.ReadRegTip(dbTip, i, x);
                                 if (tPanel.AddGroupBox(dbTip.TipData[i], i))
                                     anyGroupBox = true;
                                 tPanel.GroupBoxActivatedChange += GroupBoxActivatedChange;
                                 tPanel.ComboBoxChange += ComboBoxChange;
                                 break;
-                            case 5:// RadioButton
+                            case (int)Eingabetyp.RadioButtonBox:// RadioButton
                                 regTool.ReadRegTip(dbTip, i, x);
                                 if (tPanel.AddGroupBox(dbTip.TipData[i], i))
                                     anyGroupBox = true;
                                 tPanel.GroupBoxActivatedChange += GroupBoxActivatedChange;
                                 tPanel.RadioButtonBoxChange += RadioButtonBoxChange;
                                 break;
-                            case 6:// Laufwerk
+                            case (int)Eingabetyp.DriveBox:// Laufwerk
                                 regTool.ReadRegTip(dbTip, i, x);
                                 if (tPanel.AddGroupBox(dbTip.TipData[i], i))
                                     anyGroupBox = true;
                                 tPanel.GroupBoxActivatedChange += GroupBoxActivatedChange;
                                 tPanel.DriveBoxChange += DriveBoxChange;
                                 break;
-                            case 7: // Farbbox
+                            case (int)Eingabetyp.ColorBox: // Farbbox
                                 regTool.ReadRegTip(dbTip, i, x);
                                 if (tPanel.AddGroupBox(dbTip.TipData[i], i))
                                     anyGroupBox = true;
                                 tPanel.GroupBoxActivatedChange += GroupBoxActivatedChange;
                                 tPanel.ColorBoxChange += ColorBoxChange;
                                 break;
-                            case 8:
+                            case (int)Eingabetyp.colDetailList:
                                 // An InputTyp 8 row is handled by its ValueName marker.
                                 // KONTEXTMENU and VALUELIST are read as values, UNINST and KEYLIST
                                 // are read as key trees, and any other marker counts as an error.
@@ -957,25 +957,25 @@ namespace ZALLERIA
                                     MyVars.ShowTipError = true;
                                 }
                                 break;
-                            case 9:
+                            case (int)DB_InputTyp.RecordBox:
                                 MessageBox.Show("Diese Funktion ist noch nicht implementiert...");
                                 MyVars.ShowTipError = true;
                                 break;
-                            case 10:// Bitmaske
+                            case (int)Eingabetyp.SecurityBox:// Bitmaske
                                 regTool.ReadRegTip(dbTip, i, x);
                                 if (tPanel.AddGroupBox(dbTip.TipData[i], i))
                                     anyGroupBox = true;
                                 tPanel.GroupBoxActivatedChange += GroupBoxActivatedChange;
                                 tPanel.BitMaskeViewChange += BitMaskeViewChange;
                                 break;
-                            case 11:// XY-Listview
+                            case (int)Eingabetyp.TwoListView:// XY-Listview
                                 regTool.ReadRegTip(dbTip, i, x);
                                 if (tPanel.AddGroupBox(dbTip.TipData[i], i))
                                     anyGroupBox = true;
                                 tPanel.GroupBoxActivatedChange += GroupBoxActivatedChange;
                                 tPanel.TwoListViewChange += TwoListViewChange;
                                 break;
-                            case 12:// Liste
+                            case (int)Eingabetyp.MultiStatusBox:// Liste
                                 regTool.ReadRegValues(dbTip, i, x);
                                 if (tPanel.AddGroupBox(dbTip.TipData[i], i))
                                     anyGroupBox = true;
@@ -986,14 +986,14 @@ namespace ZALLERIA
                                 MessageBox.Show("Diese Funktion ist noch nicht implementiert...");
                                 MyVars.ShowTipError = true;
                                 break;
-                            case 14:// Löschen
+                            case (int)Eingabetyp.delKey:// Löschen
                                 regTool.ReadRegTip(dbTip, i, x);
                                 if (tPanel.AddGroupBox(dbTip.TipData[i], i))
                                     anyGroupBox = true;
                                 tPanel.GroupBoxActivatedChange += GroupBoxActivatedChange;
                                 tPanel.DeleteBoxChange += DeleteBoxChange;
                                 break;
-                            case 15:// Multiline Textfeld
+                            case (int)Eingabetyp.MultiTextBox:// Multiline Textfeld
                                 regTool.ReadRegTip(dbTip, i, x);
                                 if (tPanel.AddGroupBox(dbTip.TipData[i], i))
                                     anyGroupBox = true;
@@ -1130,8 +1130,7 @@ namespace ZALLERIA
         {
             ComboBox mBox = (ComboBox)sender;
             rswTippDB.TipNumber tagData = (rswTippDB.TipNumber)mBox.Tag;
-            string entry = dbTip.TipData[tagData.tipNumber].Entry;
-            string[] tempEntries = entry.Split('#');
+            string[] tempEntries = dbTip.TipData[tagData.tipNumber].Entry.Split('#');
 
             dbTip.TipData[tagData.tipNumber].TipStatus[tagData.panelNr].NewValue =
                 tempEntries[mBox.SelectedIndex];
@@ -1161,7 +1160,7 @@ namespace ZALLERIA
         {
             Label mBox = (Label)sender;
             rswTippDB.TipNumber tagData = (rswTippDB.TipNumber)mBox.Tag;
-            if (dbTip.TipData[tagData.tipNumber].ValueTyp == 3)
+            if (dbTip.TipData[tagData.tipNumber].ValueTyp == (int)Microsoft.Win32.RegistryValueKind.Binary)
             {
                 dbTip.TipData[tagData.tipNumber].TipStatus[tagData.panelNr].NewValue =
                 mBox.BackColor.R.ToString("X") + " " +

@@ -292,7 +292,7 @@ namespace ZALLERIA
                         DB_KeyList ddeKeyList = new DB_KeyList();
                         ddeKeyList.KeyName = "ddeexec";
                         DB_ValueList valWert = new DB_ValueList();
-                        valWert.DatenTyp = 2;
+                        valWert.DatenTyp = DB_RegValueTyps.REG_EXPAND_SZ;
                         valWert.ValueName = string.Empty;
                         valWert.ValueData = "";
                         valWert.IsChange = true;
@@ -362,7 +362,7 @@ namespace ZALLERIA
             val.KeyName = keyName;
             val.IsChange = true;
             DB_ValueList valWert = new DB_ValueList();
-            valWert.DatenTyp = 2;
+            valWert.DatenTyp = DB_RegValueTyps.REG_EXPAND_SZ;
             valWert.IsChange = true;
             valWert.ValueName = string.Empty;
             valWert.ValueData = valueData;
