@@ -69,7 +69,7 @@ namespace ZALLERIA
                 // StreamWriter truncates the existing file first; if Serialize fails, the list
                 // file is left partly written; it is closed either way.
                 using TextWriter w = new StreamWriter(sBackupFile);
-                s.Serialize(w, (object)myBackupSet);
+                s.Serialize(w, myBackupSet);
                 w.Close();
             }
             catch (Exception ex)

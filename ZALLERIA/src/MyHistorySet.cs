@@ -67,10 +67,10 @@ namespace ZALLERIA
                 XmlWriterSettings settings = new XmlWriterSettings();
                 settings.Indent = true;
                 // Unlike the backup list, the history file is written indented.
-                using XmlWriter r = XmlWriter.Create(sHistoryFile, settings);
+                using XmlWriter xmlWriter = XmlWriter.Create(sHistoryFile, settings);
 
-                xs.Serialize(r, (object)myHistorySet);
-                r.Close();
+                xs.Serialize(xmlWriter, myHistorySet);
+                xmlWriter.Close();
             }
             catch (Exception ex)
             {

@@ -26,19 +26,19 @@ namespace ZALLERIA
 
             switch (LogLevel)
             {
-                case 0:
+                case (int)DebugLevel.Fatal_Msgs:
                     strLogLevel = "FATAL";
                     break;
-                case 1:
+                case (int)DebugLevel.Fatal_Error_Msgs:
                     strLogLevel = "ERROR";
                     break;
-                case 2:
+                case (int)DebugLevel.Fatal_Error_Warn_Msgs:
                     strLogLevel = "WARN";
                     break;
-                case 3:
+                case (int)DebugLevel.Fatal_Error_Warn_Info_Msgs:
                     strLogLevel = "INFO";
                     break;
-                case 4:
+                case (int)DebugLevel.Fatal_Error_Warn_Info_Debug_Msgs:
                     strLogLevel = "DEBUG";
                     break;
                 default:

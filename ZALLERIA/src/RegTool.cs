@@ -31,15 +31,15 @@ namespace ZALLERIA
             else if (valueData is string[])
             {
                 string text = string.Empty;
-                string[] text2 = (string[])valueData;
-                foreach (string text3 in text2)
+                string[] entries = (string[])valueData;
+                foreach (string entry in entries)
                 {
                     // This gives no leading "\n" before the first entry. An empty array gives an
                     // empty string.
                     if (text.Length > 0)
-                        text += "\n" + text3;
+                        text += "\n" + entry;
                     else
-                        text = text3;
+                        text = entry;
                 }
                 return text;
             }
@@ -75,7 +75,7 @@ namespace ZALLERIA
             {   // Schlüssel vorhanden
 
                 ts.KeyExist = true;
-                if (rr.KeyRights(0xF003F) == true)
+                if (rr.KeyRights(System.Security.AccessControl.RegistryRights.FullControl) == true)
                 {   // Rechte am Schlüssel
                     ts.KeyRights = true;
                     dbTip.ActiveDefaultButton = true;
@@ -86,7 +86,7 @@ namespace ZALLERIA
                     if (valueData == "(value not set)")
                     {   // kein Wert vorhanden
                         ts.KeyExist = false;
-                        ts.DatenTyp = (long)dbTip.TipData[tip].ValueTyp;
+                        ts.DatenTyp = dbTip.TipData[tip].ValueTyp;
                         ts.OldValue = string.Empty;
                     }
                     else
@@ -160,7 +160,7 @@ namespace ZALLERIA
             {   // Schlüssel vorhanden
 
                 ts.KeyExist = true;
-                if (rr.KeyRights(0xF003F) == true)
+                if (rr.KeyRights(System.Security.AccessControl.RegistryRights.FullControl) == true)
                 {   // Rechte am Schlüssel
                     ts.KeyRights = true;
                     ts.DatenTyp = rr.GetDatenTyp();
@@ -168,7 +168,7 @@ namespace ZALLERIA
                     if (valueData == "(value not set)")
                     {   // kein Wert vorhanden
                         ts.KeyExist = false;
-                        ts.DatenTyp = (long)dbTip.TipData[tip].ValueTyp;
+                        ts.DatenTyp = dbTip.TipData[tip].ValueTyp;
                         ts.OldValue = string.Empty;
                     }
                     else
@@ -255,7 +255,7 @@ namespace ZALLERIA
             if (rr.KeyExist() == true)
             {   // Schlüssel vorhanden
                 ts.KeyExist = true;
-                if (rr.KeyRights(0xF003F) == true)
+                if (rr.KeyRights(System.Security.AccessControl.RegistryRights.FullControl) == true)
                 {   // Rechte am Schlüssel
                     ts.KeyRights = true;
                     ts.DatenTyp = rr.GetDatenTyp();
@@ -264,7 +264,7 @@ namespace ZALLERIA
                     // because only the key matters for a value list.
                     if (valueData == "(value not set)")
                     {   // kein Wert vorhanden
-                        ts.DatenTyp = (long)dbTip.TipData[tip].ValueTyp;
+                        ts.DatenTyp = dbTip.TipData[tip].ValueTyp;
                         ts.OldValue = string.Empty;
                     }
                     else
@@ -285,7 +285,7 @@ namespace ZALLERIA
                     {
                         rswDatabase.DB_ValueList vl = new rswDatabase.DB_ValueList();
                         vl.ValueName = item.Value.getName();
-                        vl.DatenTyp = (long)item.Value.getType();
+                        vl.DatenTyp = item.Value.getType();
                         // The value text is taken as getValue returns it, without
                         // ConvertValueData.
                         vl.ValueData = item.Value.getValue();
@@ -297,7 +297,7 @@ namespace ZALLERIA
             {
                 ts.KeyExist = false;
                 ts.KeyRights = true;
-                ts.DatenTyp = (long)dbTip.TipData[tip].ValueTyp;
+                ts.DatenTyp = dbTip.TipData[tip].ValueTyp;
                 ts.OldValue = string.Empty;
                 ts.NewValue = ts.OldValue;
 
@@ -337,14 +337,14 @@ namespace ZALLERIA
             {   // Schlüssel vorhanden
 
                 ts.KeyExist = true;
-                if (rr.KeyRights(0xF003F) == true)
+                if (rr.KeyRights(System.Security.AccessControl.RegistryRights.FullControl) == true)
                 {   // Rechte am Schlüssel
                     ts.KeyRights = true;
                     ts.DatenTyp = rr.GetDatenTyp();
                     valueData = rr.GetValue();
                     if (valueData == "(value not set)")
                     {   // kein Wert vorhanden
-                        ts.DatenTyp = (long)dbTip.TipData[tip].ValueTyp;
+                        ts.DatenTyp = dbTip.TipData[tip].ValueTyp;
                         ts.OldValue = string.Empty;
                     }
                     else
@@ -375,7 +375,7 @@ namespace ZALLERIA
                             {
                                 rswDatabase.DB_ValueList vl = new rswDatabase.DB_ValueList();
                                 vl.ValueName = item.Value.getName();
-                                vl.DatenTyp = (long)item.Value.getType();
+                                vl.DatenTyp = item.Value.getType();
                                 vl.ValueData = item.Value.getValue();
                                 kl.addValueList(vl);
 
@@ -544,12 +544,10 @@ namespace ZALLERIA
                     break;
                 case rswDatabase.DB_RegValueTyps.REG_SZ:
                 case rswDatabase.DB_RegValueTyps.REG_EXPAND_SZ:
-                    string tmpSZ = tipData.NewValue.ToString();
-                    valueData = (object)tmpSZ;   // as String
+                    valueData = tipData.NewValue.ToString();   // as String
                     break;
                 case rswDatabase.DB_RegValueTyps.REG_BINARY:  // binäre Daten (beliebige Form)
-                    byte[] tmpBinray = rr.HexStringToByteArray(tipData.NewValue.ToString(), " ");
-                    valueData = (object)tmpBinray;   // as Binary
+                    valueData = rr.HexStringToByteArray(tipData.NewValue.ToString(), " ");   // as Binary
                     break;
                 case rswDatabase.DB_RegValueTyps.REG_DWORD:
                     int tmpDWord;
@@ -557,14 +555,13 @@ namespace ZALLERIA
                     // Convert.ToInt32 throws.
                     if (tipData.NewValue.Length == 0) tmpDWord = 0;
                     else tmpDWord = Convert.ToInt32(tipData.NewValue);
-                    valueData = (object)tmpDWord;   // as Integer
+                    valueData = tmpDWord;   // as Integer
                     break;
 
                 case rswDatabase.DB_RegValueTyps.REG_MULTI_SZ:  // mehrere nullterminierte Strings
                     // Splitting on '\n' reverses the join in ConvertValueData, so one line becomes
                     // one string.
-                    string[] tmpsMultiSZ = tipData.NewValue.Split('\n');
-                    valueData = (object)tmpsMultiSZ;   // as String Array
+                    valueData = tipData.NewValue.Split('\n');   // as String Array
                     break;
             }
 

@@ -457,12 +457,11 @@ namespace ZALLERIA
 						rswReg.ValueKey=string.Empty;
 					}
 					object data;
-					if (rV.ValueTyp==7)
+					if (rV.ValueTyp==DB_RegValueTyps.REG_MULTI_SZ)
 					{
 						// Type 7 data is stored as one newline-joined string and split back into
 						// lines. For example, "a\nb" becomes {"a","b"}.
-						string[] text=rV.ValueData.Split(new char[]{'\n'});
-						data=text;
+						data=rV.ValueData.Split(new char[]{'\n'});
 					}
 					else
 					{
