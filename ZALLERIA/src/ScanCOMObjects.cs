@@ -2241,7 +2241,7 @@ namespace ZALLERIA
                             {
                                 MyVars.log.Debug(string.Format("{0}Key5:{1}", space.ToString(), key2));
                                 reg.SubKey = keyfullPath + @"\" + key2;
-                                string key2aValue = reg.SubKey;
+                                string key2Path = reg.SubKey;
 
                                 // Prüfen, ob diese CLSID nicht Bestandteil einer ValidClSID Liste ist.
                                 if ((cRegCleaner.delCLSID.Contains(key2)) || (!(CLSIDIDOK(key2))))
@@ -2259,7 +2259,7 @@ namespace ZALLERIA
 
                                         rswDatabase.REGC_RemoveKey lostrem = new rswDatabase.REGC_RemoveKey();
                                         lostrem.DelTree = true;
-                                        lostrem.Path = key2aValue;
+                                        lostrem.Path = key2Path;
                                         lostrem.RootRegistryKey = reg.RootRegistryKey;
                                         lKeysSD2.Add(lostrem);
 

@@ -346,9 +346,7 @@ namespace ZALLERIA
 			/// </summary>
 			public override object GetCellValue(GridColumn column)
 			{
-				int iIndex = column.Index;
-
-				switch (iIndex)
+				switch (column.Index)
 				{
 					case 0:
 						return "";
@@ -387,9 +385,7 @@ namespace ZALLERIA
 			/// </summary>
 			public override object GetCellValue(GridColumn column)
 			{
-				int iIndex = column.Index;
-
-				switch (iIndex)
+				switch (column.Index)
 				{
 					case 0:
 						return String.Empty;
@@ -588,8 +584,7 @@ namespace ZALLERIA
 			{
 				foreach (KeyValuePair<string, sybeTo.keyValue> keyPair in allSubValue)
 				{
-					keyValue keyVal = (keyValue) keyPair.Value;
-					object keyObj = keyVal.getValue();
+					keyValue keyVal = keyPair.Value;
 
 					if (keyVal.getName() != "MRUList")
 					{
@@ -695,12 +690,12 @@ namespace ZALLERIA
 		/// object parameter. If no such method matches the name and binding flags, GetMethod
 		/// returns null and CreateDelegate throws.
 		/// </summary>
-		public void StartScanner(ScanMain className)
+		public void StartScanner(ScanMain scanner)
 		{
 			MethodInfo methInfo;
 			ScanDelegate myMethod;
 
-			methInfo = className.GetType().GetMethod("StartCheck", BindingFlags.Static | BindingFlags.Public);
+			methInfo = scanner.GetType().GetMethod("StartCheck", BindingFlags.Static | BindingFlags.Public);
 
 			myMethod = (ScanDelegate)Delegate.CreateDelegate(typeof(ScanDelegate), methInfo);
 
@@ -1000,8 +995,8 @@ namespace ZALLERIA
 
 									foreach (KeyValuePair<string, sybeTo.keyValue> keyPair in values)
 									{
-										keyValue keyVal = (keyValue) keyPair.Value;
-										string sValKey = ((string)keyVal.getName().ToString()).ToString();
+										keyValue keyVal = keyPair.Value;
+										string sValKey = keyVal.getName();
 
 
 										#region switch (sValKey)
@@ -1040,7 +1035,7 @@ namespace ZALLERIA
 															removeKey = new rswDatabase.REGC_RemoveKey();
 															removeKey.ValueName = keyVal.getName().ToString();
 															removeKey.ValueData = keyVal.getValue().ToString();
-															removeKey.ValueTyp = (long) keyVal.getType();
+															removeKey.ValueTyp = keyVal.getType();
 															removeKey.Path = regPfad;
 															removeKey.RootRegistryKey = reg.RootRegistryKey;
 
@@ -1162,7 +1157,7 @@ namespace ZALLERIA
 													removeValue = new rswDatabase.REGC_RemoveKey();
 													removeValue.ValueName = keyVal.getName().ToString();
 													removeValue.ValueData = keyVal.getValue().ToString();
-													removeValue.ValueTyp = (long) keyVal.getType();
+													removeValue.ValueTyp = keyVal.getType();
 													removeValue.Path = regPfad;
 													removeValue.RootRegistryKey = reg.RootRegistryKey;
 
@@ -1240,8 +1235,8 @@ namespace ZALLERIA
 														{
 															if (sTemp.IndexOf(".", iStart) > 1)
 															{
-																int iEnd = sTemp.IndexOf(".", iStart) + 4 - iStart;
-																sUil = sTemp.Substring(iStart, iEnd);
+																int iLength = sTemp.IndexOf(".", iStart) + 4 - iStart;
+																sUil = sTemp.Substring(iStart, iLength);
 															}
 														}
 													}
@@ -1572,8 +1567,8 @@ namespace ZALLERIA
 									// struct. The handle is freed right after, because the struct
 									// is a copy. The value must be at least as long as the struct.
 									GCHandle gchandle = GCHandle.Alloc(dataStruc, GCHandleType.Pinned);
-									IntPtr blkptta = gchandle.AddrOfPinnedObject();
-									welteMex.Tools.SlowInfoCache infoCache = (welteMex.Tools.SlowInfoCache)Marshal.PtrToStructure(blkptta, typeof(welteMex.Tools.SlowInfoCache));
+									IntPtr dataPtr = gchandle.AddrOfPinnedObject();
+									welteMex.Tools.SlowInfoCache infoCache = (welteMex.Tools.SlowInfoCache)Marshal.PtrToStructure(dataPtr, typeof(welteMex.Tools.SlowInfoCache));
 									gchandle.Free();
 
 									// An empty Name means the cache holds no program path, and no
@@ -1775,8 +1770,8 @@ namespace ZALLERIA
 												{
 													foreach (KeyValuePair<string, sybeTo.keyValue> keyPair in values)
 													{
-														keyValue keyVal = (keyValue)keyPair.Value;
-														string sValKey = ((string)keyVal.getName().ToString()).ToString();
+														keyValue keyVal = keyPair.Value;
+														string sValKey = keyVal.getName();
 
 														#region switch sValKey
 														switch (sValKey)
@@ -1804,7 +1799,7 @@ namespace ZALLERIA
 																	myRemoveKey.DelTree = false;
 																	myRemoveKey.ValueName = keyVal.getName().ToString();
 																	myRemoveKey.ValueData = keyVal.getValue().ToString();
-																	myRemoveKey.ValueTyp = (long) keyVal.getType();
+																	myRemoveKey.ValueTyp = keyVal.getType();
 																	myRemoveKey.Path = reg.SubKey;
 																	myRemoveKey.RootRegistryKey = reg.RootRegistryKey;
 																	myKeyList.RemoveKey.Add(myRemoveKey);
@@ -1873,7 +1868,7 @@ namespace ZALLERIA
 
 							foreach (KeyValuePair<string, sybeTo.keyValue> keyPair in values)
 							{
-								keyValue keyVal = (keyValue)keyPair.Value;
+								keyValue keyVal = keyPair.Value;
 								UpdateInfoView(keyVal.getName());
 
 								//Eintrag prüfen, ob eine Datei zugewiesen werden kann. Wenn nicht, könnte die Datei entfernt worden sein und der Eintrag wird gelöscht.
@@ -1890,7 +1885,7 @@ namespace ZALLERIA
 									myRemoveKey.DelTree = false;
 									myRemoveKey.ValueName = keyVal.getName().ToString();
 									myRemoveKey.ValueData = keyVal.getValue().ToString();
-									myRemoveKey.ValueTyp = (long) keyVal.getType();
+									myRemoveKey.ValueTyp = keyVal.getType();
 									myRemoveKey.Path = reg.SubKey;
 									myRemoveKey.RootRegistryKey = reg.RootRegistryKey;
 									myKeyList.RemoveKey.Add(myRemoveKey);
@@ -1960,7 +1955,7 @@ namespace ZALLERIA
 
 							foreach (KeyValuePair<string, sybeTo.keyValue> keyPair in values)
 							{
-								keyValue keyVal = (keyValue)keyPair.Value;
+								keyValue keyVal = keyPair.Value;
 								UpdateInfoView(sInfoStep + keyVal.getName());
 								string val;
 
@@ -1987,7 +1982,7 @@ namespace ZALLERIA
 									myRemoveKey.DelTree = false;
 									myRemoveKey.ValueName = keyVal.getName().ToString();
 									myRemoveKey.ValueData = keyVal.getValue().ToString();
-									myRemoveKey.ValueTyp = (long) keyVal.getType();
+									myRemoveKey.ValueTyp = keyVal.getType();
 									myRemoveKey.Path = reg.SubKey;
 									myRemoveKey.RootRegistryKey = reg.RootRegistryKey;
 									myKeyList.RemoveKey.Add(myRemoveKey);
@@ -2077,17 +2072,17 @@ namespace ZALLERIA
 								//Prüfen, ob der Rootkey gelesen werden kann
 								if (reg.KeyRights(RegistryRights.ReadKey))
 								{
-									Dictionary<string, keyValue> removeValue = reg.GetAllSubValues();
-									if (removeValue != null)
+									Dictionary<string, keyValue> values = reg.GetAllSubValues();
+									if (values != null)
 									{
-										if (removeValue.ContainsKey("BlockOnTSNonInstallMode") && Convert.ToInt32(removeValue["BlockOnTSNonInstallMode"].getValue().ToString()) == 1)
+										if (values.ContainsKey("BlockOnTSNonInstallMode") && Convert.ToInt32(values["BlockOnTSNonInstallMode"].getValue().ToString()) == 1)
 										{
 											//Special Eintrag
 										}
 										else
 										{
 											//Eintrag (value not set) 
-											if (!removeValue.ContainsKey("") || String.IsNullOrEmpty(removeValue[""].getValue().ToString()))
+											if (!values.ContainsKey("") || String.IsNullOrEmpty(values[""].getValue().ToString()))
 											{
 												findError = true;
 												hasEntery = true;
@@ -2101,17 +2096,17 @@ namespace ZALLERIA
 											}
 											else
 											{
-												if (!welteMex.Tools.CheckFileExist(removeValue[""].getValue().ToString()))
+												if (!welteMex.Tools.CheckFileExist(values[""].getValue().ToString()))
 												{
 													findError = true;
 													hasEntery = true;
 													regPfad = reg.SubKey;
-													val = removeValue[""].getValue().ToString();
+													val = values[""].getValue().ToString();
 													sError = Localization.getString("cRegClean_ErrorInfo_19");
 													sErrorLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey,
 													                             String.Format(
 													                             	Localization.getString("cRegClean_ErrorInfo_20"),
-													                             	removeValue[""].getValue().ToString()));
+													                             	values[""].getValue().ToString()));
 												}
 											}
 
@@ -2403,7 +2398,7 @@ namespace ZALLERIA
 
 							foreach (KeyValuePair<string, sybeTo.keyValue> keyPair in values)
 							{
-								keyValue keyVal = (keyValue)keyPair.Value;
+								keyValue keyVal = keyPair.Value;
 								UpdateInfoView(keyVal.getName());
 
 								val = keyVal.getValue();
@@ -2421,7 +2416,7 @@ namespace ZALLERIA
 									myRemoveKey.DelTree = false;
 									myRemoveKey.ValueName = keyVal.getName().ToString();
 									myRemoveKey.ValueData = keyVal.getValue().ToString();
-									myRemoveKey.ValueTyp = (long) keyVal.getType();
+									myRemoveKey.ValueTyp = keyVal.getType();
 									myRemoveKey.Path = reg.SubKey;
 									myRemoveKey.RootRegistryKey = reg.RootRegistryKey;
 									myKeyList.RemoveKey.Add(myRemoveKey);
@@ -2488,7 +2483,7 @@ namespace ZALLERIA
 
 							foreach (KeyValuePair<string, sybeTo.keyValue> keyPair in values)
 							{
-								keyValue keyVal = (keyValue)keyPair.Value;
+								keyValue keyVal = keyPair.Value;
 								UpdateInfoView(keyVal.getName());
 
 								// A value whose second character is ':' is taken as absolute;
@@ -2526,7 +2521,7 @@ namespace ZALLERIA
 									myRemoveKey.DelTree = false;
 									myRemoveKey.ValueName = keyVal.getName().ToString();
 									myRemoveKey.ValueData = keyVal.getValue().ToString();
-									myRemoveKey.ValueTyp = (long) keyVal.getType();
+									myRemoveKey.ValueTyp = keyVal.getType();
 									myRemoveKey.Path = reg.SubKey;
 									myRemoveKey.RootRegistryKey = reg.RootRegistryKey;
 									myKeyList.RemoveKey.Add(myRemoveKey);
@@ -2573,7 +2568,7 @@ namespace ZALLERIA
 		{
 			try
 			{
-				string key;
+				string helpFile;
 				bool findError;
 
 				sybeTo.SybeTo reg = new sybeTo.SybeTo();
@@ -2596,19 +2591,19 @@ namespace ZALLERIA
 
 							foreach (KeyValuePair<string, sybeTo.keyValue> keyPair in values)
 							{
-								keyValue keyVal = (keyValue)keyPair.Value;
+								keyValue keyVal = keyPair.Value;
 								UpdateInfoView(sInfoStep + keyVal.getName());
 								findError = false;
 								if (keyVal.getValue().Length > 0)
 								{
-									key = Path.Combine(keyVal.getValue(), keyVal.getName());
+									helpFile = Path.Combine(keyVal.getValue(), keyVal.getName());
 								}
 								else
 								{
-									key = keyVal.getName();
+									helpFile = keyVal.getName();
 								}
 
-								if (!welteMex.Tools.CheckFileExist(key))
+								if (!welteMex.Tools.CheckFileExist(helpFile))
 								{
 									findError = true;
 								}
@@ -2620,13 +2615,13 @@ namespace ZALLERIA
 									myKeyList.Path = reg.SubKey; ;
 									myKeyList.InfoText = keyVal.getName();
 									myKeyList.ErrorText = Localization.getString("cRegClean_ErrorInfo_26");
-									myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_27"), keyVal.getName(), key));
+									myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_27"), keyVal.getName(), helpFile));
 
 									rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 									myRemoveKey.DelTree = false;
 									myRemoveKey.ValueName = keyVal.getName().ToString();
 									myRemoveKey.ValueData = keyVal.getValue().ToString();
-									myRemoveKey.ValueTyp = (long) keyVal.getType();
+									myRemoveKey.ValueTyp = keyVal.getType();
 									myRemoveKey.Path = reg.SubKey;
 									myRemoveKey.RootRegistryKey = reg.RootRegistryKey;
 									myKeyList.RemoveKey.Add(myRemoveKey);
@@ -2639,7 +2634,7 @@ namespace ZALLERIA
 								else
 								{
 									// A null FileInfo leads to no report.
-									FileInfo datafileinfo = welteMex.Tools.GetFileInfo(key);
+									FileInfo datafileinfo = welteMex.Tools.GetFileInfo(helpFile);
 
 									if (datafileinfo != null && datafileinfo.Length == 0)
 									{
@@ -2648,13 +2643,13 @@ namespace ZALLERIA
 										myKeyList.Path = reg.SubKey; ;
 										myKeyList.InfoText = keyVal.getName();
 										myKeyList.ErrorText = Localization.getString("cRegClean_ErrorInfo_28");
-										myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_29"), keyVal.getName(), key));
+										myKeyList.ErrorTextLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_29"), keyVal.getName(), helpFile));
 
 										rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 										myRemoveKey.DelTree = false;
 										myRemoveKey.ValueName = keyVal.getName().ToString();
 										myRemoveKey.ValueData = keyVal.getValue().ToString();
-										myRemoveKey.ValueTyp = (long) keyVal.getType();
+										myRemoveKey.ValueTyp = keyVal.getType();
 										myRemoveKey.Path = reg.SubKey;
 										myRemoveKey.RootRegistryKey = reg.RootRegistryKey;
 										myKeyList.RemoveKey.Add(myRemoveKey);
@@ -3464,15 +3459,15 @@ namespace ZALLERIA
 													case "curver":
 														reg.ValueKey = "";
 														//Progid Key wählen
-														string dllName = reg.GetValue().ToString();
-														if (String.IsNullOrEmpty(dllName) || dllName.IndexOf("(value not set)") > -1)
+														string curVerName = reg.GetValue().ToString();
+														if (String.IsNullOrEmpty(curVerName) || curVerName.IndexOf("(value not set)") > -1)
 														{
 															reg.ValueKey = "CurVer";
-															dllName = reg.GetValue().ToString();
+															curVerName = reg.GetValue().ToString();
 														}
-														MyVars.log.Debug(String.Format("{0}DisplayIcon:{1}", space.ToString(), dllName));
+														MyVars.log.Debug(String.Format("{0}DisplayIcon:{1}", space.ToString(), curVerName));
 
-														if (dllName.IndexOf("(value not set)") > -1)
+														if (curVerName.IndexOf("(value not set)") > -1)
 														{
 															//Kein Verweis angegeben
 															hasEntery = true;
@@ -3501,7 +3496,7 @@ namespace ZALLERIA
 															lSubKeyDel++;
 														}
 
-														if (dllName.IndexOf("[NORights]") > -1)
+														if (curVerName.IndexOf("[NORights]") > -1)
 														{
 															AddErrorEntry_NoRights(reg.SubKey, reg.RootRegistryKey);
 														}
@@ -3662,7 +3657,7 @@ namespace ZALLERIA
 			bool hasEnterySH = false;
 			try
 			{
-				int inSerS = 0;
+				int unassignedVerbs = 0;
 				reg.ValueKey = "";
 				string regPath = reg.SubKey;
 
@@ -3709,13 +3704,13 @@ namespace ZALLERIA
 										// rundll32, or that carry the no-rights marker are not
 										// checked. An unset command, or one whose program is
 										// missing, marks the verb.
-										string clsidNameSH = reg.GetValue().ToString();
+										string commandLineSH = reg.GetValue().ToString();
 
-										MyVars.log.Debug(String.Format("{0}Shell:{1} mit {2}", space.ToString(), subSubSubKeySH, clsidNameSH));
+										MyVars.log.Debug(String.Format("{0}Shell:{1} mit {2}", space.ToString(), subSubSubKeySH, commandLineSH));
 										//Verbergungseinträge ausschließen!!!
-										if (clsidNameSH.IndexOf("[NORights]") == -1 && !clsidNameSH.StartsWith("%1") && !clsidNameSH.StartsWith("\"%1") && clsidNameSH.IndexOf("rundll32") <= -1)
+										if (commandLineSH.IndexOf("[NORights]") == -1 && !commandLineSH.StartsWith("%1") && !commandLineSH.StartsWith("\"%1") && commandLineSH.IndexOf("rundll32") <= -1)
 										{
-											if (clsidNameSH.IndexOf("(value not set)") > -1 || !welteMex.Tools.CheckFileExistParam(clsidNameSH, String.Empty))
+											if (commandLineSH.IndexOf("(value not set)") > -1 || !welteMex.Tools.CheckFileExistParam(commandLineSH, String.Empty))
 											{
 												subKeyDel = false;
 												hasEnterySH = true;
@@ -3741,14 +3736,14 @@ namespace ZALLERIA
 												et.ErrorMessege = "Anwendung nicht vorhanden";
 
 												string key;
-												if (clsidNameSH.IndexOf("(value not set)") > -1)
+												if (commandLineSH.IndexOf("(value not set)") > -1)
 												{
 													key = String.Format("Der Eintrag unter {0} enthält keinen Eintrag. Der Eintrag kann deshalb gelöscht werden.",
 													                    reg.SubKey);
 												}
 												else
 												{
-													key = String.Format(@"Der Eintrag unter {0} verweist auf die fehlenden Anwendung {1}. Der Eintrag kann deshalb gelöscht werden.", reg.SubKey, clsidNameSH);
+													key = String.Format(@"Der Eintrag unter {0} verweist auf die fehlenden Anwendung {1}. Der Eintrag kann deshalb gelöscht werden.", reg.SubKey, commandLineSH);
 												}
 
 												if (et.ErrorMessegeLong.Length > 0)
@@ -3762,7 +3757,7 @@ namespace ZALLERIA
 											}
 										}
 
-										if (clsidNameSH.IndexOf("[NORights]") > -1)
+										if (commandLineSH.IndexOf("[NORights]") > -1)
 										{
 											AddErrorEntry_NoRights(reg.SubKey, reg.RootRegistryKey);
 										}
@@ -3854,8 +3849,8 @@ namespace ZALLERIA
 									// is still false; subKeyDel is set only by a working command,
 									// by a droptarget that is not marked, or by a no-rights
 									// droptarget. The verb is then recorded as having no
-									// assignment, and inSerS is raised.
-									inSerS++;
+									// assignment, and unassignedVerbs is raised.
+									unassignedVerbs++;
 									hasEnterySH = true;
 									et.InfoText = subKey;
 									if (subSubKeyPathSH.Length > 1)
@@ -3892,11 +3887,11 @@ namespace ZALLERIA
 						}
 					}
 
-					// The shell key goes as a whole when it has no verbs, or when inSerS equals
+					// The shell key goes as a whole when it has no verbs, or when unassignedVerbs equals
 					// the verb count and is above one. In the second case the per-verb records are
 					// cleared, so only the shell-key deletion remains. Example: three verbs that
-					// all lack an assignment give inSerS 3 and one deletion of the shell key.
-					if (subSubKeyPathSH.Length == 0 || (subSubKeyPathSH.Length == inSerS && inSerS > 1))
+					// all lack an assignment give unassignedVerbs 3 and one deletion of the shell key.
+					if (subSubKeyPathSH.Length == 0 || (subSubKeyPathSH.Length == unassignedVerbs && unassignedVerbs > 1))
 					{
 						hasEnterySH = true;
 						et.InfoText = subKey;
@@ -3904,7 +3899,7 @@ namespace ZALLERIA
 
 						string key;
 
-						if (inSerS > 1)
+						if (unassignedVerbs > 1)
 						{
 							removeKeySH.Clear();
 
@@ -4311,7 +4306,7 @@ namespace ZALLERIA
 			{
 				foreach (KeyValuePair<string, sybeTo.keyValue> keyPair in values)
 				{
-					keyValue keyVal = (keyValue)keyPair.Value;
+					keyValue keyVal = keyPair.Value;
 					string sValue = keyVal.getValue();
 					if (unicode)
 					{
@@ -4339,7 +4334,7 @@ namespace ZALLERIA
 								rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 								myRemoveKey.ValueName = keyVal.getName();
 								myRemoveKey.ValueData = keyVal.getValue();
-								myRemoveKey.ValueTyp = (long) keyVal.getType();
+								myRemoveKey.ValueTyp = keyVal.getType();
 								myRemoveKey.Path = reg.SubKey;
 								// Only lists scanned with mruList set give their records the
 								// "MRUList" action.
@@ -4376,7 +4371,7 @@ namespace ZALLERIA
 								rswDatabase.REGC_RemoveKey myRemoveKey = new rswDatabase.REGC_RemoveKey();
 								myRemoveKey.ValueName = keyVal.getName();
 								myRemoveKey.ValueData = keyVal.getValue();
-								myRemoveKey.ValueTyp = (long) keyVal.getType();
+								myRemoveKey.ValueTyp = keyVal.getType();
 								myRemoveKey.Path = reg.SubKey;
 								if (mruList)
 									myRemoveKey.Aktion = "MRUList";
@@ -4575,7 +4570,7 @@ namespace ZALLERIA
 		/// </summary>
 		private void CheckUserAssist(sybeTo.SybeTo reg, string subKey)
 		{
-			string val = String.Empty;
+			string sFileCheck = String.Empty;
 			string desktopPath = String.Empty;
 
 			Dictionary<string, sybeTo.keyValue> values = reg.GetAllSubValues();
@@ -4587,9 +4582,9 @@ namespace ZALLERIA
 				foreach (KeyValuePair<string, sybeTo.keyValue> keyPair in values)
 				{
 					MyVars.log.Debug(String.Format("{0}E2:{1}", space.ToString(), keyPair));
-					val = String.Empty;
+					sFileCheck = String.Empty;
 					desktopPath = String.Empty;
-					keyValue keyVal = (keyValue) keyPair.Value;
+					keyValue keyVal = keyPair.Value;
 
 					string sFileName = keyVal.getName();
 					MyVars.log.Debug(String.Format("{0}sFileName:{1}", space.ToString(), sFileName));
@@ -4615,8 +4610,8 @@ namespace ZALLERIA
 								if (sFileName[1].ToString() != ":")
 								{
 									desktopPath = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
-									val = String.Format("{0}\\{1}", desktopPath, sFileName);
-									MyVars.log.Debug(String.Format("{0}sFileCheck:{1}", space.ToString(), val));
+									sFileCheck = String.Format("{0}\\{1}", desktopPath, sFileName);
+									MyVars.log.Debug(String.Format("{0}sFileCheck:{1}", space.ToString(), sFileCheck));
 
 									StringBuilder sb = new StringBuilder(260);
 									sb = welteMex.Tools.GetSpecialFolderPath(welteMex.Tools.zalleriaSpecialFolder.CommonDesktopDirectory);
@@ -4625,7 +4620,7 @@ namespace ZALLERIA
 								}
 								else
 								{
-									val = sFileName;
+									sFileCheck = sFileName;
 								}
 							}
 						}
@@ -4645,7 +4640,7 @@ namespace ZALLERIA
 									sFileName = sFileName.Substring(8);
 									MyVars.log.Debug(String.Format("{0}sFileName:{1}", space.ToString(), sFileName));
 									string apPath = Environment.GetFolderPath(Environment.SpecialFolder.StartMenu);
-									val = String.Format("{0}\\Programme{1}", apPath, sFileName);
+									sFileCheck = String.Format("{0}\\Programme{1}", apPath, sFileName);
 
 									StringBuilder sb = new StringBuilder(260);
 									sb = welteMex.Tools.GetSpecialFolderPath(welteMex.Tools.zalleriaSpecialFolder.CommonStartMenu);
@@ -4654,13 +4649,13 @@ namespace ZALLERIA
 								}
 								else
 								{
-									val = sFileName;
+									sFileCheck = sFileName;
 								}
 							}
 						}
 
 						#region Pfad prüfen
-						if (!welteMex.Tools.CheckFileExist(val))
+						if (!welteMex.Tools.CheckFileExist(sFileCheck))
 						{
 							// desktopPath stays empty when no second candidate was built, and then
 							// the first check alone decides.
@@ -4688,7 +4683,7 @@ namespace ZALLERIA
 								// stored in the registry.
 								myRemoveKey.ValueName = keyVal.getName();
 								myRemoveKey.ValueData = keyVal.getValue();
-								myRemoveKey.ValueTyp = (long) keyVal.getType();
+								myRemoveKey.ValueTyp = keyVal.getType();
 								myRemoveKey.Path = reg.SubKey;
 								myRemoveKey.RootRegistryKey = reg.RootRegistryKey;
 								myKeyList.RemoveKey.Add(myRemoveKey);
@@ -4923,7 +4918,7 @@ namespace ZALLERIA
 		private void ScanAutoRunObject(RegistryKey sRootKey, string sSubKey, string sInfoStep)
 		{
 			string app;
-			string noApp;
+			string parameters;
 
 			bool findError = false;
 
@@ -4956,11 +4951,11 @@ namespace ZALLERIA
 
 						foreach (KeyValuePair<string, sybeTo.keyValue> keyPair in values)
 						{
-							keyValue keyVal = (keyValue)keyPair.Value;
+							keyValue keyVal = keyPair.Value;
 							findError = false;
 
 							app = String.Empty;
-							noApp = String.Empty;
+							parameters = String.Empty;
 
 							regPfad = String.Empty;
 							val = String.Empty;
@@ -4971,17 +4966,17 @@ namespace ZALLERIA
 							valueData = String.Empty;
 							valueType = 0;
 
-							string testE = keyVal.getValue();
-							UpdateInfoView(sInfoStep + testE);
+							string commandLine = keyVal.getValue();
+							UpdateInfoView(sInfoStep + commandLine);
 
 							// Empty data is always reported.
-							if (String.IsNullOrEmpty(testE))
+							if (String.IsNullOrEmpty(commandLine))
 							{
 								findError = true;
 
 								value = keyVal.getName();
-								valueData = testE;
-								valueType = (long) keyVal.getType();
+								valueData = commandLine;
+								valueType = keyVal.getType();
 
 								val = value;
 								regPfad = reg.SubKey;
@@ -4990,18 +4985,18 @@ namespace ZALLERIA
 								errorText = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, String.Format(Localization.getString("cRegClean_ErrorInfo_51"), value)); 
 
 							}
-							else if (!welteMex.Tools.ExtractParameters(testE, out app, out noApp))
+							else if (!welteMex.Tools.ExtractParameters(commandLine, out app, out parameters))
 							{
 								// An entry is checked only when ExtractParameters returns false.
 								// It is reported when neither the extracted program nor the whole
 								// string names an existing file.
-								if (!welteMex.Tools.CheckFileExist(app) && !welteMex.Tools.CheckFileExist(testE))
+								if (!welteMex.Tools.CheckFileExist(app) && !welteMex.Tools.CheckFileExist(commandLine))
 								{
 									findError = true;
 
 									value = keyVal.getName();
-									valueData = testE;
-									valueType = (long) keyVal.getType();
+									valueData = commandLine;
+									valueType = keyVal.getType();
 
 									val = value;
 									regPfad = reg.SubKey;
@@ -5060,7 +5055,7 @@ namespace ZALLERIA
 			{
 				MyVars.log.Debug(String.Format("{0}Prüfe:{1}\\{2}", space.ToString(), Registry.CurrentUser.ToString(), @"AppEvents\Schemes\Apps"));
 				string regPath;
-				string val2;
+				string sAnwendung;
 
 				sybeTo.SybeTo reg = new sybeTo.SybeTo();
 				reg.SetPrivileges();
@@ -5085,15 +5080,15 @@ namespace ZALLERIA
 							MyVars.log.Debug(String.Format("{0}E1:{1}", space.ToString(), subKey));
 							UpdateInfoView(subKey);
 							reg.SubKey = regPath + "\\" + subKey;
-							val2 = reg.GetValue().ToString();
-							MyVars.log.Debug(String.Format("{0}sAnwendung:{1}", space.ToString(), val2));
+							sAnwendung = reg.GetValue().ToString();
+							MyVars.log.Debug(String.Format("{0}sAnwendung:{1}", space.ToString(), sAnwendung));
 
-							if (val2 == "(value not set)" || String.IsNullOrEmpty(val2))
+							if (sAnwendung == "(value not set)" || String.IsNullOrEmpty(sAnwendung))
 							{
-								val2 = subKey;
+								sAnwendung = subKey;
 							}
 
-							ScanSoundSubKey(reg, val2, "");
+							ScanSoundSubKey(reg, sAnwendung, "");
 						}
 
 						RemoveSpace();
@@ -5121,11 +5116,11 @@ namespace ZALLERIA
 			bool hasEntry = false;
 
 			//Fehlermeldung
-			string sInfoText = String.Empty;
+			string sErrorLong = String.Empty;
 			//Grundregpfad, welcher gelöscht werden soll
 			string sDelRegPath = String.Empty;
 			string sErrorText = String.Empty;
-			string sErrorLong = String.Empty;
+			string sInfoText = String.Empty;
 
 			rswDatabase.REGC_KeyList myKeyList = new rswDatabase.REGC_KeyList();
 
@@ -5145,29 +5140,29 @@ namespace ZALLERIA
 					{
 						AppendSpace();
 						reg.ValueKey = "";
-						string valTemp = reg.GetValue().ToString();
-						MyVars.log.Debug(String.Format("{0}sSoundFile:{1}", space.ToString(), valTemp));
+						string sSoundFile = reg.GetValue().ToString();
+						MyVars.log.Debug(String.Format("{0}sSoundFile:{1}", space.ToString(), sSoundFile));
 						//Zuweisung des Pfaden bei Sounddateien
-						valTemp = welteMex.Tools.AddPfad(valTemp, @"%SystemRoot%\Media");
+						sSoundFile = welteMex.Tools.AddPfad(sSoundFile, @"%SystemRoot%\Media");
 
-						if (!String.IsNullOrEmpty(valTemp) && valTemp.IndexOf("(value not set)") == -1)
+						if (!String.IsNullOrEmpty(sSoundFile) && sSoundFile.IndexOf("(value not set)") == -1)
 						{
-							if (!welteMex.Tools.CheckFileExist(valTemp))
+							if (!welteMex.Tools.CheckFileExist(sSoundFile))
 							{
 								hasEntry = true;
 								sDelRegPath = reg.SubKey;
 
 								sErrorText = String.Format(Localization.getString("cRegClean_ErrorInfo_54"), reg.GetValue().ToString());
-								sErrorLong = String.Format(Localization.getString("cRegClean_ErrorInfo_55"), sAnwendung, sEreignis);
+								sInfoText = String.Format(Localization.getString("cRegClean_ErrorInfo_55"), sAnwendung, sEreignis);
 								string sEL = String.Format(Localization.getString("cRegClean_ErrorInfo_56"), sAnwendung, sDelRegPath, sEreignis, reg.GetValue().ToString());
 
-								if (sInfoText.Length > 0)
+								if (sErrorLong.Length > 0)
 								{
-									sInfoText = AddErrorMessage(sInfoText, sEL);
+									sErrorLong = AddErrorMessage(sErrorLong, sEL);
 								}
 								else
 								{
-									sInfoText = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, sEL);
+									sErrorLong = GetErrorMessage(reg.RootRegistryKey.ToString(), reg.SubKey, sEL);
 								}
 								
 								rswDatabase.REGC_RemoveKey removeKey = new rswDatabase.REGC_RemoveKey();
@@ -5195,9 +5190,9 @@ namespace ZALLERIA
 			{
 				myKeyList.Group = sGroupText;
 				myKeyList.Path = sDelRegPath;
-				myKeyList.InfoText = sErrorLong;
+				myKeyList.InfoText = sInfoText;
 				myKeyList.ErrorText = sErrorText;
-				myKeyList.ErrorTextLong = sInfoText;
+				myKeyList.ErrorTextLong = sErrorLong;
 
 				regCleamer.addKeyList(regCleamer.KeyList.Count, myKeyList);
 
@@ -5717,7 +5712,7 @@ namespace ZALLERIA
 		{
 			#region init
 			// The handler list is copied into a local before the null check and the call.
-			EventHandler<MyEventArgs> setMainCheck = SetStartButton;
+			EventHandler<MyEventArgs> setStartButton = SetStartButton;
 
 			lbl_InfoText.Visible = true;
 
@@ -5760,10 +5755,10 @@ namespace ZALLERIA
 			this.sdGridCleaner.ShowColumnHeaders = false;
 
 			//Button Start aktivieren
-			if (setMainCheck != null)
+			if (setStartButton != null)
 			{
 				MyEventArgs myEvent = new MyEventArgs(true);
-				setMainCheck(this, myEvent);
+				setStartButton(this, myEvent);
 			}
 
 			bShowScan = true;
