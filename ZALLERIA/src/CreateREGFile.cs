@@ -55,7 +55,7 @@ namespace ZALLERIA
                         
             // Last key header written. Consecutive values under the same key share one header, and
             // every new header except the first gets a blank line before it.
-            string sTemp     = string.Empty;
+            string sLastRegPath = string.Empty;
 
             // Cancelling the dialog returns false before any file is opened.
             if (showSaveDialog)
@@ -113,14 +113,14 @@ namespace ZALLERIA
                     {
                         sbRegPath.Append(kv.Value.TipListData[j].RegPath);
                         sbRegPath.Append("]");
-                        if (sTemp != sbRegPath.ToString())
+                        if (sLastRegPath != sbRegPath.ToString())
                         {
-                            if (sTemp.Length > 0)
+                            if (sLastRegPath.Length > 0)
                             {
                                 sw.WriteLine("");
                             }
                             sw.WriteLine(sbRegPath.ToString());
-                            sTemp = String.Copy(sbRegPath.ToString());
+                            sLastRegPath = String.Copy(sbRegPath.ToString());
                         }
 
                         // bKeyExist is passed as true, so here only the "[RSW:delword]" marker
@@ -295,7 +295,7 @@ namespace ZALLERIA
             StringBuilder sbTemp;
 
             int iPosStart;
-            int iPosEnd, iPointer;
+            int iPosEnd, iLength;
 
             // Binary data (type 3) is already hex bytes, "0A FF", and is written as they are.
             foreach (char c in (lKeyType == 3 ? "" : asciiString))
@@ -323,11 +323,11 @@ namespace ZALLERIA
                 {
                     // Takes at most 60 characters, and the last piece takes the rest. For example,
                     // 90 characters split into 60 and 30.
-                    iPointer = sb.Length - iPosStart;
-                    if (iPointer > 60)
-                        iPointer = 60;
-                    sbTemp.Append(sb.ToString().Substring(iPosStart, iPointer));
-                    iPosEnd = iPosStart + iPointer;
+                    iLength = sb.Length - iPosStart;
+                    if (iLength > 60)
+                        iLength = 60;
+                    sbTemp.Append(sb.ToString().Substring(iPosStart, iLength));
+                    iPosEnd = iPosStart + iLength;
                     iPosStart += 60;
 
                     if (iPosEnd < sb.Length)

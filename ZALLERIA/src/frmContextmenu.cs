@@ -358,17 +358,17 @@ namespace ZALLERIA
         {
             // Creates a subkey holding a single unnamed default value, marked as changed and as
             // not yet existing, so it is written as new.
-            DB_KeyList val = new DB_KeyList();
-            val.KeyName = keyName;
-            val.IsChange = true;
+            DB_KeyList newKeyList = new DB_KeyList();
+            newKeyList.KeyName = keyName;
+            newKeyList.IsChange = true;
             DB_ValueList valWert = new DB_ValueList();
             valWert.DatenTyp = DB_RegValueTyps.REG_EXPAND_SZ;
             valWert.IsChange = true;
             valWert.ValueName = string.Empty;
             valWert.ValueData = valueData;
             valWert.KeyExist = false;
-            val.addValueList(valWert);
-            return val;
+            newKeyList.addValueList(valWert);
+            return newKeyList;
         }
         #endregion
 
